@@ -1,0 +1,15 @@
+namespace Packages_Tracker
+{
+    /// <summary>
+    /// Wraps a single deliver so it can be passed around as one object.
+    /// </summary>
+    public class ClaseDeliverHolder
+    {
+        public Classes.ClaseDeliverParser deliver { get; set; }
+
+        public ClaseDeliverHolder(Classes.ClaseDeliverParser deliver)
+        {
+            this.deliver = deliver;
+        }
+    }
+}
