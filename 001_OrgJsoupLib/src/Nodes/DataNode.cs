@@ -348,7 +348,7 @@ namespace Org.JsoupLib.Nodes {
 		/// </summary>
 		internal static readonly JniPeerMembers _members = new XAPeerMembers ("org/jsoup/nodes/DataNode", typeof (DataNode));
 
-		protected override bool HasAttributes {
+		protected override unsafe bool HasAttributes {
 			// Metadata.xml XPath method reference: path="/api/package[@name='org.jsoup.nodes']/class[@name='DataNode']/method[@name='hasAttributes' and count(parameter)=0]"
 			[Register ("hasAttributes", "()Z", "")]
 			get {

@@ -106,7 +106,7 @@ namespace Org.JsoupLib.Nodes
             }
         }
 
-        protected override bool HasAttributes {
+        protected override unsafe bool HasAttributes {
             // Metadata.xml XPath method reference: path="/api/package[@name='org.jsoup.nodes']/class[@name='TextNode']/method[@name='hasAttributes' and count(parameter)=0]"
             [Register("hasAttributes", "()Z", "")]
             get {

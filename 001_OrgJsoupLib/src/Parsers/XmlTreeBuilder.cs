@@ -44,7 +44,7 @@ namespace Org.JsoupLib.Parsers
         }
 
         [Register(".ctor", "()V", "")]
-        public XmlTreeBuilder() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+        public unsafe XmlTreeBuilder() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             // A non-zero handle here means a Java-side activation already attached this object.
             // Creating a second Java instance would orphan that one.
@@ -165,7 +165,7 @@ namespace Org.JsoupLib.Parsers
         }
 
         [Register("currentElement", "()Lorg/jsoup/nodes/Element;", "GetCurrentElementHandler")]
-        protected virtual Org.JsoupLib.Nodes.Element CurrentElement()
+        protected virtual unsafe Org.JsoupLib.Nodes.Element CurrentElement()
         {
             // TransferLocalRef hands the returned local reference to the wrapper. A null Java
             // result gives a null Element.
@@ -294,7 +294,7 @@ namespace Org.JsoupLib.Parsers
         }
 
         [Register("runParser", "()V", "GetRunParserHandler")]
-        protected virtual void RunParser()
+        protected virtual unsafe void RunParser()
         {
             _members.InstanceMethods.InvokeVirtualVoidMethod("runParser.()V", this, null);
         }

@@ -647,11 +647,11 @@ namespace Classes
                 Connection = db,
                 Transaction = transaction,
                 CommandText = "INSERT INTO " + dbPackagesStr + " (id, name, isOpened, timeStart, manualDelivered, timeManualDelivered, lost," +
-                " archived, winCalendarAppointmentID," +
+                " archived, datePropModified, winCalendarAppointmentID," +
                 " androidCalendarAppointmentID," +
                 " deleteTileWhenDelivered, characteristic, category, note) " +
                 "VALUES (@id, @name, @isOpened, @timeStart, @manualDelivered, @timeManualDelivered, @lost," +
-                " @archived, @winCalendarAppointmentID," +
+                " @archived, @datePropModified, @winCalendarAppointmentID," +
                 " @androidCalendarAppointmentID," +
                 " @deleteTileWhenDelivered, @characteristic, @category, @note);"
             };
@@ -666,6 +666,7 @@ namespace Classes
             command.Parameters.AddWithValue("@timeManualDelivered", newDeliver.timeManualDelivered.ToString("yyyy-MM-dd HH:mm:ss"));
             command.Parameters.AddWithValue("@lost", newDeliver.isLost);
             command.Parameters.AddWithValue("@archived", newDeliver.isArchived);
+            command.Parameters.AddWithValue("@datePropModified", newDeliver.datePropModified.ToString("yyyy-MM-dd HH:mm:ss"));
             command.Parameters.AddWithValue("@winCalendarAppointmentID", string.IsNullOrEmpty(newDeliver.winCalendarAppointmentID) ? DBNull.Value : (object)newDeliver.winCalendarAppointmentID);
             command.Parameters.AddWithValue("@androidCalendarAppointmentID", string.IsNullOrEmpty(newDeliver.androidCalendarAppointmentID) ? DBNull.Value : (object)newDeliver.androidCalendarAppointmentID);
             command.Parameters.AddWithValue("@deleteTileWhenDelivered", newDeliver.deleteTileWhenDelivered);
@@ -2676,7 +2677,7 @@ namespace Classes
                 // now.
                 ClaseDB.Insert(ClaseTrackersList.ListTrackersInit());
 
-                App.settings.lastDateOpenApp = DateTime.UtcNow.ToString("yyyy-MM-dd hh:mm:ss");
+                App.settings.lastDateOpenApp = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
             }
 
             UpdateDeliversSettingsNewPropertyFalse();
@@ -2713,7 +2714,7 @@ namespace Classes
             }
 
             //Update last date of app (if it's last or new update)
-            App.settings.lastDateOpenApp = DateTime.UtcNow.ToString("yyyy-MM-dd hh:mm:ss");
+            App.settings.lastDateOpenApp = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Microsoft.Graph.RoleManagement.Directory.RoleEligibilityScheduleRequests;
+using Microsoft.Graph.RoleManagement.DirectoryNamespace.RoleEligibilityScheduleRequests;
 using Microsoft.Maui.Networking;
 using System;
 using System.Collections.Generic;

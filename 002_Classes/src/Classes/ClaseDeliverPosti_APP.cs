@@ -15,7 +15,7 @@ namespace Classes;
 public class ClaseDeliverPosti : ClaseDeliverParser
 {
 	public ClaseDeliverPosti()
-		: base(eliteEmail: false, eliteSpeed: false, eliteNotifications: false, eliteExport: false, onlyUsers: false, onlyAdmin: false)
+		: base(false, false, false, false, false, false)
 	{
 		Initialize();
 	}

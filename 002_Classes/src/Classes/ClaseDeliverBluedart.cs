@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace Classes
+{
+    /// <summary>
+    /// Carrier with web tracking only: Update never fetches or parses events, it just resets the tracking link.
+    /// </summary>
+    [DataContract]
+    public class ClaseDeliverBluedart : ClaseDeliverParser
+    {
+        
+        public ClaseDeliverBluedart() : base(false, false, false, false, false, false)
+        {
+            Initialize();
+        }
+
+        public ClaseDeliverBluedart(string nombre, string numSeguimiento) : base(nombre, numSeguimiento)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            urlToNavigate = "https://www.bluedart.com/web/guest/trackdartresult?trackFor=0&trackNo=" + numSeguimiento;
+            nombreProv = "Bluedart";
+            pathImage = "ms-appx:///Assets/Icons/bluedart-icon.png";
+            providerColorBackground = "#FF1E3D8F";
+            providerColorForeground = "#FFFFFFFF";
+
+            onlyWeb = true;
+        }
+
+        public override void ChangeDataURL()
+        {
+            urlToNavigate = "https://www.bluedart.com/web/guest/trackdartresult?trackFor=0&trackNo=" + numSeguimiento;
+
+            onlyWeb = true;
+        }
+
+        public override async Task Update(bool manualUpdate = false)
+        {
+            ChangeDataURL();
+
+            await Task.Delay(1);
+        }
+
+        public override bool IsEntregado()
+        {
+            return IsDelivered(new List<string>() { "delivered" });
+        }
+
+        public override ClaseEstado GetClaseEstadoActual()
+        {
+            if (estados.Count > 0)
+            {
+                return estados.Last();
+            }
+            else
+                return null;
+        }
+
+    }
+}

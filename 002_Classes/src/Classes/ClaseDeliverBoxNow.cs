@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace Classes
+{
+    /// <summary>
+    /// Carrier with web tracking only: Update never fetches or parses events, it just resets the tracking link.
+    /// </summary>
+    [DataContract]
+    public class ClaseDeliverBoxNow : ClaseDeliverParser
+    {
+        
+        public ClaseDeliverBoxNow() : base(false, false, false, false, false, false)
+        {
+            Initialize();
+        }
+
+        public ClaseDeliverBoxNow(string nombre, string numSeguimiento) : base(nombre, numSeguimiento)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            urlToNavigate = "https://boxnow.gr/en/?track=" + numSeguimiento;
+            nombreProv = "Box Now";
+            pathImage = "ms-appx:///Assets/Icons/boxnow-icon.png";
+            providerColorBackground = "#FF84C33F";
+            providerColorForeground = "#FFFFFFFF";
+
+            onlyWeb = true;
+        }
+
+        public override void ChangeDataURL()
+        {
+            urlToNavigate = "https://boxnow.gr/en/?track=" + numSeguimiento;
+
+            onlyWeb = true;
+        }
+
+        public override async Task Update(bool manualUpdate = false)
+        {
+            ChangeDataURL();
+
+            await Task.Delay(1);
+        }
+
+        public override bool IsEntregado()
+        {
+            return IsDelivered(new List<string>() { "delivered" });
+        }
+
+        public override ClaseEstado GetClaseEstadoActual()
+        {
+            if (estados.Count > 0)
+            {
+                return estados.Last();
+            }
+            else
+                return null;
+        }
+
+    }
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace Classes
+{
+    /// <summary>
+    /// Carrier with web tracking only: Update never fetches or parses events, it just resets the tracking link.
+    /// </summary>
+    [DataContract]
+    public class ClaseDeliverFanCourier : ClaseDeliverParser
+    {
+        
+        public ClaseDeliverFanCourier() : base(false, false, false, false, false, false)
+        {
+            Initialize();
+        }
+
+        public ClaseDeliverFanCourier(string nombre, string numSeguimiento) : base(nombre, numSeguimiento)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            urlToNavigate = "https://www.fancourier.ro/awb-tracking/?tracking=" + numSeguimiento;
+            nombreProv = "Fan Courier";
+            pathImage = "ms-appx:///Assets/Icons/fancourier-icon.png";
+            providerColorBackground = "#FF0A3C8C";
+            providerColorForeground = "#FFFFD200";
+
+            onlyWeb = true;
+        }
+
+        public override void ChangeDataURL()
+        {
+            urlToNavigate = "https://www.fancourier.ro/awb-tracking/?tracking=" + numSeguimiento;
+
+            onlyWeb = true;
+        }
+
+        public override async Task Update(bool manualUpdate = false)
+        {
+            ChangeDataURL();
+
+            await Task.Delay(1);
+        }
+
+        public override bool IsEntregado()
+        {
+            return IsDelivered(new List<string>() { "livrat" });
+        }
+
+        public override ClaseEstado GetClaseEstadoActual()
+        {
+            if (estados.Count > 0)
+            {
+                return estados.Last();
+            }
+            else
+                return null;
+        }
+
+    }
+}

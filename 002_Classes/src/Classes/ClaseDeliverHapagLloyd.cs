@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace Classes
+{
+    /// <summary>
+    /// Carrier with web tracking only: Update never fetches or parses events, it just resets the tracking link.
+    /// </summary>
+    [DataContract]
+    public class ClaseDeliverHapagLloyd : ClaseDeliverParser
+    {
+        
+        public ClaseDeliverHapagLloyd() : base(false, false, false, false, false, false)
+        {
+            Initialize();
+        }
+
+        public ClaseDeliverHapagLloyd(string nombre, string numSeguimiento) : base(nombre, numSeguimiento)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            urlToNavigate = "https://www.hapag-lloyd.com/en/online-business/track/track-by-container-solution.html?container=" + numSeguimiento;
+            nombreProv = "Hapag Lloyd";
+            pathImage = "ms-appx:///Assets/Icons/hapaglloyd-icon.png";
+            providerColorBackground = "#FFF36F21";
+            providerColorForeground = "#FFFFFFFF";
+
+            onlyWeb = true;
+        }
+
+        public override void ChangeDataURL()
+        {
+            urlToNavigate = "https://www.hapag-lloyd.com/en/online-business/track/track-by-container-solution.html?container=" + numSeguimiento;
+
+            onlyWeb = true;
+        }
+
+        public override async Task Update(bool manualUpdate = false)
+        {
+            ChangeDataURL();
+
+            await Task.Delay(1);
+        }
+
+        public override bool IsEntregado()
+        {
+            return IsDelivered(new List<string>() { "delivered" });
+        }
+
+        public override ClaseEstado GetClaseEstadoActual()
+        {
+            if (estados.Count > 0)
+            {
+                return estados.Last();
+            }
+            else
+                return null;
+        }
+
+    }
+}

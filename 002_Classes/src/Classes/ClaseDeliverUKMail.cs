@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+
+namespace Classes
+{
+    /// <summary>
+    /// Carrier with web tracking only: Update never fetches or parses events, it just resets the tracking link.
+    /// </summary>
+    [DataContract]
+    public class ClaseDeliverUKMail : ClaseDeliverParser
+    {
+        
+        public ClaseDeliverUKMail() : base(false, false, false, false, false, false)
+        {
+            Initialize();
+        }
+
+        public ClaseDeliverUKMail(string nombre, string numSeguimiento) : base(nombre, numSeguimiento)
+        {
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            urlToNavigate = "https://track.dhlparcel.co.uk/?con=" + numSeguimiento;
+            nombreProv = "UK Mail";
+            pathImage = "ms-appx:///Assets/Icons/ukmail-icon.png";
+            providerColorBackground = "#FFFFCC00";
+            providerColorForeground = "#FFD40511";
+
+            onlyWeb = true;
+        }
+
+        public override void ChangeDataURL()
+        {
+            urlToNavigate = "https://track.dhlparcel.co.uk/?con=" + numSeguimiento;
+
+            onlyWeb = true;
+        }
+
+        public override async Task Update(bool manualUpdate = false)
+        {
+            ChangeDataURL();
+
+            await Task.Delay(1);
+        }
+
+        public override bool IsEntregado()
+        {
+            return IsDelivered(new List<string>() { "delivered" });
+        }
+
+        public override ClaseEstado GetClaseEstadoActual()
+        {
+            if (estados.Count > 0)
+            {
+                return estados.Last();
+            }
+            else
+                return null;
+        }
+
+    }
+}

@@ -1,0 +1,158 @@
+// Stands in for Mono.Android's Java.Lang.Object: the managed peer of a Java object (a JNI global reference),
+// GetObject wrapping Java objects in the C# type that carries their class's [Register] name, and C# objects
+// implementing Java interfaces exposed to Java as a java.lang.reflect.Proxy that calls them back.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Java.Lang {
+	[Register ("java/lang/Object", DoNotGenerateAcw = true)]
+	public class Object : IJavaObject, IJavaPeerable {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("java/lang/Object", typeof (Object));
+		GCHandle self;
+
+		// A C# object implementing Java interfaces ([Register]ed): its Java peer is a Proxy forwarding to it.
+		public Object ()
+		{
+			self = GCHandle.Alloc (this);
+			var names = GetType ().GetInterfaces ().Select (i => i.GetCustomAttribute<RegisterAttribute> ()?.Name).Where (n => n != null).ToArray ();
+			SetHandle (Jni.NewProxy (names, (long) GCHandle.ToIntPtr (self)), JniHandleOwnership.TransferLocalRef);
+		}
+
+		public Object (IntPtr handle, JniHandleOwnership transfer) => SetHandle (handle, transfer);
+
+		public IntPtr Handle { get; private set; }
+		public JniObjectReference PeerReference => new JniObjectReference (Handle);
+		public virtual JniPeerMembers JniPeerMembers => _members;
+		protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
+		protected virtual Type ThresholdType => _members.ManagedPeerType;
+
+		protected void SetHandle (IntPtr value, JniHandleOwnership transfer) => Handle = Own (value, transfer);
+
+		internal static IntPtr Own (IntPtr value, JniHandleOwnership transfer)
+		{
+			if (transfer == JniHandleOwnership.TransferGlobalRef)
+				return value;
+			var r = Jni.NewGlobalRef (value);
+			JNIEnv.Dispose (value, transfer);
+			return r;
+		}
+
+		public void Dispose ()
+		{
+			Dispose (true);
+			GC.SuppressFinalize (this);
+		}
+
+		protected virtual void Dispose (bool disposing)
+		{
+			Jni.DeleteGlobalRef (Handle);
+			Handle = IntPtr.Zero;
+			if (self.IsAllocated)
+				self.Free ();
+		}
+
+		~Object () => Dispose (false);
+
+		public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+			=> (T) GetObject (handle, transfer, typeof (T));
+
+		public static T GetObject<T> (IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+			=> GetObject<T> (handle, transfer);
+
+		public static object GetObject (IntPtr handle, JniHandleOwnership transfer, Type type)
+		{
+			if (handle == IntPtr.Zero)
+				return null;
+			return Activator.CreateInstance (PeerType (handle, type), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { handle, transfer }, null);
+		}
+
+		static readonly Dictionary<string, List<Type>> registered = new Dictionary<string, List<Type>> ();
+		static readonly HashSet<Assembly> scanned = new HashSet<Assembly> ();
+
+		// The concrete C# type for the object's Java class or its nearest superclass that has one; for an
+		// interface (or abstract class) with no such type, the invoker its [Register] names.
+		static Type PeerType (IntPtr handle, Type type)
+		{
+			var cls = Jni.GetObjectClass (handle);
+			while (cls != IntPtr.Zero) {
+				var name = Jni.ClassName (cls);
+				var t = Registered (name).FirstOrDefault (c => !c.IsAbstract && type.IsAssignableFrom (c));
+				if (t != null) {
+					Jni.DeleteLocalRef (cls);
+					return t;
+				}
+				var super = Jni.GetSuperclass (cls);
+				Jni.DeleteLocalRef (cls);
+				cls = super;
+			}
+			var invoker = type.GetCustomAttribute<RegisterAttribute> (false)?.Connector;
+			if (!string.IsNullOrEmpty (invoker) && type.Assembly.GetType (invoker) is Type i)
+				return i;
+			if (!type.IsAbstract)
+				return type;
+			throw new InvalidCastException ("No managed type for " + JNIEnv.GetString (Jni.CallObject (handle, "toString", "()Ljava/lang/String;"), JniHandleOwnership.TransferLocalRef) + " as " + type);
+		}
+
+		static List<Type> Registered (string name)
+		{
+			lock (registered) {
+				foreach (var a in AppDomain.CurrentDomain.GetAssemblies ()) {
+					if (!scanned.Add (a) || a.IsDynamic || (a != typeof (Object).Assembly && !a.GetReferencedAssemblies ().Any (n => n.Name == typeof (Object).Assembly.GetName ().Name)))
+						continue;
+					foreach (var t in a.GetTypes ())
+						if (t.GetCustomAttribute<RegisterAttribute> (false) is RegisterAttribute r && !t.IsInterface) {
+							if (!registered.TryGetValue (r.Name, out var list))
+								registered [r.Name] = list = new List<Type> ();
+							list.Add (t);
+						}
+				}
+				return registered.TryGetValue (name, out var l) ? l : new List<Type> ();
+			}
+		}
+
+		internal static string JniName (Type t) => t.GetCustomAttribute<RegisterAttribute> (true)?.Name;
+
+		static readonly JniPeerMembers number = new JniPeerMembers ("java/lang/Number", typeof (object));
+
+		// The native method of NativeInvocationHandler: runs the C# interface method whose [Register] name is
+		// the Java method's, with the Java arguments converted, and hands back the result or a Java exception.
+		[UnmanagedCallersOnly]
+		internal static unsafe IntPtr Invoke (IntPtr env, IntPtr handler, IntPtr proxy, IntPtr method, IntPtr args)
+		{
+			try {
+				var target = GCHandle.FromIntPtr ((IntPtr) Jni.HandlerId (handler)).Target;
+				var name = JNIEnv.GetString (Jni.CallObject (method, "getName", "()Ljava/lang/String;"), JniHandleOwnership.TransferLocalRef);
+				var values = new List<object> ((Object[]) JNIEnv.GetArray (args, JniHandleOwnership.DoNotTransfer, typeof (Object)) ?? new Object [0]).ToArray ();
+				var m = target.GetType ().GetInterfaces ().SelectMany (i => i.GetMethods ())
+					.FirstOrDefault (x => x.GetCustomAttribute<RegisterAttribute> ()?.Name == name && x.GetParameters ().Length == values.Length);
+				if (m == null) {
+					Jni.ThrowNew ("java/lang/UnsupportedOperationException", name);
+					return IntPtr.Zero;
+				}
+				var ps = m.GetParameters ();
+				for (int k = 0; k < values.Length; k++) {
+					var v = (Object) values [k];
+					var t = ps [k].ParameterType;
+					values [k] = v == null || t.IsInstanceOfType (v) ? v
+						: t == typeof (int) ? number.InstanceMethods.InvokeVirtualInt32Method ("intValue.()I", v, null)
+						: t == typeof (string) ? JNIEnv.GetString (v.Handle, JniHandleOwnership.DoNotTransfer)
+						: GetObject (v.Handle, JniHandleOwnership.DoNotTransfer, t);
+				}
+				var r = m.Invoke (target, values);
+				return r is string s ? JNIEnv.NewString (s) : JNIEnv.ToLocalJniHandle (r as IJavaObject);
+			} catch (Exception e) {
+				var ex = (e as TargetInvocationException)?.InnerException ?? e;
+				if (ex is Throwable t && t.Handle != IntPtr.Zero)
+					Jni.Throw (t.Handle);
+				else
+					Jni.ThrowNew ("java/lang/RuntimeException", ex.ToString ());
+				return IntPtr.Zero;
+			}
+		}
+	}
+}
