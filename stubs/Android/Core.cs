@@ -30,9 +30,6 @@ namespace Android.Content
                 return dir;
             }
         }
-
-        public virtual Java.Lang.Object GetSystemService(string name) =>
-            name == ConnectivityService ? new Android.Net.ConnectivityManager() : null;
     }
 }
 

@@ -16,13 +16,11 @@ namespace Android.Views.Accessibility { internal static class NamespaceAnchor { 
 namespace Android.Views.InputMethods { internal static class NamespaceAnchor { } }
 namespace Android.Webkit { internal static class NamespaceAnchor { } }
 namespace Android.Widget { internal static class NamespaceAnchor { } }
-namespace AndroidX.AppCompat.App { public class AlertDialog { } }
 namespace AndroidX.Core.App { internal static class NamespaceAnchor { } }
 namespace AndroidX.Core.Content { internal static class NamespaceAnchor { } }
 namespace AndroidX.Core.Widget { internal static class NamespaceAnchor { } }
 namespace AndroidX.Fragment.App { internal static class NamespaceAnchor { } }
 namespace Google.Android.Material.Dialog { internal static class NamespaceAnchor { } }
-namespace Java.IO { public class File { } }
 namespace Java.Lang { internal static class NamespaceAnchor { } }
 namespace Java.Nio { internal static class NamespaceAnchor { } }
 namespace Microsoft.Maui.ApplicationModel { internal static class NamespaceAnchor { } }
@@ -39,3 +37,21 @@ namespace Plugin.InAppBilling { internal static class NamespaceAnchor { } }
 namespace Android.Provider { public static class MediaStore { } }
 namespace Android.Icu.Text { public static class CaseMap { } }
 namespace Microsoft.Maui.ApplicationModel.DataTransfer { internal static class NamespaceAnchor { } }
+namespace Android.Service.Autofill { internal static class NamespaceAnchor { } }
+namespace Android.Content.Res.Loader { internal static class NamespaceAnchor { } }
+namespace Android.Transitions { internal static class NamespaceAnchor { } }
+namespace Android.Graphics.Pdf { internal static class NamespaceAnchor { } }
+namespace Android.Gms.Ads.Identifier { internal static class NamespaceAnchor { } }
+namespace AndroidX.Core.Content.PM { internal static class NamespaceAnchor { } }
+namespace AndroidX.Core.View { internal static class NamespaceAnchor { } }
+namespace AndroidX.ViewPager2.Widget { internal static class NamespaceAnchor { } }
+namespace AndroidX.Work { internal static class NamespaceAnchor { } }
+namespace Google.Android.Material.Button { internal static class NamespaceAnchor { } }
+namespace Google.Android.Material.LinearLayout { internal static class NamespaceAnchor { } }
+namespace Google.Android.Material.Snackbar { internal static class NamespaceAnchor { } }
+namespace Google.Android.Material.Tabs { internal static class NamespaceAnchor { } }
+namespace Java.Net { internal static class NamespaceAnchor { } }
+namespace Java.Nio.Channels { internal static class NamespaceAnchor { } }
+namespace Java.Text { internal static class NamespaceAnchor { } }
+namespace Java.Util { internal static class NamespaceAnchor { } }
+namespace Android.Icu.Util { internal static class NamespaceAnchor { } }

@@ -821,9 +821,9 @@ namespace Classes
 
 
         private ClaseDeliverDB CheckNumAustrianPost(string trackingNumber) {
-            // The S10 alternatives here require the AU suffix, the same as Australia Post, so
-            // those numbers suggest both. The 22-digit form must start with "10".
-            Regex regex = new Regex(@"^R[A-Z][0-9]{9}AU$|^A[A-Z][0-9]{9}AU$|^V[A-Z][0-9]{9}AU$|^C[A-Z][0-9]{9}AU$|^10[0-9]{20}$");
+            // The S10 alternatives here require Austria's AT suffix. The 22-digit form must start
+            // with "10".
+            Regex regex = new Regex(@"^R[A-Z][0-9]{9}AT$|^A[A-Z][0-9]{9}AT$|^V[A-Z][0-9]{9}AT$|^C[A-Z][0-9]{9}AT$|^10[0-9]{20}$");
 
             if (!regex.Match(trackingNumber).Success)
                 return null;

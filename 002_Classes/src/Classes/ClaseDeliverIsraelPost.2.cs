@@ -27,9 +27,9 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
     private void Initialize()
     {
         string culture = App.currentCulture.Substring(0, 2);
-        // The Hebrew path is used only when the culture prefix is "il"; every other culture gets
+        // The Hebrew path is used only when the culture prefix is "he"; every other culture gets
         // the English trace page.
-        if (culture == "il")
+        if (culture == "he")
         {
             this.urlToNavigate = "https://israelpost.co.il/%D7%9E%D7%A2%D7%A7%D7%91-%D7%9E%D7%A9%D7%9C%D7%95%D7%97%D7%99%D7%9D/?itemcode=" + this.numSeguimiento;
         }
@@ -49,7 +49,7 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
     {
         this.onlyWeb = true;
         string culture = App.currentCulture.Substring(0, 2);
-        if (culture == "il")
+        if (culture == "he")
         {
             this.urlToNavigate = "https://israelpost.co.il/%D7%9E%D7%A2%D7%A7%D7%91-%D7%9E%D7%A9%D7%9C%D7%95%D7%97%D7%99%D7%9D/?itemcode=" + this.numSeguimiento;
         }

@@ -27,11 +27,11 @@ public class ClaseDeliverJapanPost : ClaseDeliverParser
     private void Initialize()
     {
         string culture = App.currentCulture.Substring(0, 2);
-        // The locale is "jp" only for a UI culture prefix of "jp"; every other culture gets the
+        // The locale is "jp" only for a UI culture prefix of "ja"; every other culture gets the
         // English page.
         this.urlToNavigate = "https://trackings.post.japanpost.jp/services/srv/search/direct?reqCodeNo1=" + this.numSeguimiento +
             "&searchKind=S002&locale=" +
-            (culture == "jp" ? "jp" : "en");
+            (culture == "ja" ? "jp" : "en");
         this.nombreProv = "Japan Post";
         this.pathImage = "ms-appx:///Assets/Icons/japanpost-icon.png";
         this.providerColorBackground = "#FFC40F39";
@@ -43,7 +43,7 @@ public class ClaseDeliverJapanPost : ClaseDeliverParser
         string culture = App.currentCulture.Substring(0, 2);
         this.urlToNavigate = "https://trackings.post.japanpost.jp/services/srv/search/direct?reqCodeNo1=" + this.numSeguimiento +
             "&searchKind=S002&locale=" +
-            (culture == "jp" ? "jp" : "en");
+            (culture == "ja" ? "jp" : "en");
     }
 
     public override async Task Update(bool manualUpdate = false)
@@ -67,7 +67,7 @@ public class ClaseDeliverJapanPost : ClaseDeliverParser
                 client.DefaultRequestHeaders.Add("Connection", "Keep-Alive");
 
                 var mainResponse = await client.GetAsync("https://trackings.post.japanpost.jp/services/srv/search/direct?locale=" +
-                    (App.currentCulture.Substring(0, 2) == "jp" ? "jp" : "en") + "&reqCodeNo1=" +
+                    (App.currentCulture.Substring(0, 2) == "ja" ? "jp" : "en") + "&reqCodeNo1=" +
                     this.numSeguimiento);
 
                 string responseString = null;

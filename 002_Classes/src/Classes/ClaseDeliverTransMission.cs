@@ -37,9 +37,9 @@ namespace Classes
 
         private void Initialize()
         {
-            // The English page is requested unless the app culture is "nl". The labels searched
+            // The English page is requested unless the app culture is Dutch ("nl"). The labels searched
             // for in Update depend on this same choice.
-            urlToNavigate = $"https://api.trans-mission.nl/tt/{numSeguimiento}/{codPostal}{(Packages_Tracker.App.currentCulture != "nl" ? "?language=english" : "")}";
+            urlToNavigate = $"https://api.trans-mission.nl/tt/{numSeguimiento}/{codPostal}{(!Packages_Tracker.App.currentCulture.StartsWith("nl") ? "?language=english" : "")}";
             nombreProv = "Trans-Mission";
             pathImage = "ms-appx:///Assets/Icons/transmission-icon.png";
             providerColorBackground = "#FF1F3581";
@@ -50,7 +50,7 @@ namespace Classes
         {
             // Unlike Initialize, this drops the last three characters of the tracking number; a
             // number shorter than three characters throws here.
-            urlToNavigate = $"https://api.trans-mission.nl/tt/{numSeguimiento.Substring(0, numSeguimiento.Length - 3)}/{codPostal}{(Packages_Tracker.App.currentCulture != "nl" ? "?language=english" : "")}";
+            urlToNavigate = $"https://api.trans-mission.nl/tt/{numSeguimiento.Substring(0, numSeguimiento.Length - 3)}/{codPostal}{(!Packages_Tracker.App.currentCulture.StartsWith("nl") ? "?language=english" : "")}";
         }
 
         public override async System.Threading.Tasks.Task Update(bool manualUpdate = false)
@@ -107,7 +107,7 @@ namespace Classes
                     // Party labels follow the page language chosen in the URL. If they are
                     // missing, the catch leaves the sender and receiver as they were and history
                     // parsing still goes on.
-                    string senderLabel = Packages_Tracker.App.currentCulture == "nl" ? "Afzender" : "Consignor";
+                    string senderLabel = Packages_Tracker.App.currentCulture.StartsWith("nl") ? "Afzender" : "Consignor";
                     string senderBlock = result.Substring(result.IndexOf(senderLabel));
                     senderBlock = senderBlock.Substring(senderBlock.IndexOf("<h4"));
                     senderBlock = senderBlock.Substring(senderBlock.IndexOf(">") + 1);
@@ -118,7 +118,7 @@ namespace Classes
                     // reads as one line.
                     senderAddress = DeleteBlankSpaces(senderBlock.Substring(0, senderBlock.IndexOf("</address>")).Replace("<br/>", "").Replace("<br />", "").Trim());
 
-                    string receiverLabel = Packages_Tracker.App.currentCulture == "nl" ? "Geadresseerde" : "Delivery to";
+                    string receiverLabel = Packages_Tracker.App.currentCulture.StartsWith("nl") ? "Geadresseerde" : "Delivery to";
                     string receiverBlock = result.Substring(result.IndexOf(receiverLabel));
                     receiverBlock = receiverBlock.Substring(receiverBlock.IndexOf("<h4"));
                     receiverBlock = receiverBlock.Substring(receiverBlock.IndexOf(">") + 1);

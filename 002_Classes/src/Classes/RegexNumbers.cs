@@ -45,7 +45,7 @@ namespace Classes
         public const string RegexAsigna = "^[0-9]{11}$";
         public const string RegexASM = "^[0-9]{18}$";
         public const string RegexAustraliaPost = "^R[A-Z][0-9]{9}AU$|^A[A-Z][0-9]{9}AU$|^V[A-Z][0-9]{9}AU$|^C[A-Z][0-9]{9}AU$|^LX[0-9]{9}CN$";
-        public const string RegexAustrianPost = "^R[A-Z][0-9]{9}AU$|^A[A-Z][0-9]{9}AU$|^V[A-Z][0-9]{9}AU$|^C[A-Z][0-9]{9}AU$|^10[0-9]{20}$";
+        public const string RegexAustrianPost = "^R[A-Z][0-9]{9}AT$|^A[A-Z][0-9]{9}AT$|^V[A-Z][0-9]{9}AT$|^C[A-Z][0-9]{9}AT$|^10[0-9]{20}$";
         public const string RegexAveritt = "^[0-9]{10}$";
         public const string RegexBelpost = "^R[A-Z][0-9]{9}BY$|^A[A-Z][0-9]{9}BY$|^E[A-Z][0-9]{9}BY$|^B[A-Z][0-9]{9}BY$|^V[A-Z][0-9]{9}BY$|^C[A-Z][0-9]{9}BY$|^L[A-Z][0-9]{9}BY$|^P[A-Z][0-9]{9}BY$";
         public const string RegexBgpost = "^R[A-Z][0-9]{9}BG$|^A[A-Z][0-9]{9}BG$|^E[A-Z][0-9]{9}BG$|^V[A-Z][0-9]{9}BG$|^C[A-Z][0-9]{9}BG$|^L[A-Z][0-9]{9}BG$";
@@ -2354,7 +2354,7 @@ namespace Classes
 
             // The first letter of this name is a Greek capital epsilon, not a Latin E. Searches or
             // sorting by name treat it differently.
-            return "Εmirates Cargo";
+            return "Emirates Cargo";
         }
 
         static string CheckNumEmiratesPost(string trackingNumber)
@@ -2366,7 +2366,7 @@ namespace Classes
                 return null;
             }
 
-            return "Εmirates Post";
+            return "Emirates Post";
         }
 
         static string CheckNumEmons(string trackingNumber)
@@ -2385,7 +2385,7 @@ namespace Classes
             }
 
             // The first letter here is also a Greek capital epsilon.
-            return "ΕMPS";
+            return "EMPS";
         }
 
         static string CheckNumEntrego(string trackingNumber)

@@ -1,0 +1,246 @@
+// Stand-in for the Android device: starts the app as Android does (the activity marked
+// [Activity(MainLauncher = true)]), runs the UI thread's loop, prints the screen as text (views with
+// their ids and texts, the open dialog, toasts, notifications, widgets) and delivers typed input, one
+// command a line:
+//   click ID | type ID TEXT | item LIST-ID POS | swipe LIST-ID POS left|right | menu ID
+//   button positive|negative|neutral | back | clipboard TEXT | screen | quit
+// IDs are resource names (btnAdd). It adds nothing the app does not do.
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.StandIn;
+using Device = Android.StandIn.Device;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+
+namespace DeviceHost
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Device.MainLoop.Attach();
+            Assembly app = Assembly.Load("Packages_Tracker");
+            Type launcher = app.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
+                && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            if (launcher == null)
+            {
+                Console.WriteLine("No launcher activity found: no activity of the app is marked [Activity(MainLauncher = true)].");
+                return 1;
+            }
+
+            var lines = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null) lines.Add(line);
+                lines.CompleteAdding();
+            }) { IsBackground = true }.Start();
+
+            Run(() => Device.Launch(launcher));
+            Device.MainLoop.RunPending(5000);
+            Console.Write(Screen.Print());
+
+            while (true)
+            {
+                Device.MainLoop.RunPending(100);
+                if (!lines.TryTake(out string line, 100))
+                {
+                    if (lines.IsCompleted) return 0;
+                    continue;
+                }
+                line = line.Trim();
+                if (line.Length == 0) continue;
+                if (line == "quit") return 0;
+                Run(() => Commands.Execute(line));
+                Device.MainLoop.RunPending(5000);
+                Console.Write(Screen.Print());
+            }
+        }
+
+        private static void Run(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { Console.WriteLine("! " + e.GetType().Name + ": " + e.Message); }
+        }
+    }
+
+    internal static class Commands
+    {
+        public static void Execute(string line)
+        {
+            string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg(int i) => i < parts.Length ? parts[i] : throw new ArgumentException("usage: " + Usage(parts[0]));
+            switch (parts[0])
+            {
+                case "click":
+                    if (!Find(arg(1)).PerformClick()) Console.WriteLine("(nothing answers the tap)");
+                    break;
+                case "type":
+                    if (Find(arg(1)) is TextView text) text.Text = parts.Length > 2 ? parts[2] : "";
+                    else throw new ArgumentException(parts[1] + " takes no text");
+                    break;
+                case "item":
+                    {
+                        int pos = int.Parse(arg(2));
+                        View list = Find(arg(1));
+                        if (list is RecyclerView rv) rv.TapItem(pos);
+                        else if (list is AutoCompleteTextView choice) choice.PerformItemClick(pos);
+                        else throw new ArgumentException(parts[1] + " is not a list");
+                        break;
+                    }
+                case "swipe":
+                    {
+                        string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        if (p.Length != 4) throw new ArgumentException("usage: " + Usage("swipe"));
+                        if (Find(p[1]) is not RecyclerView rv) throw new ArgumentException(p[1] + " is not a list");
+                        rv.SwipeItem(int.Parse(p[2]), p[3] == "left" ? ItemTouchHelper.Left : p[3] == "right" ? ItemTouchHelper.Right : throw new ArgumentException("left or right"));
+                        break;
+                    }
+                case "menu":
+                    Menu(arg(1));
+                    break;
+                case "button":
+                    {
+                        var dialog = Device.OpenDialog ?? throw new InvalidOperationException("no dialog is open");
+                        var which = arg(1) switch
+                        {
+                            "positive" => Android.Content.DialogButtonType.Positive,
+                            "negative" => Android.Content.DialogButtonType.Negative,
+                            "neutral" => Android.Content.DialogButtonType.Neutral,
+                            _ => throw new ArgumentException("positive, negative or neutral"),
+                        };
+                        if (!dialog.PressButton(which)) Console.WriteLine("(the dialog has no " + parts[1] + " button)");
+                        break;
+                    }
+                case "back":
+                    Device.Back();
+                    break;
+                case "clipboard":
+                    Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(line.Length > 10 ? line.Substring(10) : "");
+                    break;
+                case "screen":
+                    break;
+                default:
+                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, screen, quit");
+            }
+        }
+
+        private static string Usage(string command) => command switch
+        {
+            "click" => "click ID",
+            "type" => "type ID TEXT",
+            "item" => "item LIST-ID POS",
+            "swipe" => "swipe LIST-ID POS left|right",
+            "menu" => "menu ID",
+            "button" => "button positive|negative|neutral",
+            _ => command,
+        };
+
+        /// <summary>The view with that id, in the open dialog first, then on the activity's screen.</summary>
+        private static View Find(string name)
+        {
+            int id = ResourceTable.GetId("id", name);
+            if (id == 0) throw new ArgumentException("no id named " + name);
+            View found = Device.OpenDialog?.ContentView?.FindViewById(id) ?? Device.CurrentActivity?.ContentView?.FindViewById(id);
+            return found ?? throw new ArgumentException(name + " is not on the screen");
+        }
+
+        private static void Menu(string name)
+        {
+            int id = ResourceTable.GetId("id", name);
+            if (id == 0) throw new ArgumentException("no id named " + name);
+            Activity activity = Device.CurrentActivity ?? throw new InvalidOperationException("no activity");
+            IMenuItem item = activity.OptionsMenu?.FindItem(id);
+            if (item != null) { activity.OnOptionsItemSelected(item); return; }
+            var bar = Screen.All(activity.ContentView).OfType<Google.Android.Material.BottomNavigation.BottomNavigationView>()
+                .FirstOrDefault(b => b.Menu.FindItem(id) != null);
+            if (bar != null) { bar.SelectItem(id); return; }
+            throw new ArgumentException(name + " is in no menu on the screen");
+        }
+    }
+
+    internal static class Screen
+    {
+        public static System.Collections.Generic.IEnumerable<View> All(View root)
+        {
+            if (root == null) yield break;
+            yield return root;
+            if (root is ViewGroup g)
+                foreach (View child in g.Children)
+                    foreach (View v in All(child)) yield return v;
+        }
+
+        public static string Print()
+        {
+            var sb = new StringBuilder();
+            Activity activity = Device.CurrentActivity;
+            sb.AppendLine("== " + (activity == null ? "(no activity)" : activity.GetType().Name));
+            if (activity != null)
+            {
+                View(sb, activity.ContentView, 1);
+                if (activity.OptionsMenu != null && activity.OptionsMenu.Size() > 0)
+                    sb.AppendLine("  menu: " + string.Join(", ", Enumerable.Range(0, activity.OptionsMenu.Size())
+                        .Select(i => activity.OptionsMenu.GetItem(i)).Where(i => i.IsVisible).Select(i => Name(i.ItemId) + " \"" + i.TitleFormatted + "\"")));
+            }
+            Dialog dialog = Device.OpenDialog;
+            if (dialog != null)
+            {
+                sb.AppendLine("== dialog" + (dialog.TitleText != null ? ": " + dialog.TitleText : ""));
+                if (dialog.MessageText != null) sb.AppendLine("  " + dialog.MessageText);
+                View(sb, dialog.ContentView, 1);
+                foreach (string b in dialog.ButtonTexts) sb.AppendLine("  [" + b + "]");
+            }
+            foreach (string toast in Device.Toasts) sb.AppendLine("== toast: " + toast);
+            Device.Toasts.Clear();
+            foreach (var n in Device.Notifications) sb.AppendLine("== notification " + n.Key + ": " + n.Value);
+            foreach (var w in Device.Widgets)
+            {
+                sb.AppendLine("== widget " + w.Key + " (" + Name(w.Value.LayoutId) + ")");
+                foreach (var v in w.Value.Values)
+                {
+                    if (v.Value.TryGetValue("visibility", out object vis) && (ViewStates)vis == ViewStates.Gone) continue;
+                    if (v.Value.TryGetValue("text", out object t)) sb.AppendLine("  " + Name(v.Key) + ": " + t);
+                }
+            }
+            return sb.ToString();
+        }
+
+        private static string Name(int id) => ResourceTable.GetName(id).Name ?? (id > 0 ? "0x" + id.ToString("x") : null);
+
+        private static void View(StringBuilder sb, View v, int depth)
+        {
+            if (v == null || v.Visibility == ViewStates.Gone) return;
+            string name = v.Id > 0 ? Name(v.Id) : null;
+            string line = Describe(v);
+            bool shown = name != null || line != null;
+            if (shown)
+                sb.Append(new string(' ', depth * 2)).Append(name != null ? "[" + name + "] " : "").Append(v.GetType().Name)
+                  .Append(line ?? "").Append(v.Enabled ? "" : " (disabled)").Append(v.Visibility == ViewStates.Invisible ? " (invisible)" : "").AppendLine();
+            int childDepth = shown ? depth + 1 : depth;
+            if (v is RecyclerView rv)
+            {
+                for (int i = 0; i < rv.Holders.Count; i++)
+                {
+                    sb.Append(new string(' ', childDepth * 2)).AppendLine("#" + i);
+                    View(sb, rv.Holders[i].ItemView, childDepth + 1);
+                }
+            }
+            else if (v is ViewGroup g)
+                foreach (View child in g.Children) View(sb, child, childDepth);
+        }
+
+        private static string Describe(View v) => v switch
+        {
+            CompoundButton c => " " + (c.Checked ? "[x]" : "[ ]") + (string.IsNullOrEmpty(c.Text) ? "" : " \"" + c.Text + "\""),
+            TextView t => string.IsNullOrEmpty(t.Text) ? null : " \"" + t.Text.Replace("\n", "\\n") + "\"",
+            Android.Webkit.WebView w => w.Url == null ? null : " " + w.Url,
+            _ => null,
+        };
+    }
+}
