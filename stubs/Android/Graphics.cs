@@ -15,6 +15,12 @@ namespace Android.Graphics
         public TypefaceStyle Style => TypefaceStyle.Normal;
     }
 
+    /// <summary>Reads an image file into a bitmap (its pixels are not decoded: nothing is drawn here).</summary>
+    public static class BitmapFactory
+    {
+        public static Bitmap DecodeFile(string pathName) => System.IO.File.Exists(pathName) ? new Bitmap() : null;
+    }
+
     public class Bitmap : Java.Lang.Object
     {
         public sealed class Config : Java.Lang.Object

@@ -92,10 +92,15 @@ namespace Android.Webkit
         public virtual void OnPageFinished(WebView view, string url) { }
     }
 
-    /// <summary>Loads nothing (there is no browser engine here); it tells its client the page started and finished.</summary>
+    /// <summary>
+    /// Loads a page over HTTP as a browser would (no scripts run: there is no browser engine here)
+    /// and tells its client the page started and finished, on the UI thread. Of scripts, only the
+    /// page's document.documentElement.outerHTML is answered; others give "null".
+    /// </summary>
     public class WebView : Android.Views.ViewGroup
     {
         private WebViewClient client;
+        private string html;
 
         public WebView(Context context) : base(context) { }
         public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -105,14 +110,32 @@ namespace Android.Webkit
 
         public void SetWebViewClient(WebViewClient client) => this.client = client;
 
-        public void LoadUrl(string url)
+        public async void LoadUrl(string url)
         {
             Url = url;
+            html = null;
             client?.OnPageStarted(this, url, null);
-            client?.OnPageFinished(this, url);
+            try
+            {
+                using var http = new System.Net.Http.HttpClient();
+                html = await http.GetStringAsync(url);
+            }
+            catch (System.Exception e)
+            {
+                Android.Util.Log.Debug("WebView", url + ": " + e.Message);
+            }
+            if (Url == url)
+                Android.StandIn.Device.RunOnUi(() => client?.OnPageFinished(this, url));
         }
 
-        public void StopLoading() { }
+        public void EvaluateJavascript(string script, IValueCallback resultCallback)
+        {
+            string value = script.Contains("document.documentElement.outerHTML") && html != null
+                ? System.Text.Json.JsonSerializer.Serialize(html) : "null";
+            Android.StandIn.Device.RunOnUi(() => resultCallback?.OnReceiveValue(new Java.Lang.String(value)));
+        }
+
+        public void StopLoading() => Url = null;
         public void Reload() => LoadUrl(Url);
     }
 

@@ -19,6 +19,38 @@ namespace Packages_Tracker.Tests
             Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on");
         }
 
+        private static readonly Lazy<Thread> uiThread = new Lazy<Thread>(() =>
+        {
+            var thread = new Thread(() => Android.StandIn.Device.MainLoop.Run(CancellationToken.None)) { IsBackground = true };
+            thread.Start();
+            return thread;
+        });
+
+        /// <summary>Runs action on the device's UI thread, as the app's own code runs, and gives its result.</summary>
+        public static Task<T> OnUi<T>(Func<Task<T>> action)
+        {
+            _ = uiThread.Value;
+            var result = new TaskCompletionSource<T>();
+            Android.StandIn.Device.MainLoop.Post(async _ =>
+            {
+                try { result.SetResult(await action()); }
+                catch (Exception e) { result.SetException(e); }
+            }, null);
+            return result.Task;
+        }
+
+        /// <summary>Waits (up to 5 s) until condition, read on the UI thread, holds.</summary>
+        public static async Task<bool> WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                if (await OnUi(() => Task.FromResult(condition())))
+                    return true;
+                await Task.Delay(50);
+            }
+            return false;
+        }
+
         /// <summary>Serves body to every request through the proxy; returns the requested URLs.</summary>
         public static List<string> ServeAsProxy(string body)
         {

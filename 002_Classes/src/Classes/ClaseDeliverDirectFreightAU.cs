@@ -81,7 +81,7 @@ namespace Classes
 
                         // A cancelled or failed dialog leaves the current events and error state
                         // as they are.
-                        if (args.Result != DialogPackagesWeb.EnumResult.Ok) return;
+                        if (args.Result != DialogPackagesWebResult.Done) return;
 
                         responseString = DecodeFromUnicode(args.StringResponse);
 

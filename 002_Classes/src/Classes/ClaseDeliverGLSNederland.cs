@@ -73,7 +73,7 @@ namespace Classes
                     App.DialogPackageWebSemaphore.Release(false);
 
                     // A dialog closed without Ok ends the update with the stored states kept.
-                    if (args.Result != Packages_Tracker.DialogResult.Ok)
+                    if (args.Result != Packages_Tracker.DialogPackagesWebResult.Done)
                         return;
 
                     responseString = dialog.stringResponse;

@@ -84,7 +84,7 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
                     // Released first so a parse failure below can never keep the semaphore held
                     // and block later dialogs.
                     App.DialogPackageWebSemaphore.Release();
-                    if (args.Result == DialogResult.OK)
+                    if (args.Result == DialogPackagesWebResult.Done)
                     {
                         // The dialog returns the page in escaped form, so it is decoded before the
                         // markup is searched.

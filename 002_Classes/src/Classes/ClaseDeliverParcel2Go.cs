@@ -62,7 +62,7 @@ namespace Classes
                         // Released first, before any parsing, so a throw below cannot keep the
                         // semaphore held.
                         App.DialogPackageWebSemaphore.Release();
-                        if ((int)args.Result == (int)DialogResult.Result.OK)
+                        if (args.Result == DialogPackagesWebResult.Done)
                         {
                             responseString = DecodeFromUnicode(args.StringResponse);
                         }

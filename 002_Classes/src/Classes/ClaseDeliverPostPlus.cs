@@ -72,7 +72,7 @@ namespace Classes
                     {
                         App.DialogPackageWebSemaphore.Release();
 
-                        if (args.Result == DialogPackagesWeb.Result.Update)
+                        if (args.Result == DialogPackagesWebResult.Done)
                         {
                             responseString = DecodeFromUnicode(args.StringResponse);
 

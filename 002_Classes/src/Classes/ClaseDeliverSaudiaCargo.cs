@@ -75,7 +75,7 @@ namespace Classes
                         // Released before the result check so a cancelled dialog still frees the
                         // semaphore for the next carrier.
                         App.DialogPackageWebSemaphore.Release(false);
-                        if(args.Result != DialogPackagesWeb.DialogPackagesWebResult.Ok)
+                        if(args.Result != DialogPackagesWebResult.Done)
                         {
                             return;
                         }

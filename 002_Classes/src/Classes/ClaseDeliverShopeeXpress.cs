@@ -85,7 +85,7 @@ namespace Classes
                 // Release comes first in the handler so a parse failure below cannot leave the
                 // semaphore held.
                 dialogPackagesWeb.Dismissed += async (sender, args) => { App.DialogPackageWebSemaphore.Release(false);
-                    if (args.Result == DialogResultDialogPackagesWeb.OK)
+                    if (args.Result == DialogPackagesWebResult.Done)
                     {
                         responseString = DecodeFromUnicode(args.StringResponse);
                         try

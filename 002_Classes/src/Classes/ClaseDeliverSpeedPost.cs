@@ -104,7 +104,7 @@ namespace Classes
                     dialog.Dismissed += async (object sender, DialogPackagesWebEventArgs args) =>
                     {
                         App.DialogPackageWebSemaphore.Release();
-                        if (args.Result == DialogResult.Ok)
+                        if (args.Result == DialogPackagesWebResult.Done)
                         {
                             // The dialog hands back an escaped HTML string, and it is decoded
                             // before parsing.

@@ -108,7 +108,7 @@ namespace Classes
                             {
                                 // Cancelling or leaving the text empty sends no query, and the
                                 // stored events stay as they were.
-                                if (args.Result == DialogCaptchaEventArgs.DialogCaptchaResult.Ok && !String.IsNullOrEmpty(args.txtCaptchaText))
+                                if (args.Result == DialogCaptchaResult.Ok && !String.IsNullOrEmpty(args.txtCaptchaText))
                                 {
                                     client.DefaultRequestHeaders.Add("Origin", "https://postserv.post.gov.tw");
                                     var content = new StringContent("{\"header\":{\"InputVOClass\":\"com.systex.jbranch.app.server.post.vo.EB500201InputVO\",\"TxnCode\":\"EB500201\",\"BizCode\":\"query\",\"StampTime\":true,\"SupvPwd\":\"\",\"TXN_DATA\":{ },\"SupvID\":\"\",\"CustID\":\"\",\"REQUEST_ID\":\"\",\"ClientTransaction\":true,\"DevMode\":false,\"SectionID\":\"esoaf\"},\"body\":{\"MAILNO\":\"" + numSeguimiento + "\",\"uuid\":\"" + uuid + "\",\"captcha\":\"" + args.txtCaptchaText + "\",\"pageCount\":10}}", Encoding.UTF8, "application/json");

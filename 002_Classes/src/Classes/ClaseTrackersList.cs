@@ -12,7 +12,7 @@ namespace Classes
     {
         private static readonly Lazy<Dictionary<string, Type>> trackers = new Lazy<Dictionary<string, Type>>(() =>
             typeof(ClaseDeliverParser).Assembly.GetTypes()
-                .Where(t => t.IsSubclassOf(typeof(ClaseDeliverParser)) && !t.IsAbstract && t.Name != "ClaseDeliverAuto"
+                .Where(t => t.IsSubclassOf(typeof(ClaseDeliverParser)) && !t.IsAbstract && t != typeof(ClaseDeliverAuto)
                     && t.GetConstructor(Type.EmptyTypes) != null)
                 .OrderBy(t => t.Name, StringComparer.Ordinal)
                 .ToDictionary(t => t.Name));

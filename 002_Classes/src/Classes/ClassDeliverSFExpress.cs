@@ -68,7 +68,7 @@ namespace Classes
                     dialog.Dismissed += delegate (object sender, DialogPackagesWebEventArgs args)
                     {
                         App.DialogPackageWebSemaphore.Release(false);
-                        if (args.Result == DialogPackagesWebResult.Ok)
+                        if (args.Result == DialogPackagesWebResult.Done)
                         {
                             // The captured text holds Unicode escapes and is decoded before
                             // parsing. On a result other than Ok, the string stays empty and

@@ -65,7 +65,7 @@ namespace Classes
                     dialog.Dismissed += delegate (object sender, DialogPackagesWebEventArgs args)
                     {
                         App.DialogPackageWebSemaphore.Release(false);
-                        if (args.Result == DialogPackagesWebResult.Ok)
+                        if (args.Result == DialogPackagesWebResult.Done)
                         {
                             responseString = DecodeFromUnicode(args.StringResponse);
                         }

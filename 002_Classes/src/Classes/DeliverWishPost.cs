@@ -117,7 +117,7 @@ namespace Classes
                             // A cancelled dialog or an empty entry leaves the states unchanged.
                             if (args != null)
                             {
-                                if (args.Result == DialogCaptcha.RESULT_OK)
+                                if (args.Result == DialogCaptchaResult.Ok)
                                 {
                                     var text = args.txtCaptchaText;
                                     if (!string.IsNullOrEmpty(text))

@@ -24,6 +24,12 @@ namespace Packages_Tracker
 
         public static bool isCreatingDB = false;
 
+        /// <summary>The activity on screen, which the carriers' web and captcha dialogs are shown over.</summary>
+        public static Android.App.Activity currentActivity;
+
+        /// <summary>The app's fonts.</summary>
+        public static Android.Graphics.Typeface mFont, mFontBold;
+
         /// <summary>Only one web dialog of a carrier is on screen at a time.</summary>
         public static AsyncSemaphore DialogPackageWebSemaphore = new AsyncSemaphore(1, 1);
 

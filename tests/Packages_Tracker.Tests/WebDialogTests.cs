@@ -1,0 +1,32 @@
+using Android.StandIn;
+using AndroidX.Fragment.App;
+using Classes;
+using Xunit;
+
+namespace Packages_Tracker.Tests
+{
+    [Collection("device")]
+    public class WebDialogTests
+    {
+        [Fact]
+        public async Task CarrierWaitingOnTheWebDialog_GetsThePagesResultBack()
+        {
+            TestDevice.ServeAsProxy("<div class=\"order_big_info\"><table><tr><th>Time</th><th>Place</th><th>State</th></tr>" +
+                "<tr><td>05.03.2024 um 14:20 Uhr</td><td>shanghai</td><td>arrived at hub</td></tr></table></div>");
+            var parser = new ClaseDeliverWeLogistics("Desk", "WE123");
+
+            await TestDevice.OnUi(async () =>
+            {
+                App.currentActivity = Device.Launch(typeof(FragmentActivity));
+                await parser.Update(true);
+                return Device.OpenDialog;
+            });
+
+            Assert.True(await TestDevice.WaitFor(() => parser.estados.Count > 0));
+            ClaseEstado state = Assert.Single(parser.estados);
+            Assert.Equal(("arrived at hub", new DateTime(2024, 3, 5, 14, 20, 0)), (state.estado, state.fecha));
+            Assert.Equal("WE123", Device.ClipboardText);
+            Assert.Null(Device.OpenDialog);
+        }
+    }
+}
