@@ -13,7 +13,7 @@ namespace Classes
     /// Its state is the newest current state of its carriers.
     /// </summary>
     [DataContract]
-    public class ClaseDeliverTracker : INotifyPropertyChanged
+    public partial class ClaseDeliverTracker : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -8,7 +8,7 @@ namespace Classes
     /// One event of a package's history: its text, date, place and the carrier it came from.
     /// </summary>
     [DataContract]
-    public class ClaseEstado
+    public partial class ClaseEstado
     {
         [DataMember] public string estado { get; set; }
         [DataMember] public DateTime fecha { get; set; }

@@ -8,7 +8,7 @@ namespace Classes
     /// Reading and writing the app's data: the shop accounts of the store and the signatures
     /// carriers ask for.
     /// </summary>
-    public static class IO
+    public static partial class IO
     {
         /// <summary>The stored account of the shop for user, null when there is none.</summary>
         public static DeliversServicesDB LoadService(ServicesLogin servicesLogin, string user) => ClaseDB.GetService(servicesLogin, user);

@@ -8,7 +8,7 @@ namespace Packages_Tracker
     /// The app's shared state: its settings, the store's file, the culture and the user agent the
     /// carriers send.
     /// </summary>
-    public static class App
+    public static partial class App
     {
         public static Settings settings = new Settings(Android.App.Application.Context);
 

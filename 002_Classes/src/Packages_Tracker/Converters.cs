@@ -5,7 +5,7 @@ namespace Packages_Tracker
     /// <summary>
     /// Conversions between Unix timestamps (seconds) and dates.
     /// </summary>
-    public static class Converters
+    public static partial class Converters
     {
         /// <summary>The date of a Unix timestamp in seconds, in UTC, or in local time when local is set.</summary>
         public static DateTime GetDateTimeFromTimeStamp(long timeStamp, bool local = false)
