@@ -95,13 +95,17 @@ namespace Android.App
 
         public void RunOnUiThread(Action action) => Android.StandIn.Device.RunOnUi(action);
 
-        public void StartActivityForResult(Intent intent, int requestCode) => Start(this, intent, requestCode);
+        public void StartActivityForResult(Intent intent, int requestCode) =>
+            StartActivityForResult(intent, requestCode, (code, result, data) => DeliverResult(code, result, data));
         public void StartActivityForResult(Type activityType, int requestCode) => Start(this, new Intent(this, activityType), requestCode);
         public void StartActivity(Type type) => Start(this, new Intent(this, type), -1);
         internal void StartActivityForResult(Intent intent, int requestCode, Action<int, Result, Intent> fragmentResult)
         {
             var started = Start(this, intent, requestCode);
             if (started != null) started.fragmentResult = fragmentResult;
+            // An activity of another app (Google sign-in, ...) that is not here answers "canceled",
+            // as when the user backs out of it.
+            else if (requestCode >= 0) Android.StandIn.Device.MainLoop.Post(_ => fragmentResult(requestCode, Result.Canceled, null), null);
         }
         private Action<int, Result, Intent> fragmentResult;
 
@@ -126,7 +130,11 @@ namespace Android.App
                 else caller.DeliverResult(requestCode, resultCode, resultData);
             }
             if (top != null && top == caller) { top.OnResume(); top.Resumed(); }
+            Finished?.Invoke(resultCode);
         }
+
+        /// <summary>Told the result when the activity finishes (the home screen's widget configuration).</summary>
+        internal Action<Result> Finished;
 
         public void Recreate() { }
     }
@@ -322,6 +330,16 @@ namespace Android.App
         {
             if (broadcast) context.SendBroadcast(Intent);
             else context.StartActivity(Intent);
+        }
+
+        /// <summary>Fires with the extras of intent added to its own (Intent.fillIn), as a widget's collection row does.</summary>
+        public void Send(Context context, int code, Intent intent)
+        {
+            var filled = new Intent { Type = Intent.Type, Action = Intent.Action, Data = Intent.Data };
+            if (Intent.Extras != null) filled.PutExtras(Intent.Extras);
+            if (intent?.Extras != null) filled.PutExtras(intent.Extras);
+            if (broadcast) this.context.SendBroadcast(filled);
+            else this.context.StartActivity(filled);
         }
     }
 

@@ -125,6 +125,7 @@ namespace Android.Content
         public int GetIntExtra(string name, int defaultValue) => Extras == null ? defaultValue : Extras.GetInt(name, defaultValue);
         public bool GetBooleanExtra(string name, bool defaultValue) => Extras == null ? defaultValue : Extras.GetBoolean(name, defaultValue);
         public int[] GetIntArrayExtra(string name) => Extras?.GetIntArray(name);
+        public string[] GetStringArrayExtra(string name) => Extras?.GetStringArray(name);
         public bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
 
         public static Intent CreateChooser(Intent target, string title) => target;
@@ -256,6 +257,8 @@ namespace Android.Content.PM
     public class PackageManager : Java.Lang.Object
     {
         public PackageInfo GetPackageInfo(string packageName, int flags) => new PackageInfo();
+        /// <summary>The device has no optional features.</summary>
+        public bool HasSystemFeature(string name) => false;
     }
 }
 
@@ -278,6 +281,7 @@ namespace Android.OS
         public int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public bool GetBoolean(string key, bool defaultValue = false) => Values.TryGetValue(key, out object v) && v is bool b ? b : defaultValue;
         public int[] GetIntArray(string key) => Values.TryGetValue(key, out object v) ? v as int[] : null;
+        public string[] GetStringArray(string key) => Values.TryGetValue(key, out object v) ? v as string[] : null;
         public IEnumerable<string> KeySet() => Values.Keys;
     }
 

@@ -193,6 +193,8 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public UiMode UiMode = UiMode.NightNo | UiMode.TypeNormal;
+        /// <summary>The device is a phone.</summary>
+        public int SmallestScreenWidthDp = 411;
     }
 
     [Flags]

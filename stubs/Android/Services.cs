@@ -45,8 +45,8 @@ namespace Android.Appwidget
         public void UpdateAppWidget(int appWidgetId, Android.Widget.RemoteViews views) => Android.StandIn.Device.Widgets[appWidgetId] = views;
         public void UpdateAppWidget(int[] appWidgetIds, Android.Widget.RemoteViews views) { foreach (int id in appWidgetIds) UpdateAppWidget(id, views); }
         public void UpdateAppWidget(ComponentName provider, Android.Widget.RemoteViews views) => UpdateAppWidget(GetAppWidgetIds(provider), views);
-        public void NotifyAppWidgetViewDataChanged(int[] appWidgetIds, int viewId) { }
-        public void NotifyAppWidgetViewDataChanged(int appWidgetId, int viewId) { }
+        public void NotifyAppWidgetViewDataChanged(int[] appWidgetIds, int viewId) => Android.StandIn.HomeScreen.DataChanged(appWidgetIds);
+        public void NotifyAppWidgetViewDataChanged(int appWidgetId, int viewId) => Android.StandIn.HomeScreen.DataChanged(new[] { appWidgetId });
     }
 
     public class AppWidgetProvider : BroadcastReceiver
@@ -145,6 +145,8 @@ namespace Android.Webkit
         public void RemoveAllCookies(IValueCallback callback) { }
         public void Flush() { }
         public void SetAcceptCookie(bool accept) { }
+        /// <summary>The stand-in's web view keeps no cookies, so a page has none.</summary>
+        public string GetCookie(string url) => null;
     }
 
     public interface IValueCallback
@@ -407,6 +409,8 @@ namespace Android.Gms.Maps.Model
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
         public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
+        public MarkerOptions Anchor(float u, float v) => this;
+        public MarkerOptions InvokeZIndex(float zIndex) => this;
     }
 
     public class Marker : Java.Lang.Object
@@ -425,7 +429,11 @@ namespace Android.Gms.Maps.Model
         public PolylineOptions InvokeWidth(float width) => this;
     }
 
-    public class Polyline : Java.Lang.Object { }
+    public class Polyline : Java.Lang.Object
+    {
+        internal Polyline(PolylineOptions options) { Points = options.Points.ToList(); }
+        public IList<LatLng> Points { get; }
+    }
 }
 
 namespace Android.Gms.Maps
@@ -437,11 +445,16 @@ namespace Android.Gms.Maps
         void OnMapReady(GoogleMap googleMap);
     }
 
-    public class CameraUpdate : Java.Lang.Object { }
+    public class CameraUpdate : Java.Lang.Object
+    {
+        internal CameraUpdate(LatLng target, float zoom) { Target = target; Zoom = zoom; }
+        public LatLng Target { get; }
+        public float Zoom { get; }
+    }
 
     public static class CameraUpdateFactory
     {
-        public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new CameraUpdate();
+        public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new CameraUpdate(latLng, zoom);
     }
 
     public class UiSettings : Java.Lang.Object
@@ -450,7 +463,7 @@ namespace Android.Gms.Maps
         public bool ZoomControlsEnabled { get; set; }
     }
 
-    /// <summary>Draws nothing; it keeps the markers the app adds.</summary>
+    /// <summary>Draws nothing; it keeps the markers and lines the app adds and the camera's last move (the device prints them).</summary>
     public class GoogleMap : Java.Lang.Object
     {
         public class MarkerClickEventArgs : EventArgs
@@ -461,19 +474,24 @@ namespace Android.Gms.Maps
         }
 
         public List<Marker> Markers { get; } = new();
+        public List<Polyline> Polylines { get; } = new();
+        public CameraUpdate Camera { get; private set; }
         public UiSettings UiSettings { get; } = new UiSettings();
         public event EventHandler<MarkerClickEventArgs> MarkerClick;
 
         public Marker AddMarker(MarkerOptions options) { var m = new Marker(options); Markers.Add(m); return m; }
-        public Polyline AddPolyline(PolylineOptions options) => new Polyline();
-        public void AnimateCamera(CameraUpdate update) { }
-        public void MoveCamera(CameraUpdate update) { }
-        public void Clear() => Markers.Clear();
+        public Polyline AddPolyline(PolylineOptions options) { var p = new Polyline(options); Polylines.Add(p); return p; }
+        public void AnimateCamera(CameraUpdate update) => Camera = update;
+        public void MoveCamera(CameraUpdate update) => Camera = update;
+        public void Clear() { Markers.Clear(); Polylines.Clear(); }
     }
 
     public class MapView : global::Android.Widget.FrameLayout
     {
         private GoogleMap map;
+
+        /// <summary>The map once GetMapAsync delivered it (the device prints it).</summary>
+        public GoogleMap Map => map;
 
         public MapView(Context context) : base(context) { }
         public MapView(Context context, IAttributeSet attrs) : base(context, attrs) { }

@@ -64,7 +64,8 @@ namespace Android.Views
         public bool Selected { get; set; }
         public float Alpha { get; set; } = 1f;
         public Java.Lang.Object Tag { get; set; }
-        public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams(-1, -2);
+        // A view inflated in a layout gets its layout's params, which all carry margins.
+        public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.MarginLayoutParams(-1, -2);
         public IViewParent Parent { get; internal set; }
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public int Left => 0;
@@ -228,6 +229,8 @@ namespace Android.Views
             string visibility = attrs.GetAttributeValue(ResourceTable.AndroidNs.NamespaceName, "visibility");
             if (visibility == "gone") view.Visibility = ViewStates.Gone;
             else if (visibility == "invisible") view.Visibility = ViewStates.Invisible;
+            string background = attrs.GetAttributeValue(ResourceTable.AndroidNs.NamespaceName, "background");
+            if (background != null && background.StartsWith("@drawable/")) view.Background = context.GetDrawable(ResourceTable.Reference(background));
             string text = attrs.GetAttributeValue(ResourceTable.AndroidNs.NamespaceName, "text");
             if (text != null && view is Android.Widget.TextView tv) tv.Text = ResourceTable.Text(text);
             foreach (XElement child in e.Elements())

@@ -3,7 +3,8 @@
 // their ids and texts, the open dialog, toasts, notifications, widgets) and delivers typed input, one
 // command a line:
 //   click ID | type ID TEXT | item LIST-ID POS | swipe LIST-ID POS left|right | menu ID
-//   button positive|negative|neutral | back | clipboard TEXT | screen | quit
+//   button positive|negative|neutral | back | clipboard TEXT | refresh ID | screen | quit
+//   widget list|package (places a widget of the provider whose name holds the word) | tapwidget ID ROW|VIEW-ID
 // IDs are resource names (btnAdd). It adds nothing the app does not do.
 using System;
 using System.Collections.Concurrent;
@@ -121,13 +122,34 @@ namespace DeviceHost
                 case "back":
                     Device.Back();
                     break;
+                case "refresh":
+                    if (Find(arg(1)) is AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout swipe) swipe.PerformRefresh();
+                    else throw new ArgumentException(parts[1] + " takes no pull to refresh");
+                    break;
+                case "widget":
+                    {
+                        string word = arg(1);
+                        Type provider = Assembly.Load("Packages_Tracker").GetTypes().FirstOrDefault(t => typeof(Android.Appwidget.AppWidgetProvider).IsAssignableFrom(t)
+                            && t.Name.Contains(word, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no widget provider named like " + word);
+                        Console.WriteLine("(widget " + HomeScreen.PlaceWidget(provider) + " placed)");
+                        break;
+                    }
+                case "tapwidget":
+                    {
+                        int id = int.Parse(arg(1));
+                        string target = arg(2);
+                        bool tapped = int.TryParse(target, out int row) ? HomeScreen.TapRow(id, row)
+                            : HomeScreen.Tap(id, ResourceTable.GetId("id", target) is int v && v != 0 ? v : throw new ArgumentException("no id named " + target));
+                        if (!tapped) Console.WriteLine("(nothing answers the tap)");
+                        break;
+                    }
                 case "clipboard":
                     Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(line.Length > 10 ? line.Substring(10) : "");
                     break;
                 case "screen":
                     break;
                 default:
-                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, screen, quit");
+                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, refresh ID, widget list|package, tapwidget ID ROW|VIEW-ID, screen, quit");
             }
         }
 
@@ -139,15 +161,20 @@ namespace DeviceHost
             "swipe" => "swipe LIST-ID POS left|right",
             "menu" => "menu ID",
             "button" => "button positive|negative|neutral",
+            "refresh" => "refresh ID",
+            "widget" => "widget list|package",
+            "tapwidget" => "tapwidget ID ROW|VIEW-ID",
             _ => command,
         };
 
-        /// <summary>The view with that id, in the open dialog first, then on the activity's screen.</summary>
+        /// <summary>The view with that id, in the open dialog first, then on the activity's screen; a hidden view (or one inside a hidden view) is not on the screen.</summary>
         private static View Find(string name)
         {
             int id = ResourceTable.GetId("id", name);
             if (id == 0) throw new ArgumentException("no id named " + name);
             View found = Device.OpenDialog?.ContentView?.FindViewById(id) ?? Device.CurrentActivity?.ContentView?.FindViewById(id);
+            for (View v = found; v != null; v = v.Parent as View)
+                if (v.Visibility != ViewStates.Visible) found = null;
             return found ?? throw new ArgumentException(name + " is not on the screen");
         }
 
@@ -202,13 +229,24 @@ namespace DeviceHost
             foreach (var w in Device.Widgets)
             {
                 sb.AppendLine("== widget " + w.Key + " (" + Name(w.Value.LayoutId) + ")");
-                foreach (var v in w.Value.Values)
+                Texts(sb, w.Value, "  ");
+                var rows = HomeScreen.Rows(w.Key);
+                for (int i = 0; i < rows.Count; i++)
                 {
-                    if (v.Value.TryGetValue("visibility", out object vis) && (ViewStates)vis == ViewStates.Gone) continue;
-                    if (v.Value.TryGetValue("text", out object t)) sb.AppendLine("  " + Name(v.Key) + ": " + t);
+                    sb.AppendLine("  #" + i);
+                    if (rows[i] != null) Texts(sb, rows[i], "    ");
                 }
             }
             return sb.ToString();
+        }
+
+        private static void Texts(StringBuilder sb, RemoteViews views, string indent)
+        {
+            foreach (var v in views.Values)
+            {
+                if (v.Value.TryGetValue("visibility", out object vis) && (ViewStates)vis == ViewStates.Gone) continue;
+                if (v.Value.TryGetValue("text", out object t)) sb.AppendLine(indent + Name(v.Key) + ": " + t);
+            }
         }
 
         private static string Name(int id) => ResourceTable.GetName(id).Name ?? (id > 0 ? "0x" + id.ToString("x") : null);
@@ -235,11 +273,23 @@ namespace DeviceHost
                 foreach (View child in g.Children) View(sb, child, childDepth);
         }
 
+        /// <summary>The map's markers, lines and camera as text.</summary>
+        private static string Map(Android.Gms.Maps.GoogleMap map)
+        {
+            string P(Android.Gms.Maps.Model.LatLng p) => "(" + p.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + p.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+            var sb = new StringBuilder();
+            foreach (var m in map.Markers) sb.Append(" marker \"" + m.Title + "\" " + P(m.Position) + ";");
+            foreach (var l in map.Polylines) sb.Append(" line " + string.Join(" - ", l.Points.Select(P)) + ";");
+            if (map.Camera != null) sb.Append(" camera " + P(map.Camera.Target) + " zoom " + map.Camera.Zoom.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            return sb.Length == 0 ? null : sb.ToString();
+        }
+
         private static string Describe(View v) => v switch
         {
             CompoundButton c => " " + (c.Checked ? "[x]" : "[ ]") + (string.IsNullOrEmpty(c.Text) ? "" : " \"" + c.Text + "\""),
             TextView t => string.IsNullOrEmpty(t.Text) ? null : " \"" + t.Text.Replace("\n", "\\n") + "\"",
             Android.Webkit.WebView w => w.Url == null ? null : " " + w.Url,
+            Android.Gms.Maps.MapView m => m.Map == null ? null : Map(m.Map),
             _ => null,
         };
     }

@@ -4,7 +4,7 @@ namespace Classes
     /// A carrier's settings (a row of deliversSettingsAdvDB): whether it is offered, how often it
     /// was used, and whether it came with this version.
     /// </summary>
-    public class ClaseDeliverDB
+    public partial class ClaseDeliverDB
     {
         public int Id { get; set; }
         public string NombreProv { get; set; }

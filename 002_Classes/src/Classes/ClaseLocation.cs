@@ -5,7 +5,7 @@ namespace Classes
     /// <summary>
     /// A place of a package's history with its coordinates (0, 0 when unknown).
     /// </summary>
-    public class ClaseLocation
+    public partial class ClaseLocation
     {
         public string lugar { get; set; }
         public DateTime fecha { get; set; }

@@ -8,7 +8,7 @@ namespace Classes
     /// The carrier registry: every carrier parser of the app, known by its class name
     /// (nombreProvFix). ClaseDeliverAuto is the detector, not a carrier, so it is left out.
     /// </summary>
-    public static class ClaseTrackersList
+    public static partial class ClaseTrackersList
     {
         private static readonly Lazy<Dictionary<string, Type>> trackers = new Lazy<Dictionary<string, Type>>(() =>
             typeof(ClaseDeliverParser).Assembly.GetTypes()

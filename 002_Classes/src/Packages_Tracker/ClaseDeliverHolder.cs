@@ -5,9 +5,9 @@ namespace Packages_Tracker
     /// </summary>
     public class ClaseDeliverHolder
     {
-        public Classes.ClaseDeliverParser deliver { get; set; }
+        public global::Classes.ClaseDeliverParser deliver { get; set; }
 
-        public ClaseDeliverHolder(Classes.ClaseDeliverParser deliver)
+        public ClaseDeliverHolder(global::Classes.ClaseDeliverParser deliver)
         {
             this.deliver = deliver;
         }

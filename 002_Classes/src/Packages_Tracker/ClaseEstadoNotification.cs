@@ -11,9 +11,9 @@ namespace Packages_Tracker
     {
         public String id;
         public String nombre;
-        public List<Classes.ClaseEstado> lstEstados;
+        public List<global::Classes.ClaseEstado> lstEstados;
 
-        public ClaseEstadoNotification(String id, String nombre, List<Classes.ClaseEstado> lstEstados) 
+        public ClaseEstadoNotification(String id, String nombre, List<global::Classes.ClaseEstado> lstEstados) 
         { 
             this.id = id;
             this.nombre = nombre;

@@ -63,7 +63,7 @@ namespace Packages_Tracker
                 if (App.deliverCollection == null)
                 {
                     App.deliverCollection = new FilteredClaseDeliverCollection();
-                    App.deliverCollection.Init(Classes.IO.LoadDataDelivers(), false, false);
+                    App.deliverCollection.Init(global::Classes.IO.LoadDataDelivers(), false, false);
                 }
             }
         }
@@ -91,7 +91,7 @@ namespace Packages_Tracker
                     if (App.deliverCollection == null)
                     {
                         App.deliverCollection = new FilteredClaseDeliverCollection();
-                        App.deliverCollection.Init(Classes.IO.LoadDataDelivers(), false, false);
+                        App.deliverCollection.Init(global::Classes.IO.LoadDataDelivers(), false, false);
                     }
 
                     // The result depends on GetItem when the id is no longer in the stored list.

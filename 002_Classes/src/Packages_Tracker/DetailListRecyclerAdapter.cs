@@ -55,6 +55,8 @@ namespace Packages_Tracker
         {
             var stateHolder = holder as ListStateView;
             EstadosCategory estadoCategoria = mListEstados[position];
+            // A bind of the first group starts the offsets again, so a rebound list keeps them.
+            if (position == 0) mActualEstadosCount = 0;
             // Subscribed again on every bind, so a recycled row runs the handler once for each
             // bind.
             stateHolder.mListStateView.Click += MListStateView_Click;
@@ -80,7 +82,6 @@ namespace Packages_Tracker
             mAdapter = new DetailListStateRecyclerAdapter
             (estadoCategoria.Items, stateHolder.mLstEstados, stateHolder.mLstEstados.Context, mActualEstadosCount);
             stateHolder.mLstEstados.SetAdapter(mAdapter);
-            // The offset keeps growing with every bind, including rebinds after scrolling.
             mActualEstadosCount += estadoCategoria.Items.Count;
         }
 

@@ -147,6 +147,7 @@ public class SettingsActivity : AppCompatActivity
         mBtnSettingsStore.Click += btnSettingsStore_Click;
 		mBtnSettingsTheme.Click += btnSettingsTheme_Click;
 		mBtnSettingsAbout.Click += btnSettingsAbout_Click;
+        mBtnSettingsBTLog.Click += mBtnSettingsBTLog_Click;
 
         mImgMicrosoftStore.Click += imgMicrosoftStore_Click;
 
@@ -214,6 +215,7 @@ public class SettingsActivity : AppCompatActivity
         mBtnSettingsStore.Click -= btnSettingsStore_Click;
         mBtnSettingsTheme.Click -= btnSettingsTheme_Click;
         mBtnSettingsAbout.Click -= btnSettingsAbout_Click;
+        mBtnSettingsBTLog.Click -= mBtnSettingsBTLog_Click;
 
         mImgMicrosoftStore.Click -= imgMicrosoftStore_Click;
     }

@@ -12,6 +12,9 @@ namespace Packages_Tracker;
 [Activity(Label = "", Theme = "@style/LightTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.FullUser)]
 public class SettingsActivityDetail : AppCompatActivity
 {
+	/// <summary>Request code of the widget configurations opening the store page.</summary>
+	public const int WIDGET_STORE_CONFIG = 100;
+
 	AndroidX.AppCompat.Widget.Toolbar mToolbar;
 	TextView mToolbarText;
 

@@ -132,7 +132,7 @@ namespace Packages_Tracker
                 else
                 {
                     var items = await billing.GetProductInfoAsync(ItemType.InAppPurchase, productIds);
-                    foreach (InAppBillingProduct p in items)
+                    foreach (Plugin.InAppBilling.InAppBillingProduct p in items)
                     {
                         if (p.ProductId == App.storeAds)
                         {

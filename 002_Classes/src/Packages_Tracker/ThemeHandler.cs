@@ -6,6 +6,9 @@ namespace Packages_Tracker
 {
     public static class ThemeHandler
     {
+        /// <summary>The values of App.settings.theme.</summary>
+        public enum Themes { Light = 0, Dark = 1, Blue = 2 }
+
         /// <summary>
         /// Verifica se o tema do sistema é compatível com o aplicativo
         /// </summary>

@@ -183,7 +183,7 @@ namespace Packages_Tracker
         {
             // This copies the loaded data so the sort and filter never touch the source
             // collection.
-            List<ClaseDeliverTracker> list = new List<ClaseDeliverTracker>(Classes.IO.LoadDataDelivers());
+            List<ClaseDeliverTracker> list = new List<ClaseDeliverTracker>(global::Classes.IO.LoadDataDelivers());
 
             IEnumerable<ClaseDeliverTracker> query = null, queryBackup = null;
 

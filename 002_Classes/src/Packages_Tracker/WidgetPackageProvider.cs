@@ -25,7 +25,7 @@ namespace Packages_Tracker
     {
         // Static so every receiver instance shares it; it is only used as a flag that a refresh
         // has already been started in this process.
-        public static Timer widgetTimer;
+        public static System.Timers.Timer widgetTimer;
         private ClaseDeliverTracker deliver;
 
         // Renders every requested widget first, then makes sure the repeating wake-up alarm
@@ -45,7 +45,7 @@ namespace Packages_Tracker
             // settings for widgets that no longer exist.
             if (widgetTimer == null)
             {
-                widgetTimer = new Timer();
+                widgetTimer = new System.Timers.Timer();
                 UpdateAppWidget(context);
             }
 
