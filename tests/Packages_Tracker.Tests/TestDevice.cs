@@ -51,6 +51,35 @@ namespace Packages_Tracker.Tests
             return false;
         }
 
+        /// <summary>Starts the app afresh as Android does and gives the screen as the device prints it.</summary>
+        public static async Task<string> StartApp()
+        {
+            await OnUi(() =>
+            {
+                Android.StandIn.Device.Activities.Clear();
+                Android.StandIn.Device.Dialogs.Clear();
+                Android.StandIn.Device.Toasts.Clear();
+                Android.StandIn.Device.Launch(typeof(MainActivity));
+                return Task.FromResult(0);
+            });
+            return await Screen();
+        }
+
+        /// <summary>Types device commands one by one and gives the screen after the last.</summary>
+        public static async Task<string> Type(params string[] commands)
+        {
+            foreach (string command in commands)
+                await OnUi(() => { DeviceHost.Commands.Execute(command); return Task.FromResult(0); });
+            return await Screen();
+        }
+
+        /// <summary>The screen once the UI thread has had a moment to finish its work.</summary>
+        public static async Task<string> Screen()
+        {
+            await Task.Delay(150);
+            return await OnUi(() => Task.FromResult(DeviceHost.Screen.Print()));
+        }
+
         /// <summary>Serves body to every request through the proxy; returns the requested URLs.</summary>
         public static List<string> ServeAsProxy(string body)
         {
