@@ -59,6 +59,7 @@ namespace Packages_Tracker.Tests
                 Android.StandIn.Device.Activities.Clear();
                 Android.StandIn.Device.Dialogs.Clear();
                 Android.StandIn.Device.Toasts.Clear();
+                App.deliverCollection = null;
                 Android.StandIn.Device.Launch(typeof(MainActivity));
                 return Task.FromResult(0);
             });
