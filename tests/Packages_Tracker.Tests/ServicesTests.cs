@@ -9,21 +9,37 @@ namespace Packages_Tracker.Tests
     [Collection("device")]
     public class ServicesTests
     {
-        [Fact]
-        public void EbayAnswer_GivesEachOrderLinesTrackingNumber()
-        {
-            string xml = "<GetMyeBayBuyingResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><WonList><OrderTransactionArray>" +
+        private const string EbayAnswer = "<GetMyeBayBuyingResponse xmlns=\"urn:ebay:apis:eBLBaseComponents\"><WonList><OrderTransactionArray>" +
                 "<OrderTransaction><Transaction><CreatedDate>2024-03-04T10:00:00.000Z</CreatedDate><OrderLineItemID>111-1</OrderLineItemID><Item><Title>Lamp</Title></Item></Transaction></OrderTransaction>" +
                 "<OrderTransaction><Order><TransactionArray>" +
                 "<Transaction><OrderLineItemID>222-1</OrderLineItemID><Item><Title>Desk</Title></Item></Transaction>" +
                 "<Transaction><OrderLineItemID>222-2</OrderLineItemID><Item /></Transaction>" +
                 "</TransactionArray></Order></OrderTransaction></OrderTransactionArray></WonList></GetMyeBayBuyingResponse>";
 
-            var orders = ClaseEbayLogin.ReadOrders(xml, new DeliversServicesDB { Service = ServicesLogin.eBay, User = "buyer", Culture = "en-US" });
+        [Fact]
+        public async Task EbayImport_AddsEachOrdersTrackingNumberOnce()
+        {
+            ClaseDB.InitializeDB();
+            ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
+            await TestDevice.StartApp();
+            List<string> requested = TestDevice.ServeAsProxy(EbayAnswer);
+            var service = new DeliversServicesDB { Service = ServicesLogin.eBay, Culture = "en-US", User = "buyer", UserName = "buyer",
+                LastAccess = "2024-03-01T00:00:00", LastToken = DateTime.UtcNow.ToString("s"), AccessToken = IO.Encrypt("token", "buyer") };
+            ClaseDB.Add(service);
+            MethodInfo import = typeof(MainActivityFragment).GetMethod("HandleEbayRequest", BindingFlags.Instance | BindingFlags.NonPublic);
+            object fragment = RuntimeHelpers.GetUninitializedObject(typeof(MainActivityFragment));
+            Func<int> imported = () => App.deliverCollection.GetTrackersFromCourier("ClaseDeliverEbay").Count;
 
-            Assert.Equal(new[] { ("Lamp", "111-1"), ("Desk", "222-1"), ("222-2", "222-2") }, orders.Select(o => (o.nombre, o.numSeguimiento)));
-            Assert.All(orders, o => Assert.Equal(("ClaseDeliverEbay", "buyer", o.numSeguimiento), (o.nombreProvFix, o.userService, o.orderNumberService)));
-            Assert.Equal(new DateTime(2024, 3, 4, 10, 0, 0), orders[0].orderDate);
+            await TestDevice.OnUi(() => { import.Invoke(fragment, new object[] { service, new DateTime(2024, 3, 1) }); return Task.FromResult(0); });
+            Assert.True(await TestDevice.WaitFor(() => imported() == 3));
+            await TestDevice.OnUi(() => { import.Invoke(fragment, new object[] { service, new DateTime(2024, 3, 1) }); return Task.FromResult(0); });
+            Assert.True(await TestDevice.WaitFor(() => requested.Count == 2));
+            await Task.Delay(300);
+
+            Assert.Equal(3, await TestDevice.OnUi(() => Task.FromResult(imported())));
+            Assert.Equal("https://api.ebay.com/ws/api.dll", requested[0]);
+            Assert.Equal(new[] { ("Lamp", "111-1"), ("Desk", "222-1"), ("222-2", "222-2") },
+                ClaseDB.GetAllDelivers().Select(d => (d.nombre, d.DeliverTracker[0].numSeguimiento)).OrderBy(p => p.Item2));
         }
 
         [Fact]

@@ -1,6 +1,9 @@
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
 namespace Packages_Tracker.Tests
@@ -16,6 +19,8 @@ namespace Packages_Tracker.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "pt-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("ANDROID_DATA_DIR", dir);
+            // The tests' certificate authority is trusted in this run's own home, not the user's.
+            Environment.SetEnvironmentVariable("HOME", dir);
             Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on");
         }
 
@@ -60,6 +65,7 @@ namespace Packages_Tracker.Tests
                 Android.StandIn.Device.Dialogs.Clear();
                 Android.StandIn.Device.Toasts.Clear();
                 App.deliverCollection = null;
+                HttpClient.DefaultProxy = new WebProxy();
                 Android.StandIn.Device.Launch(typeof(MainActivity));
                 return Task.FromResult(0);
             });
@@ -81,7 +87,33 @@ namespace Packages_Tracker.Tests
             return await OnUi(() => Task.FromResult(DeviceHost.Screen.Print()));
         }
 
-        /// <summary>Serves body to every request through the proxy; returns the requested URLs.</summary>
+        private static readonly Lazy<X509Certificate2> authority = new Lazy<X509Certificate2>(() =>
+        {
+            var request = new CertificateRequest("CN=Packages Tracker tests", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+            X509Certificate2 ca = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+            using var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(X509CertificateLoader.LoadCertificate(ca.Export(X509ContentType.Cert)));
+            return ca;
+        });
+
+        /// <summary>A certificate for host signed by the tests' own authority, which this run trusts.</summary>
+        private static X509Certificate2 CertificateFor(string host)
+        {
+            var key = RSA.Create(2048);
+            var request = new CertificateRequest("CN=" + host, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var names = new SubjectAlternativeNameBuilder();
+            names.AddDnsName(host);
+            request.CertificateExtensions.Add(names.Build());
+            X509Certificate2 certificate = request.Create(authority.Value, DateTimeOffset.Now.AddHours(-1), DateTimeOffset.Now.AddHours(1), Guid.NewGuid().ToByteArray()).CopyWithPrivateKey(key);
+            return X509CertificateLoader.LoadPkcs12(certificate.Export(X509ContentType.Pfx), null);
+        }
+
+        /// <summary>
+        /// Serves body to every request through the proxy, http and https (CONNECT) alike, as a
+        /// carrier's or shop's server would; returns the requested URLs.
+        /// </summary>
         public static List<string> ServeAsProxy(string body)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -92,19 +124,41 @@ namespace Packages_Tracker.Tests
             {
                 while (true)
                 {
-                    using TcpClient client = await listener.AcceptTcpClientAsync();
-                    using NetworkStream stream = client.GetStream();
-                    var reader = new StreamReader(stream, Encoding.ASCII);
-                    string line = await reader.ReadLineAsync();
-                    lock (requested) requested.Add(line?.Split(' ')[1]);
-                    while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
-                    byte[] content = Encoding.UTF8.GetBytes(body);
-                    byte[] head = Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n");
-                    await stream.WriteAsync(head);
-                    await stream.WriteAsync(content);
+                    TcpClient client = await listener.AcceptTcpClientAsync();
+                    _ = Task.Run(async () =>
+                    {
+                        using (client)
+                        {
+                            Stream stream = client.GetStream();
+                            string url = (await ReadHead(stream)).Split(' ')[1];
+                            if (!url.StartsWith("http"))
+                            {
+                                string host = url.Split(':')[0];
+                                await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                                var tls = new SslStream(stream);
+                                await tls.AuthenticateAsServerAsync(CertificateFor(host));
+                                stream = tls;
+                                url = "https://" + host + (await ReadHead(stream)).Split(' ')[1];
+                            }
+                            lock (requested) requested.Add(url);
+                            byte[] content = Encoding.UTF8.GetBytes(body);
+                            await stream.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n"));
+                            await stream.WriteAsync(content);
+                        }
+                    });
                 }
             });
             return requested;
+        }
+
+        /// <summary>Reads a request's head (byte by byte, so nothing past it is taken) and gives its first line.</summary>
+        private static async Task<string> ReadHead(Stream stream)
+        {
+            var head = new StringBuilder();
+            var one = new byte[1];
+            while (!head.ToString().EndsWith("\r\n\r\n") && await stream.ReadAsync(one) == 1)
+                head.Append((char)one[0]);
+            return head.ToString().Split("\r\n")[0];
         }
     }
 }
