@@ -93,17 +93,18 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         /// <summary>The device taps the item at a position.</summary>
-        public void TapItem(int position)
+        /// <summary>The device taps the item at a position, or holds it (a long press, which clicks nothing).</summary>
+        public void TapItem(int position, bool hold = false)
         {
             if (position < 0 || position >= holders.Count) throw new ArgumentOutOfRangeException(nameof(position), "no item " + position);
             View item = holders[position].ItemView;
             foreach (var l in touchListeners.ToList())
                 foreach (var action in new[] { MotionEventActions.Down, MotionEventActions.Up })
                 {
-                    var e = new MotionEvent(action, 0, position + 0.5f);
+                    var e = new MotionEvent(action, 0, position + 0.5f, action == MotionEventActions.Up && hold ? 1000 : 0);
                     if (l.OnInterceptTouchEvent(this, e)) l.OnTouchEvent(this, e);
                 }
-            item.PerformClick();
+            if (!hold) item.PerformClick();
         }
 
         /// <summary>The device swipes the item at a position (ItemTouchHelper.Left or Right).</summary>

@@ -284,9 +284,11 @@ namespace Android.Views
     /// <summary>A touch of the device: a tap on a list's item is at x 0, y = the item's position.</summary>
     public class MotionEvent : Java.Lang.Object
     {
-        public MotionEvent(MotionEventActions action, float x, float y) { Action = action; this.x = x; this.y = y; }
+        public MotionEvent(MotionEventActions action, float x, float y, long eventTime = 0) { Action = action; this.x = x; this.y = y; EventTime = eventTime; }
         private readonly float x, y;
         public MotionEventActions Action { get; }
+        /// <summary>Milliseconds since the finger went down.</summary>
+        public long EventTime { get; }
         public float GetX() => x;
         public float GetY() => y;
     }
@@ -310,11 +312,14 @@ namespace Android.Views
         private readonly IOnGestureListener listener;
         public GestureDetector(Android.Content.Context context, IOnGestureListener listener) { this.listener = listener; }
 
-        public bool OnTouchEvent(MotionEvent e) => e.Action switch
+        /// <summary>A finger held down longer than the long-press timeout is a long press, not a tap.</summary>
+        public bool OnTouchEvent(MotionEvent e)
         {
-            MotionEventActions.Down => listener.OnDown(e),
-            MotionEventActions.Up => listener.OnSingleTapUp(e),
-            _ => false,
-        };
+            if (e.Action == MotionEventActions.Down) return listener.OnDown(e);
+            if (e.Action != MotionEventActions.Up) return false;
+            if (e.EventTime < 500) return listener.OnSingleTapUp(e);
+            listener.OnLongPress(e);
+            return true;
+        }
     }
 }

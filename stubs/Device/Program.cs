@@ -2,7 +2,7 @@
 // [Activity(MainLauncher = true)]), runs the UI thread's loop, prints the screen as text (views with
 // their ids and texts, the open dialog, toasts, notifications, widgets) and delivers typed input, one
 // command a line:
-//   click ID | type ID TEXT | item LIST-ID POS | swipe LIST-ID POS left|right | menu ID
+//   click ID | type ID TEXT | item LIST-ID POS | hold LIST-ID POS (long press) | swipe LIST-ID POS left|right | menu ID
 //   button positive|negative|neutral | back | clipboard TEXT | refresh ID | screen | quit
 //   widget list|package (places a widget of the provider whose name holds the word) | tapwidget ID ROW|VIEW-ID
 // IDs are resource names (btnAdd). It adds nothing the app does not do.
@@ -87,10 +87,11 @@ namespace DeviceHost
                     else throw new ArgumentException(parts[1] + " takes no text");
                     break;
                 case "item":
+                case "hold":
                     {
                         int pos = int.Parse(arg(2));
                         View list = Find(arg(1));
-                        if (list is RecyclerView rv) rv.TapItem(pos);
+                        if (list is RecyclerView rv) rv.TapItem(pos, parts[0] == "hold");
                         else if (list is AutoCompleteTextView choice) choice.PerformItemClick(pos);
                         else throw new ArgumentException(parts[1] + " is not a list");
                         break;
@@ -149,7 +150,7 @@ namespace DeviceHost
                 case "screen":
                     break;
                 default:
-                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, refresh ID, widget list|package, tapwidget ID ROW|VIEW-ID, screen, quit");
+                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, hold LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, refresh ID, widget list|package, tapwidget ID ROW|VIEW-ID, screen, quit");
             }
         }
 
@@ -158,6 +159,7 @@ namespace DeviceHost
             "click" => "click ID",
             "type" => "type ID TEXT",
             "item" => "item LIST-ID POS",
+            "hold" => "hold LIST-ID POS",
             "swipe" => "swipe LIST-ID POS left|right",
             "menu" => "menu ID",
             "button" => "button positive|negative|neutral",
