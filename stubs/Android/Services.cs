@@ -715,8 +715,9 @@ namespace Plugin.InAppBilling
         public Task<bool> ConnectAsync(bool enablePendingPurchases = true) => Task.FromResult(true);
         public Task DisconnectAsync() => Task.CompletedTask;
 
+        /// <summary>The store knows each product asked for, by its id; it has no price list here.</summary>
         public Task<IEnumerable<InAppBillingProduct>> GetProductInfoAsync(ItemType itemType, params string[] productIds) =>
-            Task.FromResult<IEnumerable<InAppBillingProduct>>(new List<InAppBillingProduct>());
+            Task.FromResult<IEnumerable<InAppBillingProduct>>(productIds.Select(id => new InAppBillingProduct { ProductId = id, Name = id, LocalizedPrice = "" }).ToList());
 
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType) =>
             Task.FromResult<IEnumerable<InAppBillingPurchase>>(Purchases.Values.ToList());
