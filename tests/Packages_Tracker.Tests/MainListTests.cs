@@ -21,6 +21,7 @@ namespace Packages_Tracker.Tests
         {
             ClaseDB.InitializeDB();
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
+            App.deliverCollection = null;
             Assert.Contains("No packages", await TestDevice.StartApp());
 
             StorePackage("Shoes", "AS1", ("En reparto", new DateTime(2024, 3, 4)));
@@ -30,6 +31,36 @@ namespace Packages_Tracker.Tests
             Assert.Contains("[mainListTxtProv] TextView \"Asigna\"", screen);
             Assert.Contains("\"En reparto\"", screen);
             Assert.DoesNotContain("No packages", screen);
+        }
+
+        [Fact]
+        public async Task PullToRefresh_WithNoNetwork_KeepsEachRowsStatesWithItsError_AndATapOpensThePackage()
+        {
+            ClaseDB.InitializeDB();
+            ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
+            App.deliverCollection = null;
+            StorePackage("Shoes", "AS1", ("En reparto", new DateTime(2024, 3, 4)));
+            StorePackage("Lamp", "AS2", ("Entregado", new DateTime(2024, 3, 5)));
+            string screen;
+            Environment.SetEnvironmentVariable("ANDROID_NETWORK", "off");
+            try
+            {
+                Assert.DoesNotContain("mainListImgError", await TestDevice.StartApp());
+                screen = await TestDevice.Type("refresh main_list_swipe");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on");
+            }
+
+            Assert.Contains("\"En reparto\"", screen);
+            Assert.Contains("\"Entregado\"", screen);
+            Assert.Equal(2, screen.Split("[mainListImgError]").Length - 1);
+            Assert.All(App.deliverCollection.ToList(), d => Assert.Equal(-2, d.error));
+
+            screen = await TestDevice.Type("item main_list_recyclerView 0");
+            Assert.StartsWith("== PackageDetailActivity", screen);
+            Assert.Contains("[toolbar_text] TextView \"Shoes\"", screen);
         }
     }
 }

@@ -1646,6 +1646,7 @@ namespace Packages_Tracker
                     {
                         deliver.timeManualDelivered = DateTime.MinValue;
                     }
+                    ClaseDB.UpdateDeliver(deliver);
                     break;
                 default:
                     break;
