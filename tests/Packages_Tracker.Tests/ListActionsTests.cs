@@ -28,7 +28,7 @@ namespace Packages_Tracker.Tests
             Regex.Matches(screen, "mainListTxtNombre\\] TextView \"(\\w+)\"").Select(m => m.Groups[1].Value).ToArray();
 
         [Fact]
-        public async Task SwipeSelectDeleteMarkSortAndTheme_ShowInTheListAndAreKept()
+        public async Task SwipeSelectDeleteMarkSortFilterAndTheme_ShowInTheListAndAreKept()
         {
             EmptyStore();
             var alpha = Store("Alpha", "ClaseDeliverGLS", "11111111111", new DateTime(2024, 1, 2));
@@ -51,12 +51,17 @@ namespace Packages_Tracker.Tests
                 Assert.Equal(new[] { "Bravo", "Alpha", "Charlie" }, Rows(screen));
                 Assert.Equal((0, 1), (App.settings.listElementSort, App.settings.listElementSortAscDesc));
 
+                screen = await TestDevice.Type("click main_list_filter", "item rvDialogListFilters 1", "button positive");
+                Assert.Equal(new[] { "Charlie" }, Rows(screen));
+                Assert.Equal(1, App.settings.listElementVisible);
+                screen = await TestDevice.Type("click main_list_filter", "item rvDialogListFilters 0", "button positive");
+                Assert.Equal(new[] { "Bravo", "Alpha", "Charlie" }, Rows(screen));
+
                 screen = await TestDevice.Type("swipe main_list_recyclerView 0 right", "button positive");
                 Assert.Equal(new[] { "Alpha", "Charlie" }, Rows(screen));
                 Assert.Null(ClaseDB.GetDeliver(bravo.id));
 
-                await TestDevice.OnUi(() => { ((MainActivity)Device.CurrentActivity).MultiSelect(0, true); return Task.FromResult(0); });
-                Assert.Contains("\"2 selected\"", await TestDevice.Type("item main_list_recyclerView 1"));
+                Assert.Contains("\"2 selected\"", await TestDevice.Type("hold main_list_recyclerView 0", "item main_list_recyclerView 1"));
                 Assert.Contains("No packages", await TestDevice.Type("menu menuMainDelete", "button positive"));
                 Assert.Empty(ClaseDB.GetAllDelivers());
 
@@ -70,7 +75,7 @@ namespace Packages_Tracker.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on");
-                (App.settings.listElementSort, App.settings.listElementSortAscDesc, App.settings.listElementSwipeLeft, App.settings.theme) = (0, 0, 1, 0);
+                (App.settings.listElementSort, App.settings.listElementSortAscDesc, App.settings.listElementSwipeLeft, App.settings.theme, App.settings.listElementVisible) = (0, 0, 1, 0, 0);
             }
         }
 

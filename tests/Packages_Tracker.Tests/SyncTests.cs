@@ -77,6 +77,7 @@ namespace Packages_Tracker.Tests
         {
             ClaseDB.InitializeDB();
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
+            HttpClient.DefaultProxy = new System.Net.WebProxy();
             CrossInAppBilling.SetPurchased(App.storePro);
             try
             {

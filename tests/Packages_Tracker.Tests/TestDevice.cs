@@ -65,7 +65,6 @@ namespace Packages_Tracker.Tests
                 Android.StandIn.Device.Dialogs.Clear();
                 Android.StandIn.Device.Toasts.Clear();
                 App.deliverCollection = null;
-                HttpClient.DefaultProxy = new WebProxy();
                 Android.StandIn.Device.Launch(typeof(MainActivity));
                 return Task.FromResult(0);
             });

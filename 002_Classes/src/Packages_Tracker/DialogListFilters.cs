@@ -12,18 +12,24 @@ using Classes;
 namespace Packages_Tracker
 {
     /// <summary>
-    /// The list widget's filter picker: the state filters (0 to App.maxElementsFilter - 1) and
-    /// then the carriers of the stored packages. OK hands the choice to SetWidgetFilter; a carrier
-    /// is filter App.maxElementsFilter or above.
+    /// The filter picker of the list widget and of the main list: the state filters (0 to
+    /// App.maxElementsFilter - 1) and then the carriers of the stored packages. OK hands the choice
+    /// to SetWidgetFilter or SetFilter; a carrier is filter App.maxElementsFilter or above.
     /// </summary>
     public class DialogListFilters : DialogFragment, ClickListener
     {
         WidgetListConfigActivity mWidgetListConfigActivity;
+        MainActivity mMainActivity;
         DialogListFiltersRecyclerAdapter mAdapter;
 
         public DialogListFilters(WidgetListConfigActivity activity)
         {
             mWidgetListConfigActivity = activity;
+        }
+
+        public DialogListFilters(MainActivity activity)
+        {
+            mMainActivity = activity;
         }
 
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
@@ -77,10 +83,11 @@ namespace Packages_Tracker
             if (selected >= 0)
             {
                 ClaseFilter filter = mAdapter.mItems[selected];
-                if (filter.isProvider)
-                    mWidgetListConfigActivity.SetWidgetFilter(selected, filter.text, filter.provFix);
+                string text = filter.isProvider ? filter.text : "", provFix = filter.isProvider ? filter.provFix : "";
+                if (mMainActivity != null)
+                    mMainActivity.SetFilter(selected, text, provFix);
                 else
-                    mWidgetListConfigActivity.SetWidgetFilter(selected, "", "");
+                    mWidgetListConfigActivity.SetWidgetFilter(selected, text, provFix);
             }
             Dismiss();
         }

@@ -246,6 +246,15 @@ namespace Packages_Tracker
             mainFragment.UpdateList();
         }
 
+        /// <summary>Keeps the main list's filter (a state filter, or a carrier from App.maxElementsFilter on) and shows that subset.</summary>
+        public void SetFilter(int filter, string text, string provFix)
+        {
+            App.settings.listElementVisible = filter;
+            App.settings.listElementVisibleString = text;
+            App.settings.listElementVisibleFixString = provFix;
+            mainFragment.UpdateList();
+        }
+
         public void LayoutSyncVisibility(bool syncing)
         {
             mLayoutSync.Visibility = syncing ? ViewStates.Visible : ViewStates.Gone;

@@ -116,6 +116,9 @@ namespace Packages_Tracker
             }
             SetupRecyclerView();
 
+            mBtnFilter = view.FindViewById<LinearLayout>(Resource.Id.main_list_filter);
+            mBtnFilter.Click += (o, e) => new DialogListFilters(mainActivity).Show(mainActivity.SupportFragmentManager, "list_filters");
+
             mAddFab = view.FindViewById<FloatingActionButton>(Resource.Id.main_list_fab_add);
             mAddFab.Click += (o, e) =>
             {
