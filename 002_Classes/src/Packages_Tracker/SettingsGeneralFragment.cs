@@ -148,9 +148,10 @@ namespace Packages_Tracker
                 App.settings.listElementJustDeliveredDays = e.Position + 1;
             };
 
-            // Order matters: the stored swipe values are indices into this list (0 nothing, 1
-            // archive, 2 historic), so a value outside 0..2 throws on SetText.
-            List<string> sl = new() { Resources.GetString(Resource.String.txtNothing), Resources.GetString(Resource.String.txtArchive), Resources.GetString(Resource.String.txtHistoric) };
+            // Order matters: the stored swipe values are indices into this list (0 delete, 1
+            // update, 2 mark delivered, as the main list acts on them), so a value outside 0..2
+            // throws on SetText.
+            List<string> sl = new() { Resources.GetString(Resource.String.menu_delete), Resources.GetString(Resource.String.swipe_update), Resources.GetString(Resource.String.swipe_mark_delivered) };
             MaterialAutoCompleteTextView actl = mTxtSwipeLeft.EditText as MaterialAutoCompleteTextView;
             MaterialAutoCompleteTextView acsr = mTxtSwipeRight.EditText as MaterialAutoCompleteTextView;
             actl.SetSimpleItems(sl.ToArray());
