@@ -272,14 +272,16 @@ namespace AndroidX.Fragment.App
 
         public abstract Fragment GetItem(int position);
 
+        /// <summary>As Android, keeps the pages within the offscreen limit (at least 1) of the current one created; only the current one is shown.</summary>
         internal override void Show(AndroidX.ViewPager.Widget.ViewPager pager, int position)
         {
-            foreach (var f in pages.Values) manager.Remove(f);
-            pages.Clear();
-            if (position < 0 || position >= Count) return;
-            var fragment = GetItem(position);
-            pages[position] = fragment;
-            manager.Add(fragment, pager.Id, "android:switcher:" + pager.Id + ":" + position, pager);
+            int limit = Math.Max(1, pager.OffscreenPageLimit);
+            foreach (int p in pages.Keys.ToList())
+                if (Math.Abs(p - position) > limit) { manager.Remove(pages[p]); pages.Remove(p); }
+            for (int i = Math.Max(0, position - limit); i <= Math.Min(Count - 1, position + limit); i++)
+                if (!pages.ContainsKey(i)) manager.Add(pages[i] = GetItem(i), pager.Id, "android:switcher:" + pager.Id + ":" + i, pager);
+            foreach (var p in pages)
+                if (p.Value.View != null) p.Value.View.Visibility = p.Key == position ? ViewStates.Visible : ViewStates.Gone;
         }
     }
 }

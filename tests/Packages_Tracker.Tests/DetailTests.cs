@@ -1,0 +1,51 @@
+using Classes;
+using Xunit;
+
+namespace Packages_Tracker.Tests
+{
+    [Collection("device")]
+    public class DetailTests
+    {
+        /// <summary>The store holds only package; the app starts afresh (its list read from the store) and opens it.</summary>
+        private static async Task<string> OpenAlone(ClaseDeliverTracker package)
+        {
+            ClaseDB.InitializeDB();
+            ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker> { package });
+            App.deliverCollection = null;
+            await TestDevice.StartApp();
+            return await TestDevice.Type("item main_list_recyclerView 0");
+        }
+
+        [Fact]
+        public async Task Detail_GroupsStatesByDate_TapGoesToTheMap_WebAndInfoShowThePackage()
+        {
+            var parser = new ClaseDeliverAsigna("Shoes", "AS1") { sender = "Ana", receiver = "Luis", timeLastUpdate = new DateTime(2024, 3, 5, 8, 0, 0) };
+            parser.estados.Add(new ClaseEstado("Entregado", new DateTime(2024, 3, 4, 14, 0, 0), "Madrid", 40.4, -3.7));
+            parser.estados.Add(new ClaseEstado("En reparto", new DateTime(2024, 3, 4, 9, 0, 0), "Toledo", 39.8, -4));
+            parser.estados.Add(new ClaseEstado("Admitido", new DateTime(2024, 3, 3, 10, 0, 0), "Sevilla", 37.4, -6));
+            string list = await OpenAlone(new ClaseDeliverTracker("Shoes", new List<ClaseDeliverParser> { parser }) { descripcion = "gift" });
+            int[] order = new[] { "Monday, 04 March 2024", "\"Entregado\"", "\"En reparto\"", "Sunday, 03 March 2024", "\"Admitido\"" }
+                .Select(t => list.IndexOf(t)).ToArray();
+            Assert.DoesNotContain(-1, order);
+            Assert.Equal(order.Order(), order);
+
+            string map = await TestDevice.Type("item rvListStates 1");
+            Assert.Contains("[map] MapView marker \"Sevilla\" (37.4, -6); marker \"Toledo\" (39.8, -4); marker \"Madrid\" (40.4, -3.7);" +
+                " line (37.4, -6) - (39.8, -4) - (40.4, -3.7); camera (39.8, -4) zoom 7", map);
+
+            Assert.Contains("[webView1] WebView http://apps.asigna.es:8082/tracking/components/consulta.php?expedicion=AS1", await TestDevice.Type("menu item_web"));
+            string info = await TestDevice.Type("menu item_detail_info");
+            foreach (string field in new[] { "[txtSender] TextView \"Ana\"", "[txtReceiver] TextView \"Luis\"", "[txtDesc] TextView \"gift\"", "[txtLastUpdate] TextView \"" + parser.timeLastUpdate.ToString("g") + "\"" })
+                Assert.Contains(field, info);
+        }
+
+        [Fact]
+        public async Task Detail_OfAPackageWithNoStates_ShowsTheEmptyView()
+        {
+            string screen = await OpenAlone(new ClaseDeliverTracker("Empty", new List<ClaseDeliverParser> { new ClaseDeliverAsigna("Empty", "AS2") }));
+
+            Assert.Contains("== PackageDetailActivity", screen);
+            Assert.Contains("[txtBaseSwipeLisNoData] TextView \"No tracking information yet\"", screen);
+        }
+    }
+}
