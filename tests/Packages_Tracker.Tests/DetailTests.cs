@@ -3,15 +3,22 @@ using Xunit;
 
 namespace Packages_Tracker.Tests
 {
+    /// <summary>The app's start-up update is off: it would change the stored states through whatever proxy an earlier test left.</summary>
+    public abstract class WithoutStartUpdate : IDisposable
+    {
+        protected WithoutStartUpdate() => App.settings.startUpdateEnabled = false;
+
+        public void Dispose() => App.settings.startUpdateEnabled = true;
+    }
+
     [Collection("device")]
-    public class DetailTests
+    public class DetailTests : WithoutStartUpdate
     {
         /// <summary>The store holds only package; the app starts afresh (its list read from the store) and opens it.</summary>
         private static async Task<string> OpenAlone(ClaseDeliverTracker package)
         {
             ClaseDB.InitializeDB();
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker> { package });
-            App.deliverCollection = null;
             await TestDevice.StartApp();
             return await TestDevice.Type("item main_list_recyclerView 0");
         }

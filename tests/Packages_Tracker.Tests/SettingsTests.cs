@@ -5,7 +5,7 @@ using Xunit;
 namespace Packages_Tracker.Tests
 {
     [Collection("device")]
-    public class SettingsTests
+    public class SettingsTests : WithoutStartUpdate
     {
         private static ClaseDeliverTracker Delivered(string name, string number, DateTime when)
         {
@@ -19,7 +19,6 @@ namespace Packages_Tracker.Tests
         {
             ClaseDB.InitializeDB();
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker> { Delivered("Old", "AS1", DateTime.Now.AddDays(-3)), Delivered("Fresh", "AS2", DateTime.Now) });
-            App.deliverCollection = null;
             App.settings.listElementVisible = 3; // not delivered or delivered in the last days
             try
             {

@@ -64,7 +64,7 @@ namespace Packages_Tracker.Tests
                 Android.StandIn.Device.Activities.Clear();
                 Android.StandIn.Device.Dialogs.Clear();
                 Android.StandIn.Device.Toasts.Clear();
-                App.deliverCollection = null;
+                App.deliverCollection = null; // a new process reads the list from the store
                 Android.StandIn.Device.Launch(typeof(MainActivity));
                 return Task.FromResult(0);
             });
