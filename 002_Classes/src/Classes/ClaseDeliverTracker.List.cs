@@ -38,7 +38,7 @@ namespace Classes
         public DateTime timeLastTimeEstadoActual => GetClaseEstadoActual()?.fecha ?? DateTime.MinValue;
 
         public string timeLastTimeEstadoActualString =>
-            GetClaseEstadoActual() == null ? "" : timeLastTimeEstadoActual.ToString("g", System.Globalization.CultureInfo.CurrentCulture);
+            timeLastTimeEstadoActual == DateTime.MinValue ? "" : timeLastTimeEstadoActual.ToString("g", System.Globalization.CultureInfo.CurrentCulture);
 
         /// <summary>The latest delivery date the carriers estimate, MinValue with none.</summary>
         public DateTime timeEstimated => DeliverTracker.Select(p => p.timeEstimated).DefaultIfEmpty(DateTime.MinValue).Max();

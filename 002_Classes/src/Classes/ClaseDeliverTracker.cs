@@ -96,11 +96,12 @@ namespace Classes
         /// <summary>The first carrier error (-1 failure, -2 no network), 0 when all went well.</summary>
         public int error => DeliverTracker.Select(p => p.error).FirstOrDefault(e => e != 0);
 
-        /// <summary>The newest current state among the carriers, null with none.</summary>
+        /// <summary>The newest current state among the carriers; with none, an empty state (the widget reads it as it is).</summary>
         public ClaseEstado GetClaseEstadoActual() =>
-            DeliverTracker.Select(p => p.GetClaseEstadoActual()).Where(e => e != null).OrderByDescending(e => e.fecha).FirstOrDefault();
+            DeliverTracker.Select(p => p.GetClaseEstadoActual()).Where(e => e != null).OrderByDescending(e => e.fecha).FirstOrDefault()
+            ?? new ClaseEstado("", DateTime.MinValue);
 
-        public string estadoActual => GetClaseEstadoActual()?.estado ?? "";
+        public string estadoActual => GetClaseEstadoActual().estado;
 
         /// <summary>
         /// Updates every carrier in turn; a carrier that names another one to follow
