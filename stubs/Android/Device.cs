@@ -93,8 +93,6 @@ namespace Android.StandIn
 
         public static string ClipboardText { get; set; }
 
-        /// <summary>Set by a test only: product ids the billing stand-in reports as purchased.</summary>
-        public static HashSet<string> Purchases { get; } = new();
 
         /// <summary>Runs an action on the UI thread (inline when already there).</summary>
         public static void RunOnUi(Action action)
