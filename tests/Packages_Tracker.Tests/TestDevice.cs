@@ -79,11 +79,24 @@ namespace Packages_Tracker.Tests
             return await Screen();
         }
 
-        /// <summary>The screen once the UI thread has had a moment to finish its work.</summary>
+        /// <summary>
+        /// The screen once the app's work has settled (two prints 100 ms apart agree; 3 s at most),
+        /// with the toasts shown meanwhile (a print shows a toast once).
+        /// </summary>
         public static async Task<string> Screen()
         {
-            await Task.Delay(150);
-            return await OnUi(() => Task.FromResult(DeviceHost.Screen.Print()));
+            string last = null, toasts = "";
+            for (int i = 0; i < 30; i++)
+            {
+                await Task.Delay(100);
+                var lines = (await OnUi(() => Task.FromResult(DeviceHost.Screen.Print()))).Split('\n');
+                toasts += string.Concat(lines.Where(l => l.StartsWith("== toast")).Select(l => l + "\n"));
+                string now = string.Join("\n", lines.Where(l => !l.StartsWith("== toast")));
+                if (now == last)
+                    break;
+                last = now;
+            }
+            return last + toasts;
         }
 
         private static readonly Lazy<X509Certificate2> authority = new Lazy<X509Certificate2>(() =>
