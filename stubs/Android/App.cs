@@ -136,7 +136,26 @@ namespace Android.App
         /// <summary>Told the result when the activity finishes (the home screen's widget configuration).</summary>
         internal Action<Result> Finished;
 
-        public void Recreate() { }
+        /// <summary>Destroys this activity and starts a new one of its kind in its place, as Android does (new theme, same intent).</summary>
+        public void Recreate()
+        {
+            Paused();
+            OnPause();
+            OnStop();
+            Destroyed();
+            OnDestroy();
+            var activity = (Activity)Activator.CreateInstance(GetType());
+            (activity.Intent, activity.caller, activity.requestCode, activity.fragmentResult) = (Intent, caller, requestCode, fragmentResult);
+            int index = Android.StandIn.Device.Activities.IndexOf(this);
+            Android.StandIn.Device.Activities[index] = activity;
+            Application.CurrentActivityChanged(Android.StandIn.Device.CurrentActivity);
+            activity.OnCreate(new Bundle());
+            activity.OnStart();
+            activity.OnResume();
+            activity.Resumed();
+            var menu = new Menu(activity);
+            if (activity.OnCreateOptionsMenu(menu)) activity.OptionsMenu = menu;
+        }
     }
 
     public partial class Application

@@ -68,6 +68,7 @@ namespace Packages_Tracker.Tests
                 screen = await TestDevice.Type("menu menuMainSettings", "click btnSettingsTheme", "click radThemeDark", "button positive");
                 Assert.Contains("[settings_theme_text2] TextView \"Dark\"", screen);
                 await TestDevice.Type("back");
+                Assert.Equal(Resource.Color.backgroundDark, ThemeHandler.GetAttribColorResource(Device.CurrentActivity, Resource.Attribute.colorBackground));
                 App.deliverCollection = null;
                 await TestDevice.StartApp();
                 Assert.Equal(Resource.Color.backgroundDark, ThemeHandler.GetAttribColorResource(Device.CurrentActivity, Resource.Attribute.colorBackground));

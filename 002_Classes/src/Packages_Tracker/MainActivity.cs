@@ -137,6 +137,7 @@ namespace Packages_Tracker
             base.OnActivityResult(requestCode, resultCode, data);
             App.currentActivity = this;
             bool themeChanged = App.themeChanged || (data?.GetBooleanExtra("themeChanged", false) ?? false);
+            bool refreshMainList = App.refreshMainList || (data?.GetBooleanExtra("refreshMainList", false) ?? false);
             App.themeChanged = false;
             App.refreshMainList = false;
             if (themeChanged)
@@ -144,6 +145,8 @@ namespace Packages_Tracker
                 Recreate();
                 return;
             }
+            if (refreshMainList)
+                mainFragment?.UpdateList();
             mainFragment?.ShowAdView();
             mainFragment?.SetImgNoPackagesVisibility(true);
         }
