@@ -46,7 +46,7 @@ namespace Packages_Tracker
                 new ClaseFilter(res.GetString(Resource.String.MenuVerEntregados), Resource.Drawable.trackers_package_delivered),
                 new ClaseFilter(res.GetString(Resource.String.MenuVerNoEntregados), Resource.Drawable.trackers_package),
                 new ClaseFilter(res.GetString(Resource.String.MenuVerPendientes), Resource.Drawable.state_waiting),
-                new ClaseFilter(res.GetString(Resource.String.MenuVerError), Resource.Drawable.trackers_package_error),
+                new ClaseFilter(res.GetString(Resource.String.str_Archived_deliver), Resource.Drawable.trackers_package_error),
             };
             foreach (ClaseDeliverParser parser in IO.LoadDataDelivers().SelectMany(d => d.DeliverTracker)
                 .GroupBy(p => p.nombreProvFix).Select(g => g.First()).OrderBy(p => p.nombreProv))

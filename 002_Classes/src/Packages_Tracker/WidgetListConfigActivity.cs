@@ -279,7 +279,8 @@ namespace Packages_Tracker
                         mImgWidgetConfigFilter.SetImageResource(Resource.Drawable.state_waiting);
                         break;
                     case ClaseTrackersList.FILTER_ERROR:
-                        mTxtWidgetConfigFilter.Text = Resources.GetString(Resource.String.MenuVerError);
+                        // The widget lists the archived packages for this value (WidgetListProvider).
+                        mTxtWidgetConfigFilter.Text = Resources.GetString(Resource.String.str_Archived_deliver);
                         mImgWidgetConfigFilter.SetImageResource(Resource.Drawable.trackers_package_error);
                         break;
                 }
