@@ -68,9 +68,9 @@ namespace Classes
         {
             if (location == null)
                 return;
-            lugar = location.lugar;
-            lugarLat = location.lat;
-            lugarLong = location.lng;
+            lugar = location.location;
+            lugarLat = location.locLat;
+            lugarLong = location.locLong;
         }
 
         /// <summary>Marks the state with the carrier it belongs to.</summary>

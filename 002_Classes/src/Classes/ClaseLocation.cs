@@ -3,23 +3,24 @@ using System;
 namespace Classes
 {
     /// <summary>
-    /// A place of a package's history with its coordinates (0, 0 when unknown).
+    /// A place of a package's history with its coordinates (0, 0 when unknown), under the names the
+    /// detail's map reads.
     /// </summary>
-    public partial class ClaseLocation
+    public class ClaseLocation
     {
-        public string lugar { get; set; }
+        public string location { get; set; }
         public DateTime fecha { get; set; }
-        public double lat { get; set; }
-        public double lng { get; set; }
+        public double locLat { get; set; }
+        public double locLong { get; set; }
 
-        public ClaseLocation(string lugar, double lat, double lng)
+        public ClaseLocation(string location, double locLat, double locLong)
         {
-            this.lugar = lugar;
-            this.lat = lat;
-            this.lng = lng;
+            this.location = location;
+            this.locLat = locLat;
+            this.locLong = locLong;
         }
 
-        public ClaseLocation(string lugar, DateTime fecha, double lat, double lng) : this(lugar, lat, lng)
+        public ClaseLocation(string location, DateTime fecha, double locLat, double locLong) : this(location, locLat, locLong)
         {
             this.fecha = fecha;
         }
