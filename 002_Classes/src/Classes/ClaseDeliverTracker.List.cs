@@ -11,9 +11,14 @@ namespace Classes
     public partial class ClaseDeliverTracker
     {
         /// <summary>The carrier whose state is the current one, else the first carrier.</summary>
-        private ClaseDeliverParser MainParser =>
-            DeliverTracker.FirstOrDefault(p => p.GetClaseEstadoActual() != null && p.GetClaseEstadoActual() == GetClaseEstadoActual())
-            ?? DeliverTracker.FirstOrDefault();
+        private ClaseDeliverParser MainParser
+        {
+            get
+            {
+                ClaseEstado actual = GetClaseEstadoActual();
+                return DeliverTracker.FirstOrDefault(p => p.GetClaseEstadoActual() == actual) ?? DeliverTracker.FirstOrDefault();
+            }
+        }
 
         /// <summary>Stable id for the list's adapter.</summary>
         public long pid => (id ?? "").GetHashCode();
@@ -35,7 +40,7 @@ namespace Classes
         public string pathImageAndroid => MainParser?.pathImageAndroid ?? "";
 
         /// <summary>The date of the current state, MinValue with none.</summary>
-        public DateTime timeLastTimeEstadoActual => GetClaseEstadoActual()?.fecha ?? DateTime.MinValue;
+        public DateTime timeLastTimeEstadoActual => GetClaseEstadoActual().fecha;
 
         public string timeLastTimeEstadoActualString =>
             timeLastTimeEstadoActual == DateTime.MinValue ? "" : timeLastTimeEstadoActual.ToString("g", System.Globalization.CultureInfo.CurrentCulture);
@@ -56,13 +61,13 @@ namespace Classes
             }
         }
 
-        public ViewStates timeEstimatedCountToNowViewStates => string.IsNullOrEmpty(timeEstimatedCountToNowString) ? ViewStates.Gone : ViewStates.Visible;
+        public ViewStates timeEstimatedCountToNowViewStates => VisibleIf(timeEstimatedCountToNowString);
 
         /// <summary>Where the current state happened and where it goes.</summary>
-        public string locationActual => GetClaseEstadoActual()?.lugar ?? "";
-        public string locationToActual => GetClaseEstadoActual()?.lugarTo ?? "";
-        public ViewStates locationViewStates => string.IsNullOrEmpty(locationActual) ? ViewStates.Gone : ViewStates.Visible;
-        public ViewStates locationToViewStates => string.IsNullOrEmpty(locationToActual) ? ViewStates.Gone : ViewStates.Visible;
+        public string locationActual => GetClaseEstadoActual().lugar ?? "";
+        public string locationToActual => GetClaseEstadoActual().lugarTo ?? "";
+        public ViewStates locationViewStates => VisibleIf(locationActual);
+        public ViewStates locationToViewStates => VisibleIf(locationToActual);
 
         public ViewStates showUpdating => isUpdating ? ViewStates.Visible : ViewStates.Gone;
         public ViewStates showCompleted => entregado ? ViewStates.Visible : ViewStates.Gone;

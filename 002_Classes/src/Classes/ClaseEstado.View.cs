@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Android.Views;
 
 namespace Classes
@@ -24,7 +22,6 @@ namespace Classes
         public ViewStates visObservacion => string.IsNullOrEmpty(observacion) ? ViewStates.Gone : ViewStates.Visible;
 
         /// <summary>The drawable name of the state's own image, null when it has none.</summary>
-        public string pathImageSmall => string.IsNullOrEmpty(pathImage) ? null
-            : Path.GetFileNameWithoutExtension(pathImage).Replace("-icon", "").Replace("-", "_").ToLowerInvariant();
+        public string pathImageSmall => ClaseDeliverParser.DrawableName(pathImage);
     }
 }
