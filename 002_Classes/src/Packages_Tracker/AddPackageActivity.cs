@@ -39,21 +39,7 @@ namespace Packages_Tracker
             Microsoft.Maui.ApplicationModel.Platform.Init(this, savedInstanceState);
             ClaseRestore.RestoreData(this, savedInstanceState);
 
-            if (App.settings.themeFromSystem)
-                App.settings.theme = ThemeHandler.GetSystemTheme(this);
-
-            switch (App.settings.theme)
-            {
-                case (int)ThemeHandler.Themes.Light:
-                    SetTheme(Resource.Style.LightTheme);
-                    break;
-                case (int)ThemeHandler.Themes.Dark:
-                    SetTheme(Resource.Style.DarkTheme);
-                    break;
-                case (int)ThemeHandler.Themes.Blue:
-                    SetTheme(Resource.Style.BlueTheme);
-                    break;
-            }
+            ThemeHandler.SetActivityTheme(this);
 
             SetContentView(Resource.Layout.content_add_package);
 

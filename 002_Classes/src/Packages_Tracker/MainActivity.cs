@@ -61,21 +61,7 @@ namespace Packages_Tracker
             App.widgetIDIntent = Intent?.GetStringExtra("idWidget");
             App.shortcutIntent = Intent?.GetStringExtra("shortcut");
 
-            // SetTheme must run before SetContentView.
-            if (App.settings.themeFromSystem)
-                App.settings.theme = ThemeHandler.GetSystemTheme(this);
-            switch (App.settings.theme)
-            {
-                case (int)ThemeHandler.Themes.Dark:
-                    SetTheme(Resource.Style.DarkTheme);
-                    break;
-                case (int)ThemeHandler.Themes.Blue:
-                    SetTheme(Resource.Style.BlueTheme);
-                    break;
-                default:
-                    SetTheme(Resource.Style.LightTheme);
-                    break;
-            }
+            ThemeHandler.SetActivityTheme(this);
             SetContentView(Resource.Layout.activity_main);
 
             mToolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);

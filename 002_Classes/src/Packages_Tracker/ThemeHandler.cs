@@ -10,6 +10,28 @@ namespace Packages_Tracker
         public enum Themes { Light = 0, Dark = 1, Blue = 2 }
 
         /// <summary>
+        /// Applies the stored theme (or the system's, when the setting follows it) to an activity;
+        /// it must run before SetContentView.
+        /// </summary>
+        public static void SetActivityTheme(Android.App.Activity activity)
+        {
+            if (App.settings.themeFromSystem)
+                App.settings.theme = GetSystemTheme(activity);
+            switch (App.settings.theme)
+            {
+                case (int)Themes.Dark:
+                    activity.SetTheme(Resource.Style.DarkTheme);
+                    break;
+                case (int)Themes.Blue:
+                    activity.SetTheme(Resource.Style.BlueTheme);
+                    break;
+                default:
+                    activity.SetTheme(Resource.Style.LightTheme);
+                    break;
+            }
+        }
+
+        /// <summary>
         /// Verifica se o tema do sistema é compatível com o aplicativo
         /// </summary>
         public static bool SystemThemeCompatible() {
