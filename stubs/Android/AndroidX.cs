@@ -358,28 +358,9 @@ namespace AndroidX.AppCompat.App
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => Buttons[(DialogButtonType)whichButton] = (text, handler);
         public void SetView(Android.Views.View view) => SetContentView(view);
 
-        public class Builder : Java.Lang.Object
+        public class Builder : global::Android.App.AlertDialogBuilder<Builder, AlertDialog>
         {
-            private readonly Context context;
-            private readonly AlertDialog dialog;
-
-            public Builder(Context context) { this.context = context; dialog = new AlertDialog(context); }
-
-            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
-            public Builder SetTitle(int titleId) { dialog.SetTitle(titleId); return this; }
-            public Builder SetMessage(string message) { dialog.Message = message; return this; }
-            public Builder SetMessage(int messageId) { dialog.Message = context.GetString(messageId); return this; }
-            public Builder SetView(Android.Views.View view) { dialog.SetContentView(view); return this; }
-            public Builder SetView(int layoutResId) { dialog.SetContentView(layoutResId); return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-1, text, handler); return this; }
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(context.GetString(textId), handler);
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-2, text, handler); return this; }
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(context.GetString(textId), handler);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-3, text, handler); return this; }
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(context.GetString(textId), handler);
-            public AlertDialog Create() => dialog;
-            public AlertDialog Show() { dialog.Show(); return dialog; }
+            public Builder(Context context) : base(context, new AlertDialog(context)) { }
         }
     }
 }

@@ -294,6 +294,38 @@ namespace Android.App
     }
 
 
+    /// <summary>The builder Android's and AppCompat's alert dialogs share: it fills one dialog.</summary>
+    public abstract class AlertDialogBuilder<TBuilder, TDialog> : Java.Lang.Object
+        where TBuilder : AlertDialogBuilder<TBuilder, TDialog> where TDialog : Dialog
+    {
+        private readonly Context context;
+        private readonly TDialog dialog;
+
+        protected AlertDialogBuilder(Context context, TDialog dialog) { this.context = context; this.dialog = dialog; }
+
+        private TBuilder Button(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
+        {
+            dialog.Buttons[(DialogButtonType)whichButton] = (text, handler);
+            return (TBuilder)this;
+        }
+
+        public TBuilder SetTitle(string title) { dialog.SetTitle(title); return (TBuilder)this; }
+        public TBuilder SetTitle(int titleId) { dialog.SetTitle(titleId); return (TBuilder)this; }
+        public TBuilder SetMessage(string message) { dialog.Message = message; return (TBuilder)this; }
+        public TBuilder SetMessage(int messageId) => SetMessage(context.GetString(messageId));
+        public TBuilder SetView(View view) { dialog.SetContentView(view); return (TBuilder)this; }
+        public TBuilder SetView(int layoutResId) { dialog.SetContentView(layoutResId); return (TBuilder)this; }
+        public TBuilder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return (TBuilder)this; }
+        public TBuilder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-1, text, handler);
+        public TBuilder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(-1, context.GetString(textId), handler);
+        public TBuilder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-2, text, handler);
+        public TBuilder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(-2, context.GetString(textId), handler);
+        public TBuilder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-3, text, handler);
+        public TBuilder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(-3, context.GetString(textId), handler);
+        public TDialog Create() => dialog;
+        public TDialog Show() { dialog.Show(); return dialog; }
+    }
+
     public class AlertDialog : Dialog
     {
         public AlertDialog(Context context) : base(context) { }
@@ -305,28 +337,9 @@ namespace Android.App
 
         public void SetView(View view) => SetContentView(view);
 
-        public class Builder : Java.Lang.Object
+        public class Builder : AlertDialogBuilder<Builder, AlertDialog>
         {
-            private readonly Context context;
-            private readonly AlertDialog dialog;
-
-            public Builder(Context context) { this.context = context; dialog = new AlertDialog(context); }
-
-            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
-            public Builder SetTitle(int titleId) { dialog.SetTitle(titleId); return this; }
-            public Builder SetMessage(string message) { dialog.Message = message; return this; }
-            public Builder SetMessage(int messageId) { dialog.Message = context.GetString(messageId); return this; }
-            public Builder SetView(View view) { dialog.SetContentView(view); return this; }
-            public Builder SetView(int layoutResId) { dialog.SetContentView(layoutResId); return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-1, text, handler); return this; }
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(context.GetString(textId), handler);
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-2, text, handler); return this; }
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(context.GetString(textId), handler);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-3, text, handler); return this; }
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(context.GetString(textId), handler);
-            public AlertDialog Create() => dialog;
-            public AlertDialog Show() { dialog.Show(); return dialog; }
+            public Builder(Context context) : base(context, new AlertDialog(context)) { }
         }
     }
 
