@@ -65,7 +65,7 @@ namespace Packages_Tracker
             mRvListProviders.SetLayoutManager(new LinearLayoutManager(this));
             mAdapterListProviders = new AddListProviderRecyclerAdapter(new List<ClaseDeliverDB>(), mRvListProviders, this);
             mRvListProviders.SetAdapter(mAdapterListProviders);
-            mRvListProviders.AddOnItemTouchListener(new AddListItemClickListener(this, this));
+            mRvListProviders.AddOnItemTouchListener(new DetailListItemClickListener(this, mRvListProviders, this));
 
             mTxtAddNumSeg.AfterTextChanged += (o, e) => RefreshProviders();
             mTxtSearchProvider.AfterTextChanged += (o, e) => RefreshProviders();

@@ -61,7 +61,7 @@ namespace Packages_Tracker
                 rvCountries.SetLayoutManager(new LinearLayoutManager(mActivity));
                 mAdapterCountries = new AddListCountryRecyclerAdapter(listCountries, rvCountries, mActivity);
                 rvCountries.SetAdapter(mAdapterCountries);
-                rvCountries.AddOnItemTouchListener(new AddListItemClickListener(mActivity, this));
+                rvCountries.AddOnItemTouchListener(new DetailListItemClickListener(mActivity, rvCountries, this));
 
                 EditText txtSearch = view.FindViewById<EditText>(Resource.Id.txtDialogAddCountrySearch);
                 txtSearch.AfterTextChanged += (o, e) => mAdapterCountries.UpdateList(listCountries.Filter(txtSearch.Text));
