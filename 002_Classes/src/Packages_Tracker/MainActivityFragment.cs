@@ -1649,7 +1649,8 @@ namespace Packages_Tracker
                     {
                         deliver.timeManualDelivered = DateTime.MinValue;
                     }
-                    ClaseDB.UpdateDeliver(deliver);
+                    ClaseDB.UpdateProperty(ClaseDB.TableType.ClaseDeliverTracker, deliver.id, "manualDelivered", deliver.manualDelivered);
+                    ClaseDB.UpdateProperty(ClaseDB.TableType.ClaseDeliverTracker, deliver.id, "timeManualDelivered", deliver.timeManualDelivered);
                     break;
                 default:
                     break;
