@@ -61,12 +61,13 @@ namespace Android.Widget
 
         public void SetText(string text, bool filter) => Text = text;
 
-        /// <summary>The device picks the choice at a position.</summary>
-        public void PerformItemClick(int position)
+        /// <summary>The device picks the choice at a position; a disabled field takes no pick.</summary>
+        public bool PerformItemClick(int position)
         {
-            if (position < 0 || position >= Items.Count) return;
+            if (!Enabled || position < 0 || position >= Items.Count) return false;
             Text = Items[position];
             ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, this, position, position));
+            return true;
         }
     }
 

@@ -83,8 +83,9 @@ namespace DeviceHost
                     if (!Find(arg(1)).PerformClick()) Console.WriteLine("(nothing answers the tap)");
                     break;
                 case "type":
-                    if (Find(arg(1)) is TextView text) text.Text = parts.Length > 2 ? parts[2] : "";
-                    else throw new ArgumentException(parts[1] + " takes no text");
+                    if (Find(arg(1)) is not TextView text) throw new ArgumentException(parts[1] + " takes no text");
+                    if (text.Enabled) text.Text = parts.Length > 2 ? parts[2] : "";
+                    else Console.WriteLine("(the field takes no input)");
                     break;
                 case "item":
                 case "hold":
@@ -92,7 +93,7 @@ namespace DeviceHost
                         int pos = int.Parse(arg(2));
                         View list = Find(arg(1));
                         if (list is RecyclerView rv) rv.TapItem(pos, parts[0] == "hold");
-                        else if (list is AutoCompleteTextView choice) choice.PerformItemClick(pos);
+                        else if (list is AutoCompleteTextView choice) { if (!choice.PerformItemClick(pos)) Console.WriteLine("(nothing answers the tap)"); }
                         else throw new ArgumentException(parts[1] + " is not a list");
                         break;
                     }

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Android.StandIn;
 using Classes;
+using Plugin.InAppBilling;
 using Xunit;
 
 namespace Packages_Tracker.Tests
@@ -24,6 +25,12 @@ namespace Packages_Tracker.Tests
             App.deliverCollection = null;
         }
 
+        private static async Task Unpaid()
+        {
+            await CrossInAppBilling.Current.ConsumePurchaseAsync(App.storePro, "");
+            App.settings.isLocalProEnabled = false;
+        }
+
         private static string[] Rows(string screen) =>
             Regex.Matches(screen, "mainListTxtNombre\\] TextView \"(\\w+)\"").Select(m => m.Groups[1].Value).ToArray();
 
@@ -39,8 +46,13 @@ namespace Packages_Tracker.Tests
             try
             {
                 Assert.Equal(new[] { "Charlie", "Alpha", "Bravo" }, Rows(await TestDevice.StartApp()));
+                string screen = await TestDevice.Type("swipe main_list_recyclerView 0 left", "swipe main_list_recyclerView 0 right");
+                Assert.DoesNotContain("== dialog", screen);
+                Assert.False(ClaseDB.GetDeliver(charlie.id).manualDelivered);
 
-                string screen = await TestDevice.Type("swipe main_list_recyclerView 0 left");
+                CrossInAppBilling.SetPurchased(App.storePro);
+                await TestDevice.StartApp();
+                screen = await TestDevice.Type("swipe main_list_recyclerView 0 left");
                 Assert.Contains("mainListImgCompleted", screen);
                 Assert.True(ClaseDB.GetDeliver(charlie.id).manualDelivered);
 
@@ -75,6 +87,7 @@ namespace Packages_Tracker.Tests
             }
             finally
             {
+                await Unpaid();
                 Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on");
                 (App.settings.listElementSort, App.settings.listElementSortAscDesc, App.settings.listElementSwipeLeft, App.settings.theme, App.settings.listElementVisible) = (0, 0, 1, 0, 0);
             }
@@ -103,6 +116,7 @@ namespace Packages_Tracker.Tests
             EmptyStore();
             var bravo = Store("Bravo", "ClaseDeliverAsigna", "AS2", new DateTime(2024, 1, 3));
             App.settings.startUpdateEnabled = false;
+            CrossInAppBilling.SetPurchased(App.storePro);
             try
             {
                 await TestDevice.StartApp();
@@ -119,6 +133,7 @@ namespace Packages_Tracker.Tests
             }
             finally
             {
+                await Unpaid();
                 App.settings.startUpdateEnabled = true;
             }
         }

@@ -99,6 +99,15 @@ namespace Packages_Tracker.Tests
             Assert.DoesNotContain("Acquired] LinearLayout", after);
             Assert.False(App.settings.isLocalProEnabled);
             Assert.Contains("[chkSwipe] MaterialSwitch [x] (disabled)", await TestDevice.Type("back", "click btnSettingsGeneral"));
+            int swipeLeft = App.settings.listElementSwipeLeft;
+            Assert.Contains("\"Update\" (disabled)", await TestDevice.Type("item txtSwipeLeftText 2"));
+            Assert.Equal(swipeLeft, App.settings.listElementSwipeLeft);
+
+            string sync = await TestDevice.Type("back", "click btnSettingsSync");
+            Assert.Contains("[btnSyncODLogin] Button \"Sign in\" (disabled)", sync);
+            Assert.Contains("[btnSyncBuy] Button", sync);
+            foreach (string hidden in new[] { "layoutSyncOD", "layoutSyncGD", "btnODDoBackup", "btnRestoreBackupGD", "chkBackupODAuto", "btnSyncODLogout", "progresODOper" })
+                Assert.DoesNotContain(hidden, sync);
         }
     }
 }

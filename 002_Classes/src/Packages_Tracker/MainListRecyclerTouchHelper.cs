@@ -4,8 +4,8 @@ namespace Packages_Tracker
 {
     /// <summary>
     /// Swipes on the main list: each direction runs the action the settings give it (0 delete,
-    /// 1 update, 2 mark delivered). No swipe while the setting is off or packages are being
-    /// selected.
+    /// 1 update, 2 mark delivered). Swipe is a pro feature: no swipe unless pro is bought and the
+    /// setting is on (as the settings page shows it), or while packages are being selected.
     /// </summary>
     public class MainListRecyclerTouchHelper : ItemTouchHelper.SimpleCallback
     {
@@ -18,7 +18,7 @@ namespace Packages_Tracker
 
         public override int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
         {
-            if (!App.settings.listElementSwipeEnabled || (listener is MainActivityFragment fragment && fragment.GetMultiSelect()))
+            if (!(App.settings.isLocalProEnabled && App.settings.listElementSwipeEnabled) || (listener is MainActivityFragment fragment && fragment.GetMultiSelect()))
                 return 0;
             return base.GetSwipeDirs(recyclerView, viewHolder);
         }
