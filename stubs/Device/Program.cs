@@ -290,7 +290,8 @@ namespace DeviceHost
         private static string Describe(View v) => v switch
         {
             CompoundButton c => " " + (c.Checked ? "[x]" : "[ ]") + (string.IsNullOrEmpty(c.Text) ? "" : " \"" + c.Text + "\""),
-            TextView t => string.IsNullOrEmpty(t.Text) ? null : " \"" + t.Text.Replace("\n", "\\n") + "\"",
+            TextView t => !string.IsNullOrEmpty(t.Text) ? " \"" + t.Text.Replace("\n", "\\n") + "\""
+                : string.IsNullOrEmpty(t.Hint) ? null : " hint \"" + t.Hint + "\"",
             Android.Webkit.WebView w => w.Url == null ? null : " " + w.Url,
             Android.Gms.Maps.MapView m => m.Map == null ? null : Map(m.Map),
             _ => null,

@@ -105,7 +105,8 @@ namespace Classes
 
         /// <summary>
         /// Updates every carrier in turn; a carrier that names another one to follow
-        /// (AddNewParserProvider) adds it to the package, which is updated too.
+        /// (AddNewParserProvider) adds it to the package, which is updated too. A carrier that
+        /// answers through a dialog changes later, and the package tells of it then.
         /// </summary>
         public async Task Update(bool manualUpdate = false)
         {
@@ -113,6 +114,8 @@ namespace Classes
             for (int i = 0; i < DeliverTracker.Count; i++)
             {
                 ClaseDeliverParser parser = DeliverTracker[i];
+                parser.Changed -= Parser_Changed;
+                parser.Changed += Parser_Changed;
                 await parser.Update(manualUpdate);
 
                 if (!string.IsNullOrEmpty(parser.AddNewParserProvider))
@@ -130,6 +133,17 @@ namespace Classes
                 }
             }
             isUpdating = false;
+            OnStateChanged();
+        }
+
+        private void Parser_Changed(object sender, EventArgs e)
+        {
+            if (!isUpdating)
+                OnStateChanged();
+        }
+
+        private void OnStateChanged()
+        {
             OnPropertyChanged(nameof(estadoActual));
             OnPropertyChanged(nameof(entregado));
             OnPropertyChanged(nameof(isUpdated));

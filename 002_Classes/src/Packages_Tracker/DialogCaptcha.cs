@@ -31,7 +31,10 @@ namespace Packages_Tracker
             View view = Activity.LayoutInflater.Inflate(Resource.Layout.dialog_captcha, null);
             view.FindViewById<ImageView>(Resource.Id.imgCaptcha).SetImageBitmap(Android.Graphics.BitmapFactory.DecodeFile(imagePath));
             mTxtCaptcha = view.FindViewById<EditText>(Resource.Id.txtCaptcha);
-            mTxtCaptcha.Text = textBoxCaptcha;
+            // The box starts empty; a question to answer (Post India's sum) is shown as its hint,
+            // the marker of a plain captcha is not.
+            if (textBoxCaptcha != "deliverCaptcha")
+                mTxtCaptcha.Hint = textBoxCaptcha;
 
             AlertDialog.Builder builder = new AlertDialog.Builder(Activity);
             builder.SetView(view);
