@@ -1,5 +1,6 @@
 using System;
 using Org.JsoupLib;
+using Org.JsoupLib.Parsers;
 using Org.JsoupLib.Select;
 
 // Parses a small page with jsoup (through the binding) and prints what a few CSS queries select.
@@ -10,3 +11,4 @@ Console.WriteLine ("items:     " + string.Join (" | ", items.EachText ()));
 Console.WriteLine ("links:     " + string.Join (", ", Selector.Select ("li a[href]", doc).EachAttr ("href")));
 Console.WriteLine ("delivered: " + items.Select (".ok a").Text ());
 Console.WriteLine ("last:      " + items.Last ().OuterHtml ());
+Console.WriteLine ("tag:       " + Tag.ValueOf ("li") + ", the same each time: " + Tag.ValueOf ("li").Equals (Tag.ValueOf ("li")));

@@ -6,13 +6,15 @@ namespace Android.Graphics
 {
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
 
+    /// <summary>A font: only its style is kept (an asset font named "...Bold..." is bold, as its file would be).</summary>
     public class Typeface : Java.Lang.Object
     {
         public static Typeface Default { get; } = new Typeface();
-        public static Typeface DefaultBold { get; } = new Typeface();
-        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface();
-        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface();
-        public TypefaceStyle Style => TypefaceStyle.Normal;
+        public static Typeface DefaultBold { get; } = new Typeface { Style = TypefaceStyle.Bold };
+        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) =>
+            new Typeface { Style = path.Contains("Bold") ? TypefaceStyle.Bold : TypefaceStyle.Normal };
+        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface { Style = style };
+        public TypefaceStyle Style { get; private set; }
     }
 
     /// <summary>Reads an image file into a bitmap (its pixels are not decoded: nothing is drawn here).</summary>

@@ -3,7 +3,7 @@
 // their ids and texts, the open dialog, toasts, notifications, widgets) and delivers typed input, one
 // command a line:
 //   click ID | type ID TEXT | item LIST-ID POS | hold LIST-ID POS (long press) | swipe LIST-ID POS left|right | menu ID
-//   button positive|negative|neutral | back | clipboard TEXT | refresh ID | screen | quit
+//   button positive|negative|neutral | back | clipboard TEXT (\n for a new line) | refresh ID | screen | quit
 //   widget list|package (places a widget of the provider whose name holds the word) | tapwidget ID ROW|VIEW-ID
 // IDs are resource names (btnAdd). It adds nothing the app does not do.
 using System;
@@ -146,12 +146,12 @@ namespace DeviceHost
                         break;
                     }
                 case "clipboard":
-                    Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(line.Length > 10 ? line.Substring(10) : "");
+                    Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(line.Length > 10 ? line.Substring(10).Replace("\\n", "\n") : "");
                     break;
                 case "screen":
                     break;
                 default:
-                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, hold LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT, refresh ID, widget list|package, tapwidget ID ROW|VIEW-ID, screen, quit");
+                    throw new ArgumentException("commands: click ID, type ID TEXT, item LIST-ID POS, hold LIST-ID POS, swipe LIST-ID POS left|right, menu ID, button positive|negative|neutral, back, clipboard TEXT (\\n for a new line), refresh ID, widget list|package, tapwidget ID ROW|VIEW-ID, screen, quit");
             }
         }
 
@@ -262,7 +262,8 @@ namespace DeviceHost
             bool shown = name != null || line != null;
             if (shown)
                 sb.Append(new string(' ', depth * 2)).Append(name != null ? "[" + name + "] " : "").Append(v.GetType().Name)
-                  .Append(line ?? "").Append(v.Enabled ? "" : " (disabled)").Append(v.Visibility == ViewStates.Invisible ? " (invisible)" : "").AppendLine();
+                  .Append(line ?? "").Append(v.Enabled ? "" : " (disabled)").Append(v.Visibility == ViewStates.Invisible ? " (invisible)" : "")
+                  .Append(v is TextView { Typeface.Style: Android.Graphics.TypefaceStyle.Bold } ? " (bold)" : "").AppendLine();
             int childDepth = shown ? depth + 1 : depth;
             if (v is RecyclerView rv)
             {

@@ -1,6 +1,7 @@
 // Stands in for Mono.Android's Java.Lang.Object: the managed peer of a Java object (a JNI global reference),
 // GetObject wrapping Java objects in the C# type that carries their class's [Register] name, and C# objects
-// implementing Java interfaces exposed to Java as a java.lang.reflect.Proxy that calls them back.
+// implementing Java interfaces exposed to Java as a java.lang.reflect.Proxy that calls them back; Equals,
+// GetHashCode and ToString are the Java object's.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +58,23 @@ namespace Java.Lang {
 		}
 
 		~Object () => Dispose (false);
+
+		// As Mono.Android's: a peer is equal to, hashes and prints as its Java object (equals, hashCode, toString);
+		// a C# object behind a proxy (self allocated) stays a C# object.
+		public override bool Equals (object obj) => self.IsAllocated ? base.Equals (obj)
+			: obj is Object o && (ReferenceEquals (this, o) || Java (1, "equals", "(Ljava/lang/Object;)Z", o.Handle) != 0);
+		public override int GetHashCode () => self.IsAllocated ? base.GetHashCode () : (int) Java (5, "hashCode", "()I", IntPtr.Zero);
+		public override string ToString () => self.IsAllocated ? base.ToString ()
+			: JNIEnv.GetString ((IntPtr) Java (0, "toString", "()Ljava/lang/String;", IntPtr.Zero), JniHandleOwnership.TransferLocalRef);
+
+		unsafe long Java (int kind, string name, string sig, IntPtr arg)
+		{
+			var cls = Jni.GetObjectClass (Handle);
+			try {
+				var a = new JniArgumentValue (arg);
+				return Jni.Call (kind, Handle, IntPtr.Zero, Jni.MethodID (cls, name, sig, false), &a);
+			} finally { Jni.DeleteLocalRef (cls); }
+		}
 
 		public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
 			=> (T) GetObject (handle, transfer, typeof (T));

@@ -55,7 +55,10 @@ public class JsoupTests
 		var names = new Names ();
 		ul.Traverse (names);
 		Assert.Equal ("0ul 1li 2a 3#text 1li 2#text", string.Join (" ", names.Seen));
-		ul.Filter (new DropLinks ());
+		var result = NodeTraversor.Filter (new DropLinks (), ul.First ());
+		Assert.Equal (NodeFilterFilterResult.Continue, result);
+		Assert.Equal ("CONTINUE", result.ToString ());
+		Assert.Equal (result.GetHashCode (), NodeFilterFilterResult.Continue.GetHashCode ());
 		Assert.Equal ("<ul>\n <li class=\"a\"></li>\n <li>Two &amp; more</li>\n</ul>", ul.OuterHtml ());
 	}
 

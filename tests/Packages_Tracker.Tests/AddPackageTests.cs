@@ -71,6 +71,11 @@ namespace Packages_Tracker.Tests
                 string screen = await TestDevice.Type("click btAdd");
                 Assert.Contains("[txtAddNumSeg] EditText \"RR987654321AT\"", screen);
                 Assert.Contains("[txtDeliver] TextView \"Austrian Post\"", screen);
+
+                await TestDevice.Type("clipboard RR987654321AT\\nRR987654322AT");
+                await StartEmpty();
+                Assert.True(await TestDevice.WaitFor(() => Android.StandIn.Device.OpenDialog != null));
+                Assert.Contains("[tvProvider] TextView \"Austrian Post\"", await TestDevice.Screen());
             }
             finally
             {

@@ -115,6 +115,7 @@ namespace Packages_Tracker.Tests
                 "<tr><td><strong>En reparto</strong></td><td>04/03/2024 - 09:30</td></tr></table>");
             EmptyStore();
             var bravo = Store("Bravo", "ClaseDeliverAsigna", "AS2", new DateTime(2024, 1, 3));
+            Store("Lamp", "ClaseDeliverTaiwanPost", "TW123", new DateTime(2024, 1, 4));
             App.settings.startUpdateEnabled = false;
             CrossInAppBilling.SetPurchased(App.storePro);
             try
@@ -127,14 +128,16 @@ namespace Packages_Tracker.Tests
                 Assert.Equal("En reparto", ClaseDB.GetDeliver(bravo.id).DeliverTracker[0].estados.Single().estado);
 
                 requested.Clear();
-                App.settings.startUpdateEnabled = true;
+                (App.settings.startUpdateEnabled, App.settings.startUpdateCaptchaEnabled) = (true, false);
                 await TestDevice.StartApp();
                 Assert.True(await TestDevice.WaitFor(() => requested.Count > 0));
+                await Task.Delay(500);
+                Assert.DoesNotContain(requested.ToList(), u => u.Contains("post.gov.tw"));
             }
             finally
             {
                 await Unpaid();
-                App.settings.startUpdateEnabled = true;
+                (App.settings.startUpdateEnabled, App.settings.startUpdateCaptchaEnabled) = (true, true);
             }
         }
     }

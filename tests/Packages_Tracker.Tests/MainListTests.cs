@@ -34,6 +34,22 @@ namespace Packages_Tracker.Tests
         }
 
         [Fact]
+        public async Task AnUpdateWithNewStates_MarksTheRow_UntilThePackageIsOpened()
+        {
+            ClaseDB.InitializeDB();
+            ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
+            var package = StorePackage("Shoes", "AS1");
+            TestDevice.ServeAsProxy("<table><tr><th>Estado</th><th>Fecha</th></tr><tr><td><strong>En reparto</strong></td><td>04/03/2024 - 09:30</td></tr></table>");
+
+            await TestDevice.StartApp();
+            Assert.True(await TestDevice.WaitFor(() => DeviceHost.Screen.Print().Contains("[mainListTxtNombre] TextView \"Shoes\" (bold)")));
+
+            string screen = await TestDevice.Type("item main_list_recyclerView 0", "back");
+            Assert.Contains("[mainListTxtNombre] TextView \"Shoes\"\n", screen.Replace("\r", ""));
+            Assert.True(ClaseDB.GetDeliver(package.id).isOpened);
+        }
+
+        [Fact]
         public async Task PullToRefresh_WithNoNetwork_KeepsEachRowsStatesWithItsError_AndATapOpensThePackage()
         {
             ClaseDB.InitializeDB();

@@ -108,12 +108,17 @@ namespace Classes
         /// (AddNewParserProvider) adds it to the package, which is updated too. A carrier that
         /// answers through a dialog changes later, and the package tells of it then.
         /// </summary>
-        public async Task Update(bool manualUpdate = false)
+        public Task Update(bool manualUpdate = false) => UpdateCarriers(manualUpdate, true);
+
+        /// <summary>Update, where without withCaptcha the carriers that ask for a captcha are left alone.</summary>
+        public async Task UpdateCarriers(bool manualUpdate, bool withCaptcha)
         {
             isUpdating = true;
             for (int i = 0; i < DeliverTracker.Count; i++)
             {
                 ClaseDeliverParser parser = DeliverTracker[i];
+                if (parser.hasCaptcha && !withCaptcha)
+                    continue;
                 parser.Changed -= Parser_Changed;
                 parser.Changed += Parser_Changed;
                 await parser.Update(manualUpdate);
@@ -142,12 +147,22 @@ namespace Classes
                 OnStateChanged();
         }
 
+        /// <summary>New states make an opened package unopened again; the store keeps isOpened.</summary>
         private void OnStateChanged()
         {
+            if (isUpdated && isOpened)
+                SetOpened(false);
             OnPropertyChanged(nameof(estadoActual));
             OnPropertyChanged(nameof(entregado));
             OnPropertyChanged(nameof(isUpdated));
             OnPropertyChanged(nameof(error));
+        }
+
+        /// <summary>Opening the package's detail marks it opened (its updated mark goes); the store keeps it.</summary>
+        public void SetOpened(bool opened = true)
+        {
+            isOpened = opened;
+            ClaseDB.UpdateProperty(ClaseDB.TableType.ClaseDeliverTracker, id, nameof(isOpened), opened);
         }
 
         private void SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)

@@ -103,15 +103,18 @@ namespace Packages_Tracker
             }
         }
 
-        /// <summary>Updates every package at once; a manual update also refreshes what the carriers hold back.</summary>
-        public async Task UpdateAll(bool manualUpdate = true)
+        /// <summary>
+        /// Updates every package at once; a manual update also refreshes what the carriers hold
+        /// back. Without withCaptcha the carriers that ask for a captcha are left alone.
+        /// </summary>
+        public async Task UpdateAll(bool manualUpdate = true, bool withCaptcha = true)
         {
-            await Task.WhenAll(originalList.ToList().Select(d => d.Update(manualUpdate)));
+            await Task.WhenAll(originalList.ToList().Select(d => d.UpdateCarriers(manualUpdate, withCaptcha)));
             RefreshView();
         }
 
-        /// <summary>The start-up update: every package, not a manual one.</summary>
-        public Task UpdateAllAsync() => UpdateAll(false);
+        /// <summary>The start-up update: every package, not a manual one; captcha carriers only when the setting asks for them.</summary>
+        public Task UpdateAllAsync() => UpdateAll(false, App.settings.startUpdateCaptchaEnabled);
 
         /// <summary>Writes every package to the store; with uploadSyncServer the change is marked for the next sync.</summary>
         public Task SaveData(bool uploadSyncServer = false)

@@ -16,8 +16,7 @@ namespace Packages_Tracker
     /// applies the theme and hosts the main list. Its toolbar shows the sync, backup and shop
     /// imports while they run, and the count of packages selected for deleting.
     /// </summary>
-    [Activity(Label = "@string/app_name", MainLauncher = true, Theme = "@style/AppTheme", Exported = true,
-        LaunchMode = Android.Content.PM.LaunchMode.SingleTop)]
+    [Activity(Label = "@string/app_name", MainLauncher = true, Theme = "@style/AppTheme", Exported = true)]
     public class MainActivity : AppCompatActivity
     {
         public const int REQUEST_DETAIL = 0;
@@ -159,6 +158,7 @@ namespace Packages_Tracker
         /// <summary>On a tablet the package (App.deliver) opens beside the list.</summary>
         public void OpenPackageTabletMode()
         {
+            App.deliver.SetOpened();
             SupportFragmentManager.BeginTransaction()
                 .Replace(Resource.Id.detail_fragment_container, new PackageDetailActivityFragment(this, App.deliver))
                 .Commit();

@@ -1532,7 +1532,7 @@ namespace Packages_Tracker
                                 if (regex.Count == 1)
                                 {
                                     ClaseDeliverParser parser = new ClaseDeliverAuto();
-                                    var newParser = parser.GetAutoParsers(numListStr.Split(linesTrackers, 1, StringSplitOptions.RemoveEmptyEntries).ToList().First(), false).First();
+                                    var newParser = parser.GetAutoParsers(numListStr.Split(linesTrackers, 2, StringSplitOptions.RemoveEmptyEntries).ToList().First(), false).First();
                                     var inflater = this.LayoutInflater.Inflate(Resource.Layout.content_add_package, null);
                                     DialogAddPackageClipboard dialogAdd = new DialogAddPackageClipboard(mainActivity, numListStr, newParser.nombreProv, newParser.pathImageSmall);
                                     dialogAdd.Show(mainActivity.SupportFragmentManager, "dialog_clipboard");

@@ -8,7 +8,7 @@ namespace Packages_Tracker
 {
     /// <summary>
     /// The rows of the main list: each package's name, carrier, current state and its date, with
-    /// marks for updating, error, delivered and archived.
+    /// marks for updated, updating, error, delivered and archived.
     /// </summary>
     public class MainListRecyclerAdapter : RecyclerView.Adapter
     {
@@ -53,7 +53,9 @@ namespace Packages_Tracker
             row.mTxtProv.Text = deliver.nombreProv;
             row.mTxtEstado.Text = deliver.estadoActual;
             row.mTxtFecha.Text = deliver.timeLastTimeEstadoActualString;
-            row.mTxtNombre.Typeface = App.mFontBold;
+            // While the setting is on, a package whose update brought states it has not been
+            // opened for since shows its name in bold.
+            row.mTxtNombre.Typeface = App.settings.showUpdatedItems && deliver.isUpdated && !deliver.isOpened ? App.mFontBold : App.mFont;
             row.mTxtEstado.Typeface = App.mFont;
 
             // GetIdentifier gives 0 when no drawable has the carrier's name.

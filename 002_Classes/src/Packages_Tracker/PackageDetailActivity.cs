@@ -63,6 +63,8 @@ namespace Packages_Tracker
                 return;
             }
 
+            deliver.SetOpened();
+
             mToolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             SetSupportActionBar(mToolbar);
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
