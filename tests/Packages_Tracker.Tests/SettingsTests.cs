@@ -98,7 +98,7 @@ namespace Packages_Tracker.Tests
             Assert.Contains("[btnStoreFreeStoreAdselSyncBuy] Button", after);
             Assert.DoesNotContain("Acquired] LinearLayout", after);
             Assert.False(App.settings.isLocalProEnabled);
-            Assert.Contains("[chkSwipe] MaterialSwitch [x] (disabled)", await TestDevice.Type("back", "click btnSettingsGeneral"));
+            Assert.Contains("[chkSwipe] MaterialSwitch [x] \"Swipe actions in the list\" (disabled)", await TestDevice.Type("back", "click btnSettingsGeneral"));
             int swipeLeft = App.settings.listElementSwipeLeft;
             Assert.Contains("\"Update\" (disabled)", await TestDevice.Type("item txtSwipeLeftText 2"));
             Assert.Equal(swipeLeft, App.settings.listElementSwipeLeft);
