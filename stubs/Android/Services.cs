@@ -707,7 +707,7 @@ namespace Plugin.InAppBilling
         public DateTime TransactionDateUtc { get; set; }
     }
 
-    /// <summary>The store: it knows no product and nothing is bought, unless a test calls SetPurchased.</summary>
+    /// <summary>The store: it answers each product asked for (with no price) and nothing is bought, unless a test calls SetPurchased.</summary>
     public class InAppBillingImplementation
     {
         internal static readonly Dictionary<string, InAppBillingPurchase> Purchases = new();

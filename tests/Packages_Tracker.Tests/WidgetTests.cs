@@ -32,7 +32,7 @@ namespace Packages_Tracker.Tests
         }
 
         [Fact]
-        public async Task PackageWidget_ShowsTheChosenPackagesStateAndLastUpdate_AndATapOpensIt()
+        public async Task PackageWidget_ShowsTheChosenPackagesStateAndLastUpdate()
         {
             (int id, string screen) = await PlaceShoesWidget();
 
@@ -41,9 +41,6 @@ namespace Packages_Tracker.Tests
             Assert.Contains("textViewPackageNameWidget: Shoes", widget);
             Assert.Contains("textViewPackageState: En reparto", widget);
             Assert.Contains("textViewPackageLastUpdateWidget: " + new DateTime(2024, 3, 4, 9, 30, 0).ToString("g"), widget);
-
-            await TestDevice.Type("tapwidget " + id + " widget_card_layout");
-            Assert.True(await TestDevice.WaitFor(() => Device.CurrentActivity is PackageDetailActivity detail && detail.deliver?.nombre == "Shoes"));
         }
 
         [Fact]

@@ -126,7 +126,7 @@ namespace Classes
                                         estado = estado.Substring(estado.IndexOf(",") + 1);
                                     }
                                 }
-                                ClaseEstado item2 = new ClaseEstado(estado: estado, fecha: result, location: await GetCoordinatesFromLugar(result, lugar));
+                                ClaseEstado item2 = new ClaseEstado(state: estado, hora: result, coords: await GetCoordinatesFromLugar(result, lugar));
                                 item2.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                                 _estados.Add(item2);
                             }

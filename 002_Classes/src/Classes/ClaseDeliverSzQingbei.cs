@@ -103,7 +103,7 @@ namespace Classes
                     stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td") + 1);
                     stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
                     observacion = stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim();
-                    ClaseEstado item = new ClaseEstado(estado: observacion, fecha: result, location: await GetCoordinatesFromLugar(result, place));
+                    ClaseEstado item = new ClaseEstado(state: observacion, hora: result, coords: await GetCoordinatesFromLugar(result, place));
                     item.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                     _estados.Add(item);
                     sectionIndex = stringConsulta.IndexOf("<tr");

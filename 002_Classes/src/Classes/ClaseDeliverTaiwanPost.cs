@@ -151,7 +151,7 @@ namespace Classes
                                                     // same rule is used for Taxydromiki.
                                                     tiempo = new TimeSpan(resultado.Hour, resultado.Hour == 0 && resultado.Minute == 0 ? 1 : resultado.Minute, resultado.Second);
                                                     result = result.Date + tiempo;
-                                                    ClaseEstado elemento = new ClaseEstado(estado: item.STATUS, fecha: result, location: await GetCoordinatesFromLugar(result, item.EXCHNO.Trim()));
+                                                    ClaseEstado elemento = new ClaseEstado(state: item.STATUS, hora: result, coords: await GetCoordinatesFromLugar(result, item.EXCHNO.Trim()));
                                                     _estados.Add(elemento);
                                                     elemento.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                                                 }
@@ -162,7 +162,7 @@ namespace Classes
                                                 {
                                                     DateTime result = new DateTime();
                                                     result = DateTimeOffset.Parse(item.proc_datetime, new CultureInfo("en")).DateTime;
-                                                    ClaseEstado elemento = new ClaseEstado(estado: item.status, fecha: result, location: await GetCoordinatesFromLugar(result, item.dest));
+                                                    ClaseEstado elemento = new ClaseEstado(state: item.status, hora: result, coords: await GetCoordinatesFromLugar(result, item.dest));
                                                     _estados.Add(elemento);
                                                     elemento.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                                                 }

@@ -112,7 +112,7 @@ namespace Classes
                             // A time of exactly 00:00 becomes 00:01.
                             tiempo = new TimeSpan(resultado.Hour, resultado.Hour == 0 && resultado.Minute == 0 ? 1 : resultado.Minute, resultado.Second);
                             result = result.Date + tiempo;
-                            ClaseEstado item = new ClaseEstado(estado: estado, fecha: result, location: await GetCoordinatesFromLugar(result, lugar));
+                            ClaseEstado item = new ClaseEstado(state: estado, hora: result, coords: await GetCoordinatesFromLugar(result, lugar));
                             item.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                             item.observacion = observacion;
                             _estados.Add(item);

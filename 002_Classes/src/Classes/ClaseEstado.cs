@@ -37,6 +37,12 @@ namespace Classes
             ChangeEstado(location);
         }
 
+        /// <summary>
+        /// The same, under the parameter names some carriers call it with (state:, hora:, coords:);
+        /// constructors differ by their types only, so hora is taken as DateTime?.
+        /// </summary>
+        public ClaseEstado(string state, DateTime? hora, ClaseLocation coords) : this(state, hora.GetValueOrDefault(), coords) { }
+
         public ClaseEstado(string estado, DateTime fecha, string lugar, double lugarLat, double lugarLong) : this(estado, fecha)
         {
             this.lugar = lugar;

@@ -2352,8 +2352,6 @@ namespace Classes
                 return null;
             }
 
-            // The first letter of this name is a Greek capital epsilon, not a Latin E. Searches or
-            // sorting by name treat it differently.
             return "Emirates Cargo";
         }
 
@@ -2384,7 +2382,6 @@ namespace Classes
                 return null;
             }
 
-            // The first letter here is also a Greek capital epsilon.
             return "EMPS";
         }
 

@@ -159,17 +159,15 @@ namespace Packages_Tracker
         private const bool showUpdatedItemsDefault = true;
         private const bool listElementSwipeEnabledDefault = true;
         /// <summary>
-        /// Both swipe directions share this numbering, and by default right updates while left
-        /// archives or unarchives.
+        /// Both swipe directions share this numbering, and by default right deletes while left
+        /// updates.
         /// </summary>
-        private const int listElementSwipeRightDefault = 0; //  0: update,
-        //  1: archive/unarchive
-        //  2: edit
-        //  3: delete
-        private const int listElementSwipeLeftDefault = 1; //  0: update,
-        //  1: archive/unarchive
-        //  2: edit
-        //  3: delete
+        private const int listElementSwipeRightDefault = 0; //  0: delete,
+        //  1: update
+        //  2: mark delivered
+        private const int listElementSwipeLeftDefault = 1; //  0: delete,
+        //  1: update
+        //  2: mark delivered
 
         private const bool notificationEnabledDefault = true;
 

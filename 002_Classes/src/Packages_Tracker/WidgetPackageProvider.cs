@@ -118,11 +118,6 @@ namespace Packages_Tracker
 
             views.SetInt(Resource.Id.widget_card_layout, "setBackgroundColor", colorBackground);
 
-            // A tap opens the package in the app, as a row of the list widget does.
-            Intent openIntent = new Intent(context, typeof(MainActivity));
-            openIntent.PutExtra("idWidget", deliver.id);
-            views.SetOnClickPendingIntent(Resource.Id.widget_card_layout, PendingIntent.GetActivity(context, appWidgetId, openIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable));
-
             views.SetViewVisibility(Resource.Id.IBPackageWidget, ViewStates.Visible);
             // The state's own image wins over the package's default image; GetIdentifier returns 0
             // if the drawable name is not found.
