@@ -62,19 +62,10 @@ namespace Java.Lang {
 		// As Mono.Android's: a peer is equal to, hashes and prints as its Java object (equals, hashCode, toString);
 		// a C# object behind a proxy (self allocated) stays a C# object.
 		public override bool Equals (object obj) => self.IsAllocated ? base.Equals (obj)
-			: obj is Object o && (ReferenceEquals (this, o) || Java (1, "equals", "(Ljava/lang/Object;)Z", o.Handle) != 0);
-		public override int GetHashCode () => self.IsAllocated ? base.GetHashCode () : (int) Java (5, "hashCode", "()I", IntPtr.Zero);
+			: obj is Object o && (ReferenceEquals (this, o) || Jni.CallMethod (1, Handle, "equals", "(Ljava/lang/Object;)Z", new JniArgumentValue (o.Handle)) != 0);
+		public override int GetHashCode () => self.IsAllocated ? base.GetHashCode () : (int) Jni.CallMethod (5, Handle, "hashCode", "()I");
 		public override string ToString () => self.IsAllocated ? base.ToString ()
-			: JNIEnv.GetString ((IntPtr) Java (0, "toString", "()Ljava/lang/String;", IntPtr.Zero), JniHandleOwnership.TransferLocalRef);
-
-		unsafe long Java (int kind, string name, string sig, IntPtr arg)
-		{
-			var cls = Jni.GetObjectClass (Handle);
-			try {
-				var a = new JniArgumentValue (arg);
-				return Jni.Call (kind, Handle, IntPtr.Zero, Jni.MethodID (cls, name, sig, false), &a);
-			} finally { Jni.DeleteLocalRef (cls); }
-		}
+			: JNIEnv.GetString (Jni.CallObject (Handle, "toString", "()Ljava/lang/String;"), JniHandleOwnership.TransferLocalRef);
 
 		public static T GetObject<T> (IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
 			=> (T) GetObject (handle, transfer, typeof (T));

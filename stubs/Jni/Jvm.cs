@@ -151,13 +151,15 @@ namespace Android.Runtime {
 			return r;
 		}
 
-		// Calls a method by name on an object (or a static one on a class), for the stand-ins' own needs.
-		public static IntPtr CallObject (IntPtr obj, string name, string sig, params JniArgumentValue[] args)
+		// Calls a method by name on an object (or a static one on a class), for the stand-ins' own needs; kind as in Call.
+		public static IntPtr CallObject (IntPtr obj, string name, string sig, params JniArgumentValue[] args) => (IntPtr) CallMethod (0, obj, name, sig, args);
+
+		public static long CallMethod (int kind, IntPtr obj, string name, string sig, params JniArgumentValue[] args)
 		{
 			var cls = GetObjectClass (obj);
 			try {
 				fixed (JniArgumentValue* a = args)
-					return (IntPtr) Call (0, obj, IntPtr.Zero, MethodID (cls, name, sig, false), a);
+					return Call (kind, obj, IntPtr.Zero, MethodID (cls, name, sig, false), a);
 			} finally { DeleteLocalRef (cls); }
 		}
 
