@@ -47,6 +47,13 @@ namespace Packages_Tracker.Tests
             string screen = await TestDevice.Type("item main_list_recyclerView 0", "back");
             Assert.Contains("[mainListTxtNombre] TextView \"Shoes\"\n", screen.Replace("\r", ""));
             Assert.True(ClaseDB.GetDeliver(package.id).isOpened);
+
+            Environment.SetEnvironmentVariable("ANDROID_NETWORK", "off");
+            try { screen = await TestDevice.Type("refresh main_list_swipe"); }
+            finally { Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on"); }
+            Assert.Contains("[mainListImgError]", screen);
+            Assert.Contains("[mainListTxtNombre] TextView \"Shoes\"\n", screen.Replace("\r", ""));
+            Assert.True(ClaseDB.GetDeliver(package.id).isOpened);
         }
 
         [Fact]

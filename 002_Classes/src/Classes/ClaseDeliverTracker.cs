@@ -18,7 +18,7 @@ namespace Classes
         public event PropertyChangedEventHandler PropertyChanged;
 
         private string _nombre;
-        private bool _isOpened, _manualDelivered, _isLost, _isArchived, _isUpdating;
+        private bool _isOpened, _manualDelivered, _isLost, _isArchived, _isUpdating, newStates;
 
         [DataMember] public string id { get; set; }
         [DataMember] public string nombre { get => _nombre; set => SetProperty(ref _nombre, value); }
@@ -143,15 +143,17 @@ namespace Classes
 
         private void Parser_Changed(object sender, EventArgs e)
         {
+            newStates |= e == ClaseDeliverParser.NewStates;
             if (!isUpdating)
                 OnStateChanged();
         }
 
-        /// <summary>New states make an opened package unopened again; the store keeps isOpened.</summary>
+        /// <summary>New states stored since the last call make an opened package unopened again; the store keeps isOpened.</summary>
         private void OnStateChanged()
         {
-            if (isUpdated && isOpened)
+            if (newStates && isOpened)
                 SetOpened(false);
+            newStates = false;
             OnPropertyChanged(nameof(estadoActual));
             OnPropertyChanged(nameof(entregado));
             OnPropertyChanged(nameof(isUpdated));
