@@ -32,6 +32,17 @@ namespace Packages_Tracker.Tests
             List<ClaseDeliverTracker> before = IO.LoadDataDelivers();
             string text = AsText(before);
 
+            // Google Drive after a restart: the backup signs in with the stored token before its calls.
+            await TestDevice.StartApp();
+            App.gDriveClient.AccessToken = "stored-token";
+            App.settings.gdriveTokenLastAccess = DateTimeOffset.UtcNow.ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+            typeof(App).GetField("mGDriveClient", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            var heads = new List<string>();
+            TestDevice.ServeAsProxy("{}", heads);
+            await ClaseBackupSync.DoBackup(SyncProvider.GDrive);
+            Assert.NotEmpty(heads);
+            Assert.All(heads.ToList(), h => Assert.Contains("Authorization: Bearer stored-token\r\n", h));
+
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
             IO.SaveDataFromString(IO.IOFileTypes.Delivers, text);
             App.deliverCollection = null;

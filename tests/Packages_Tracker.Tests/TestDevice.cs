@@ -124,9 +124,9 @@ namespace Packages_Tracker.Tests
 
         /// <summary>
         /// Serves body to every request through the proxy, http and https (CONNECT) alike, as a
-        /// carrier's or shop's server would; returns the requested URLs.
+        /// carrier's or shop's server would; returns the requested URLs (heads, when given, gets each request's head).
         /// </summary>
-        public static List<string> ServeAsProxy(string body)
+        public static List<string> ServeAsProxy(string body, List<string> heads = null)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -142,7 +142,7 @@ namespace Packages_Tracker.Tests
                         using (client)
                         {
                             Stream stream = client.GetStream();
-                            string url = (await ReadHead(stream)).Split(' ')[1];
+                            string head = await ReadHead(stream), url = head.Split(' ')[1];
                             if (!url.StartsWith("http"))
                             {
                                 string host = url.Split(':')[0];
@@ -150,9 +150,10 @@ namespace Packages_Tracker.Tests
                                 var tls = new SslStream(stream);
                                 await tls.AuthenticateAsServerAsync(CertificateFor(host));
                                 stream = tls;
-                                url = "https://" + host + (await ReadHead(stream)).Split(' ')[1];
+                                head = await ReadHead(stream);
+                                url = "https://" + host + head.Split(' ')[1];
                             }
-                            lock (requested) requested.Add(url);
+                            lock (requested) { requested.Add(url); heads?.Add(head); }
                             byte[] content = Encoding.UTF8.GetBytes(body);
                             await stream.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n"));
                             await stream.WriteAsync(content);
@@ -163,14 +164,14 @@ namespace Packages_Tracker.Tests
             return requested;
         }
 
-        /// <summary>Reads a request's head (byte by byte, so nothing past it is taken) and gives its first line.</summary>
+        /// <summary>Reads a request's head (byte by byte, so nothing past it is taken).</summary>
         private static async Task<string> ReadHead(Stream stream)
         {
             var head = new StringBuilder();
             var one = new byte[1];
             while (!head.ToString().EndsWith("\r\n\r\n") && await stream.ReadAsync(one) == 1)
                 head.Append((char)one[0]);
-            return head.ToString().Split("\r\n")[0];
+            return head.ToString();
         }
     }
 }

@@ -153,20 +153,24 @@ namespace Packages_Tracker
                 (IsLoginSettings(SyncProvider.GDrive) && App.gDriveClient.isError);
         }
 
+        /// <summary>Google Drive first signs in with the stored account: its client has no token until LoginAsync.</summary>
         public static async Task<bool> DoBackup(SyncProvider syncProvider)
         {
+            await SignInGD(syncProvider);
             return syncProvider == SyncProvider.OneDrive ? await oneDriveClient.DoBackup() : await App.gDriveClient.DoBackup();
         }
 
         /// <summary>The dates of the service's backups.</summary>
         public static async Task<List<string>> ListBackups(SyncProvider syncProvider)
         {
+            await SignInGD(syncProvider);
             return syncProvider == SyncProvider.OneDrive ? await oneDriveClient.ListBackups() : await App.gDriveClient.ListBackups();
         }
 
         /// <summary>Stores the backup of that date (a date ListBackups gave).</summary>
         public static async Task<bool> RestoreBackup(SyncProvider syncProvider, string date)
         {
+            await SignInGD(syncProvider);
             return syncProvider == SyncProvider.OneDrive ? await oneDriveClient.RestoreBackup(date) : await App.gDriveClient.RestoreBackup(date);
         }
 
@@ -214,6 +218,14 @@ namespace Packages_Tracker
             else
             {
                 await App.gDriveClient.DownloadAllSync();
+            }
+        }
+
+        private static async Task SignInGD(SyncProvider syncProvider)
+        {
+            if (syncProvider == SyncProvider.GDrive)
+            {
+                await LoginAsync(syncProvider);
             }
         }
 
