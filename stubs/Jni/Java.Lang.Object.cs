@@ -1,7 +1,7 @@
 // Stands in for Mono.Android's Java.Lang.Object: the managed peer of a Java object (a JNI global reference),
 // GetObject wrapping Java objects in the C# type that carries their class's [Register] name, and C# objects
 // implementing Java interfaces exposed to Java as a java.lang.reflect.Proxy that calls them back; Equals,
-// GetHashCode and ToString are the Java object's.
+// GetHashCode and ToString are the Java object's, and one Java object has one live peer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +32,32 @@ namespace Java.Lang {
 		protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
 		protected virtual Type ThresholdType => _members.ManagedPeerType;
 
-		protected void SetHandle (IntPtr value, JniHandleOwnership transfer) => Handle = Own (value, transfer);
+		protected void SetHandle (IntPtr value, JniHandleOwnership transfer)
+		{
+			Handle = Own (value, transfer);
+			int key = IdentityHash (Handle);
+			lock (peers) {
+				if (!peers.TryGetValue (key, out var list))
+					peers [key] = list = new List<WeakReference<Object>> ();
+				list.Add (new WeakReference<Object> (this));
+			}
+		}
+
+		// The live peers by their Java object's identity hash, as Mono.Android keeps them: GetObject gives the
+		// peer it already has for the same Java object; a disposed or collected one is dropped.
+		static readonly Dictionary<int, List<WeakReference<Object>>> peers = new Dictionary<int, List<WeakReference<Object>>> ();
+
+		static int IdentityHash (IntPtr handle) => (int) Jni.CallStaticMethod (5, "java/lang/System", "identityHashCode", "(Ljava/lang/Object;)I", new JniArgumentValue (handle));
+
+		static Object LivePeer (IntPtr handle, Type type)
+		{
+			lock (peers) {
+				if (!peers.TryGetValue (IdentityHash (handle), out var list))
+					return null;
+				list.RemoveAll (w => !w.TryGetTarget (out var p) || p.Handle == IntPtr.Zero);
+				return list.Select (w => w.TryGetTarget (out var p) ? p : null).FirstOrDefault (p => type.IsInstanceOfType (p) && Jni.IsSameObject (p.Handle, handle));
+			}
+		}
 
 		internal static IntPtr Own (IntPtr value, JniHandleOwnership transfer)
 		{
@@ -77,6 +102,10 @@ namespace Java.Lang {
 		{
 			if (handle == IntPtr.Zero)
 				return null;
+			if (LivePeer (handle, type) is Object peer) {
+				JNIEnv.Dispose (handle, transfer);
+				return peer;
+			}
 			return Activator.CreateInstance (PeerType (handle, type), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { handle, transfer }, null);
 		}
 

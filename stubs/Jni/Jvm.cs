@@ -112,6 +112,7 @@ namespace Android.Runtime {
 		public static IntPtr GetObjectClass (IntPtr obj) => Ref (31, obj);
 		public static IntPtr GetSuperclass (IntPtr cls) => Ref (10, cls);
 		public static void DeleteGlobalRef (IntPtr obj) { if (obj != IntPtr.Zero) ((delegate* unmanaged<IntPtr, IntPtr, void>) Fn (22)) (Env, obj); }
+		public static bool IsSameObject (IntPtr a, IntPtr b) => ((delegate* unmanaged<IntPtr, IntPtr, IntPtr, byte>) Fn (24)) (Env, a, b) != 0;
 		public static void DeleteLocalRef (IntPtr obj) { if (obj != IntPtr.Zero) ((delegate* unmanaged<IntPtr, IntPtr, void>) Fn (23)) (Env, obj); }
 		public static bool IsInstanceOf (IntPtr obj, IntPtr cls) => ((delegate* unmanaged<IntPtr, IntPtr, IntPtr, byte>) Fn (32)) (Env, obj, cls) != 0;
 
@@ -163,12 +164,14 @@ namespace Android.Runtime {
 			} finally { DeleteLocalRef (cls); }
 		}
 
-		public static IntPtr CallStatic (string cls, string name, string sig, params JniArgumentValue[] args)
+		public static IntPtr CallStatic (string cls, string name, string sig, params JniArgumentValue[] args) => (IntPtr) CallStaticMethod (0, cls, name, sig, args);
+
+		public static long CallStaticMethod (int kind, string cls, string name, string sig, params JniArgumentValue[] args)
 		{
 			var c = FindClass (cls);
 			try {
 				fixed (JniArgumentValue* a = args)
-					return (IntPtr) Call (0, IntPtr.Zero, c, MethodID (c, name, sig, true), a);
+					return Call (kind, IntPtr.Zero, c, MethodID (c, name, sig, true), a);
 			} finally { DeleteLocalRef (c); }
 		}
 

@@ -51,12 +51,17 @@ public class JsoupTests
 	[Fact]
 	public void VisitsAndFiltersNodes ()
 	{
-		var ul = Selector.Select ("ul", Jsoup.Parse (Page));
+		var doc = Jsoup.Parse (Page);
+		var ul = Selector.Select ("ul", doc);
 		var names = new Names ();
 		ul.Traverse (names);
 		Assert.Equal ("0ul 1li 2a 3#text 1li 2#text", string.Join (" ", names.Seen));
 		var result = NodeTraversor.Filter (new DropLinks (), ul.First ());
 		Assert.Equal (NodeFilterFilterResult.Continue, result);
+		Assert.True (result == NodeFilterFilterResult.Continue);
+		Assert.True (ul.First () == doc.ChildNode (0).ChildNode (1).ChildNode (0));
+		var twins = Jsoup.ParseBodyFragment ("<p>Hi</p><p>Hi</p>").ChildNode (0).ChildNode (1);
+		Assert.False (twins.ChildNode (0) == twins.ChildNode (1));
 		Assert.Equal ("CONTINUE", result.ToString ());
 		Assert.Equal (result.GetHashCode (), NodeFilterFilterResult.Continue.GetHashCode ());
 		Assert.Equal ("<ul>\n <li class=\"a\"></li>\n <li>Two &amp; more</li>\n</ul>", ul.OuterHtml ());
