@@ -68,6 +68,7 @@ namespace Packages_Tracker.Tests
                 await StartEmpty();
                 Assert.True(await TestDevice.WaitFor(() => Android.StandIn.Device.OpenDialog != null));
                 Assert.Contains("[tvNumSeguimiento] TextView \"RR987654321AT\"", await TestDevice.Screen());
+                Assert.Contains("[tvTitle] TextView \"Add the package from the clipboard?\"", await TestDevice.Screen());
                 string screen = await TestDevice.Type("click btAdd");
                 Assert.Contains("[txtAddNumSeg] EditText \"RR987654321AT\"", screen);
                 Assert.Contains("[txtDeliver] TextView \"Austrian Post\"", screen);
@@ -76,6 +77,7 @@ namespace Packages_Tracker.Tests
                 await StartEmpty();
                 Assert.True(await TestDevice.WaitFor(() => Android.StandIn.Device.OpenDialog != null));
                 Assert.Contains("[tvProvider] TextView \"Austrian Post\"", await TestDevice.Screen());
+                Assert.Contains("[tvTitle] TextView \"Tracking numbers in the clipboard\"", await TestDevice.Screen());
             }
             finally
             {
