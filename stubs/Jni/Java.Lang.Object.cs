@@ -47,7 +47,13 @@ namespace Java.Lang {
 		// peer it already has for the same Java object; a disposed or collected one is dropped.
 		static readonly Dictionary<int, List<WeakReference<Object>>> peers = new Dictionary<int, List<WeakReference<Object>>> ();
 
-		static int IdentityHash (IntPtr handle) => (int) Jni.CallStaticMethod (5, "java/lang/System", "identityHashCode", "(Ljava/lang/Object;)I", new JniArgumentValue (handle));
+		static readonly JniPeerMembers system = new JniPeerMembers ("java/lang/System", typeof (object));
+
+		static unsafe int IdentityHash (IntPtr handle)
+		{
+			var arg = new JniArgumentValue (handle);
+			return system.StaticMethods.InvokeInt32Method ("identityHashCode.(Ljava/lang/Object;)I", &arg);
+		}
 
 		static Object LivePeer (IntPtr handle, Type type)
 		{

@@ -164,14 +164,12 @@ namespace Android.Runtime {
 			} finally { DeleteLocalRef (cls); }
 		}
 
-		public static IntPtr CallStatic (string cls, string name, string sig, params JniArgumentValue[] args) => (IntPtr) CallStaticMethod (0, cls, name, sig, args);
-
-		public static long CallStaticMethod (int kind, string cls, string name, string sig, params JniArgumentValue[] args)
+		public static IntPtr CallStatic (string cls, string name, string sig, params JniArgumentValue[] args)
 		{
 			var c = FindClass (cls);
 			try {
 				fixed (JniArgumentValue* a = args)
-					return Call (kind, IntPtr.Zero, c, MethodID (c, name, sig, true), a);
+					return (IntPtr) Call (0, IntPtr.Zero, c, MethodID (c, name, sig, true), a);
 			} finally { DeleteLocalRef (c); }
 		}
 
