@@ -39,7 +39,8 @@ namespace Packages_Tracker.Tests
             ClaseDB.InitializeDB();
             ClaseDB.UpdateAllDelivers(new List<ClaseDeliverTracker>());
             var package = StorePackage("Shoes", "AS1");
-            TestDevice.ServeAsProxy("<table><tr><th>Estado</th><th>Fecha</th></tr><tr><td><strong>En reparto</strong></td><td>04/03/2024 - 09:30</td></tr></table>");
+            string states = "<table><tr><th>Estado</th><th>Fecha</th></tr><tr><td><strong>En reparto</strong></td><td>04/03/2024 - 09:30</td></tr></table>";
+            TestDevice.ServeAsProxy(states);
 
             await TestDevice.StartApp();
             Assert.True(await TestDevice.WaitFor(() => DeviceHost.Screen.Print().Contains("[mainListTxtNombre] TextView \"Shoes\" (bold)")));
@@ -52,6 +53,14 @@ namespace Packages_Tracker.Tests
             try { screen = await TestDevice.Type("refresh main_list_swipe"); }
             finally { Environment.SetEnvironmentVariable("ANDROID_NETWORK", "on"); }
             Assert.Contains("[mainListImgError]", screen);
+            Assert.Contains("[mainListTxtNombre] TextView \"Shoes\"\n", screen.Replace("\r", ""));
+            Assert.True(ClaseDB.GetDeliver(package.id).isOpened);
+
+            TestDevice.ServeAsProxy("<p>Expedicion no encontrada</p>");
+            screen = await TestDevice.Type("refresh main_list_swipe");
+            Assert.Contains("\"En reparto\"", screen);
+            TestDevice.ServeAsProxy(states);
+            screen = await TestDevice.Type("refresh main_list_swipe");
             Assert.Contains("[mainListTxtNombre] TextView \"Shoes\"\n", screen.Replace("\r", ""));
             Assert.True(ClaseDB.GetDeliver(package.id).isOpened);
         }
