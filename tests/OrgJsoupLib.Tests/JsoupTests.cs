@@ -73,6 +73,7 @@ public class JsoupTests
 		Assert.Equal ("a &lt; b &amp; ©", Entities.Escape ("a < b & ©"));
 		Assert.Equal ("a < b © c", Entities.Unescape ("a &lt; b &copy; c"));
 		Assert.True (Entities.IsNamedEntity ("copy"));
+		Assert.Equal ("utf", Entities.CoreCharset.ValueOf ("utf").ToString ());
 		Assert.Equal ("div", Tag.ValueOf ("DIV").NormalName ());
 		Assert.True (Tag.ValueOf ("div").IsBlock);
 		Assert.True (Tag.ValueOf ("br").IsEmpty);

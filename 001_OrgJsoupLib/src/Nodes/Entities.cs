@@ -221,17 +221,16 @@ namespace Org.JsoupLib.Nodes
 			}
 
 			/// <summary>
-			/// The registered Java signature returns java.lang.Enum, so the result is typed as
-			/// Java.Lang.Enum and callers must cast it to CoreCharset.
+			/// The result is typed as Java.Lang.Enum, so callers must cast it to CoreCharset.
 			/// </summary>
-			[Register("valueOf", "(Ljava/lang/String;)Ljava/lang/Enum;", "")]
+			[Register("valueOf", "(Ljava/lang/String;)Lorg/jsoup/nodes/Entities$CoreCharset;", "")]
 			public static unsafe global::Java.Lang.Enum ValueOf(string name)
 			{
 				IntPtr native_name = JNIEnv.NewString(name);
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue[1];
 					__args[0] = new JniArgumentValue(native_name);
-					JniObjectReference __rm = _members.StaticMethods.InvokeObjectMethod("valueOf.(Ljava/lang/String;)Ljava/lang/Enum;", __args);
+					JniObjectReference __rm = _members.StaticMethods.InvokeObjectMethod("valueOf.(Ljava/lang/String;)Lorg/jsoup/nodes/Entities$CoreCharset;", __args);
 					return global::Java.Lang.Object.GetObject<global::Java.Lang.Enum>(__rm.Handle, JniHandleOwnership.TransferLocalRef);
 				} finally {
 					JNIEnv.DeleteLocalRef(native_name);
