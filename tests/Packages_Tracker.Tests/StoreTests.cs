@@ -27,6 +27,9 @@ namespace Packages_Tracker.Tests
             state.AddCaracteristics(parser.nombreProv, parser.pathImage, parser.providerColorBackground, parser.providerColorForeground, parser.numSeguimiento);
             parser.estados.Add(state);
             var package = new ClaseDeliverTracker("Shoes", new List<ClaseDeliverParser> { parser }) { descripcion = "gift" };
+            var label = new ClaseLabel("label-gifts", "Gifts", "#FF0000", "");
+            ClaseDB.AddLabel(label);
+            package.labels.Add(label);
 
             ClaseDB.AddDeliver(package);
             ClaseDeliverTracker read = ClaseDB.GetDeliver(package.id);
@@ -46,6 +49,7 @@ namespace Packages_Tracker.Tests
             read.manualDelivered = true;
             ClaseDB.UpdateDeliver(read);
             Assert.Equal(("Boots", true), (ClaseDB.GetDeliver(package.id).nombre, ClaseDB.GetDeliver(package.id).manualDelivered));
+            Assert.Equal("label-gifts", Assert.Single(ClaseDB.GetDeliver(package.id).labels).id);
 
             ClaseDB.DeleteDeliver(package.id);
             Assert.Null(ClaseDB.GetDeliver(package.id));

@@ -682,6 +682,26 @@ namespace Classes
             command.CommandText = "select last_insert_rowid()";
             long package_id = (long)command.ExecuteScalar();           
 
+            // Labels are linked by their text id, so the links follow the new package_id.
+            if (newDeliver.labels != null)
+            {
+                foreach (ClaseLabel label in newDeliver.labels)
+                {
+                    SqliteCommand labelCommand = new SqliteCommand
+                    {
+                        Connection = db,
+                        Transaction = transaction,
+                        CommandText = "INSERT INTO " + dbPackagesLabelsStr + " (package_id, label_id) " +
+                        "SELECT @package_id, label_id FROM " + dbLabelsStr + " WHERE id = @label_id LIMIT 1;"
+                    };
+
+                    labelCommand.Parameters.AddWithValue("@package_id", package_id);
+                    labelCommand.Parameters.AddWithValue("@label_id", (object)label.id ?? DBNull.Value);
+
+                    labelCommand.ExecuteNonQuery();
+                }
+            }
+
             // A package without parsers is still inserted. ReadAllDelivers removes such rows the
             // next time all packages are read.
             if (newDeliver.DeliverTracker != null && newDeliver.DeliverTracker.Count > 0)
@@ -2362,6 +2382,15 @@ namespace Classes
             {
                 db.Open();
 
+                SqliteCommand deleteLinksCommand = new SqliteCommand
+                {
+                    Connection = db,
+                    CommandText = "DELETE FROM " + dbPackagesLabelsStr + " WHERE package_id IN (SELECT package_id FROM " + dbPackagesStr + " WHERE id = @id)"
+                };
+
+                deleteLinksCommand.Parameters.AddWithValue("@id", id);
+                deleteLinksCommand.ExecuteNonQuery();
+
                 SqliteCommand deleteCommand = new SqliteCommand
                 {
                     Connection = db,
@@ -2386,6 +2415,14 @@ namespace Classes
                 try
                 {
                     db.Open();
+
+                    SqliteCommand deleteLinksCommand = new SqliteCommand
+                    {
+                        Connection = db,
+                        CommandText = "DELETE FROM " + dbPackagesLabelsStr
+                    };
+
+                    deleteLinksCommand.ExecuteNonQuery();
 
                     SqliteCommand deleteCommand = new SqliteCommand
                     {
