@@ -48,10 +48,10 @@ namespace Classes
                     isUpdating = true;
                     isUpdated = false;
                     ChangeDataURL();
-                    var clientHandler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip };
+                    var clientHandler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate };
                     var client = new HttpClient(clientHandler);
                     client.DefaultRequestHeaders.Add("Accept", "application/json, text/javascript, */*; q=0.01");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Host", "arcb.com");
                     client.DefaultRequestHeaders.Add("Connection", "Keep-Alive");
