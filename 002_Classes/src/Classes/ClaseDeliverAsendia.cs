@@ -100,9 +100,8 @@ namespace Classes
                         // date is a numeric timestamp, not a text date, so no culture applies
                         // here.
                         tUpdateEstado = Converters.GetDateTimeFromTimeStamp(evento.date);
-                        // location is not null-checked, so an event without one throws and the
-                        // whole update fails.
-                        if (!string.IsNullOrEmpty(evento.location.name))
+                        // An event without a location is stored with an empty place.
+                        if (evento.location != null && !string.IsNullOrEmpty(evento.location.name))
                         {
                             lugar = AddNewStringToLocation(lugar, evento.location.name, ", ");
                             lugar = AddNewStringToLocation(lugar, evento.location.countryCode, ", ");
