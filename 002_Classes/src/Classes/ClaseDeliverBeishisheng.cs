@@ -135,9 +135,9 @@ namespace Classes
                             _estado.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                             _estados.Add(_estado);
 
-                            // Skipping one character past "<br" makes the next search find the
-                            // following tag, not the same one.
-                            stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<br") + 1);
+                            // The cursor stays on the "<br" ending this block, since that tag
+                            // starts the next event.
+                            stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<br"));
                             pos = stringConsulta.IndexOf("<br");
                         }
 
