@@ -65,7 +65,7 @@ namespace Classes
                         // The first row after the marker is the header row and is skipped before
                         // the loop.
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("</tr") + 1);
-                        int pos = stringConsulta.IndexOf("</tr");
+                        int pos = stringConsulta.IndexOf("<tr");
 
                         while (pos != -1)
                         {
