@@ -141,7 +141,7 @@ namespace Classes
                                         tempIndex = stringConsulta.IndexOf("text-lg font-bold");
                                         // Leaving the inner loop at the next heading hands control
                                         // back to the outer loop for that group.
-                                        if (tempIndex <= indx)
+                                        if (tempIndex != -1 && tempIndex <= indx)
                                             indx = -1;
                                     }
                                 }
