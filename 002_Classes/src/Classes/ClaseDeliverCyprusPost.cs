@@ -71,7 +71,7 @@ namespace Classes
                         string stringConsulta = res.Substring(res.IndexOf("table-striped") + 1);
 
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("</tr>") + 1);
-                        int num = stringConsulta.IndexOf("</tr>");
+                        int num = stringConsulta.IndexOf("<tr");
 
                         // Loop Table Rows
                         while (num != -1)
