@@ -388,7 +388,7 @@ namespace Classes
             auxBool = myDeserializedClass.shipments.First().status?.statusCode?.ToLower() == "delivered";
 
             // Deutsche DHL gets different info from the other ones
-            foreach (DHLAPIEvents item in myDeserializedClass.shipments.First().events)
+            foreach (DHLAPIEvents item in myDeserializedClass.shipments.First().events ?? (myDeserializedClass.shipments.First().status != null ? new List<DHLAPIEvents> { myDeserializedClass.shipments.First().status } : new List<DHLAPIEvents>()))
 			{
 				auxBool = auxBool || item.statusCode == "delivered" || item.description.ToLower() == "delivered";
 
