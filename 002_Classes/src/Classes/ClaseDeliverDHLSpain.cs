@@ -78,12 +78,12 @@ namespace Classes
                             {
                                 DateTime timestamp = new DateTime();
 
-                                // Date and time are parsed with the device culture, so the result
-                                // depends on the phone's locale.
-                                DateTimeOffset date = DateTimeOffset.Parse(estado.date, CultureInfo.CurrentCulture);
+                                // Date and time are parsed with the Spanish culture, matching the
+                                // language requested from the server.
+                                DateTimeOffset date = DateTimeOffset.Parse(estado.date, new CultureInfo("es-ES"));
                                 timestamp = date.DateTime;
 
-                                DateTimeOffset time = DateTimeOffset.Parse(estado.time, CultureInfo.CurrentCulture);
+                                DateTimeOffset time = DateTimeOffset.Parse(estado.time, new CultureInfo("es-ES"));
                                 // Midnight is shifted to 00:01, as in the other DHL parsers.
                                 TimeSpan spanTime = new TimeSpan(time.Hour, time.Hour == 0 && time.Minute == 0 ? 1 : time.Minute, time.Second);
                                 timestamp = timestamp.Date + spanTime;
