@@ -88,9 +88,9 @@ namespace Classes
                         //Date
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<div"));
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
-                        // The date is parsed with the device culture, so the same page can give
-                        // different dates, or fail, depending on the phone's settings.
-                        fecha = System.DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</div>")).Trim(), System.Globalization.CultureInfo.CurrentCulture).DateTime;
+                        // The date is parsed as a day-first (UK) date, so the result does not
+                        // depend on the phone's settings.
+                        fecha = System.DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</div>")).Trim(), System.Globalization.CultureInfo.GetCultureInfo("en-GB")).DateTime;
                         //Estado
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<div") + 1);
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
