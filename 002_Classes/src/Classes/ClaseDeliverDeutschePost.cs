@@ -178,7 +178,10 @@ namespace Classes
                                 {
                                     dateString = descripcion.Substring(descripcion.IndexOf(" am ") + 1);
                                     dateString = dateString.Substring(dateString.IndexOf(" ") + 1);
-                                    dateString = dateString.Substring(0, dateString.IndexOf(" "));
+                                    if (dateString.Contains(" "))
+                                    {
+                                        dateString = dateString.Substring(0, dateString.IndexOf(" "));
+                                    }
                                     try
                                     {
                                         fecha = DateTimeOffset.Parse(dateString, new CultureInfo("de")).DateTime;
@@ -193,9 +196,13 @@ namespace Classes
                                 estado.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                                 _estados.Add(estado);
 
-                                // Unlike the portal loop, this one does not stop at "</table", so
-                                // any later "<tr" on the page is read as a row too.
+                                // Like the portal loop, this one stops at "</table", so later
+                                // "<tr" on the page are not read as rows.
                                 index = stringConsulta.IndexOf("<tr");
+                                if (stringConsulta.IndexOf("</table") < index)
+                                {
+                                    index = -1;
+                                }
                             }
                         }
 
