@@ -51,6 +51,7 @@ namespace Classes
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
 
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     error = 0;
@@ -65,6 +66,7 @@ namespace Classes
                     // Dismissed handler, so a dialog that never closes blocks every later web
                     // update.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
 
                     // The number is put on the clipboard so the user can paste it into the
                     // carrier's form.
@@ -178,9 +180,11 @@ namespace Classes
                         }
                     };
                     d.Show(fragmentManager, "package_web");
+                    semaphoreHeld = false;
                 }
                 catch (System.Exception e)
                 {
+                    if (semaphoreHeld) App.DialogPackageWebSemaphore.Release(false);
                     errorString = "ex:" + e.ToString() + System.Environment.NewLine + errorString;
                     error = -1;
                 }
