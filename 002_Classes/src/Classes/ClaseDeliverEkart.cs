@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -107,10 +108,9 @@ namespace Classes
                 	if (!string.IsNullOrEmpty(descripcionFecha))
 					{
 						// Drops the first word and the ordinal suffixes so the date can be parsed;
-						// for example "Mon 3rd Jun 2024" becomes "3 Jun 2024". Replacing "st "
-						// also removes those letters inside other words that end in "st", such as
-						// "August ".
-						fecha = DateTimeOffset.Parse(descripcionFecha.Substring(descripcionFecha.IndexOf(" ") + 1).Replace("th ", " ").Replace("rd ", " ").Replace("nd ", " ").Replace("st ", " "), new System.Globalization.CultureInfo("en")).DateTime;
+						// for example "Mon 3rd Jun 2024" becomes "3 Jun 2024". Only suffixes that
+						// follow a digit are removed, so month names such as "August" stay whole.
+						fecha = DateTimeOffset.Parse(Regex.Replace(descripcionFecha.Substring(descripcionFecha.IndexOf(" ") + 1), @"(\d)(st|nd|rd|th) ", "$1 "), new System.Globalization.CultureInfo("en")).DateTime;
             		}
             		stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
             		stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">")+1);
