@@ -115,13 +115,13 @@ namespace Classes
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
 
-                        tempDate = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture).DateTime;
+                        tempDate = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.GetCultureInfo("en-GB")).DateTime;
 
                         //hora
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
 
-                        var tempTime = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture);
+                        var tempTime = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.GetCultureInfo("en-GB"));
 
                         // A time of exactly 00:00 becomes 00:01, so midnight entries keep a time
                         // component. For example, 00:00:30 becomes 00:01:30.
