@@ -116,15 +116,15 @@ namespace Classes
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
 
-                        // Dates are parsed with the device culture, so the same page can parse
-                        // differently, or fail, depending on the phone's locale.
-                        tempDate = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture).DateTime;
+                        // Dates are parsed as day-first (UK) dates, so the same page parses
+                        // the same way whatever the phone's locale.
+                        tempDate = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.GetCultureInfo("en-GB")).DateTime;
 
                         //hora
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
                         stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
 
-                        var tempTime = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture);
+                        var tempTime = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), CultureInfo.GetCultureInfo("en-GB"));
 
                         // A time of exactly 00:00 is moved to 00:01, so for example 00:00:45
                         // becomes 00:01:45.
