@@ -79,7 +79,10 @@ namespace Classes
                     responseString = dialog.stringResponse;
 
                     if (String.IsNullOrEmpty(responseString))
-                        throw new Exception();
+                    {
+                        error = -1;
+                        return;
+                    }
 
                     List<ClaseEstado> _estados = new List<ClaseEstado>();
                     auxBool = false;
@@ -87,7 +90,10 @@ namespace Classes
                     PackageGLSNederland packageGLSNederland = Newtonsoft.Json.JsonConvert.DeserializeObject<PackageGLSNederland>(responseString);
 
                     if (packageGLSNederland == null)
-                        throw new Exception();
+                    {
+                        error = -1;
+                        return;
+                    }
 
                     // Sender and receiver details are optional; a failure while building them must
                     // not stop the scans being read.
@@ -110,6 +116,12 @@ namespace Classes
                     catch { }
 
                     auxBool = packageGLSNederland.deliveryScanInfo?.isDelivered ?? false;
+
+                    if (packageGLSNederland.scans == null)
+                    {
+                        error = -1;
+                        return;
+                    }
 
                     foreach (var scans in packageGLSNederland.scans)
                     {
