@@ -63,6 +63,7 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
     {
         if (NetworkStatusMonitor.GetIsNetworkAvailable())
         {
+            bool semaphoreTaken = false;
             try
             {
                 this.error = 0;
@@ -74,6 +75,7 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
                 // Only one web dialog may be open at a time; the slot is released in the Dismissed
                 // handler, not when this method returns.
                 await App.DialogPackageWebSemaphore.WaitAsync();
+                semaphoreTaken = true;
                 AndroidX.Fragment.App.FragmentManager fm = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
 
                 DialogPackagesWeb dialog = new DialogPackagesWeb(nombre, nombreProvFix, urlToNavigate, urlToNavigate);
@@ -162,9 +164,14 @@ public class ClaseDeliverIsraelPost : ClaseDeliverParser
                 };
 
                 dialog.Show(fm, "package_web");
+                semaphoreTaken = false;
             }
             catch (System.Exception ex)
             {
+                if (semaphoreTaken)
+                {
+                    App.DialogPackageWebSemaphore.Release();
+                }
                 errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                 error = -1;
             }
