@@ -60,11 +60,11 @@ namespace Classes
                     this.ChangeDataURL();
 
                     var datosNetwork = new HttpClientHandler();
-                    datosNetwork.AutomaticDecompression = System.Net.DecompressionMethods.GZip;
+                    datosNetwork.AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate;
 
                     var client = new HttpClient(datosNetwork);
                     client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/avif,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     // The Host header names leopards.com.pk while the referer and origin use
                     // leopardscourier.com; it must match the POST target host below.
