@@ -57,7 +57,7 @@ namespace Classes
 
                     var httpClient = new HttpClient(handler);
                     httpClient.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/avif,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     httpClient.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     httpClient.DefaultRequestHeaders.Add("Set-Fetch-Dest", "document");
                     httpClient.DefaultRequestHeaders.Add("Set-Fetch-Mode", "navigate");
