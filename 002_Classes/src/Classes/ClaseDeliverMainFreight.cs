@@ -60,12 +60,12 @@ namespace Classes
 
                 var handler = new HttpClientHandler()
                 {
-                    AutomaticDecompression = System.Net.DecompressionMethods.GZip
+                    AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate
                 };
 
                 var client = new HttpClient(handler);
                 client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.7");
-                client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                 client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                 client.DefaultRequestHeaders.Add("Connection", "Keep-Alive");
                 client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest");
