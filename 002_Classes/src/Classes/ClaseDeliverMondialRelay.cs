@@ -125,9 +125,8 @@ namespace Classes
 
                 // FIRST REQUEST
                 string firstRequestURL = string.Empty;
-                // The default differs from urlToNavigate: a culture outside the list fetches its
-                // token from the Spanish InPost page but queries the French API. The token and
-                // Referer therefore come from a different host than the API call.
+                // Each culture fetches its token from the same page as urlToNavigate, on the same
+                // host as the API call. A culture outside the list uses the French site.
                 switch (currentCulture.ToLower())
                 {
                     case "es-es":
@@ -146,7 +145,7 @@ namespace Classes
                         firstRequestURL = "https://www.mondialrelay.nl/mijn-mondial-relay-pakket-volgen/";
                         break;
                     default:
-                        firstRequestURL = "https://www.inpost.es/seguimiento-del-envio/";
+                        firstRequestURL = "https://www.mondialrelay.fr/suivi-de-colis/";
                         break;
                 }
                 HttpResponseMessage response = await client.GetAsync(firstRequestURL);               
