@@ -53,11 +53,11 @@ namespace Classes
                     ChangeDataURL();
 
                     HttpClientHandler handler = new HttpClientHandler();
-                    handler.AutomaticDecompression = System.Net.DecompressionMethods.GZip;
+                    handler.AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate;
                     HttpClient client = new HttpClient(handler);
 
                     client.DefaultRequestHeaders.Add("Accept", "*/*");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest");
                     client.DefaultRequestHeaders.Add("Host", "bam-tracking.barid.ma");
