@@ -125,8 +125,11 @@ namespace Classes
                             this.timeEstimated = timeOffset.DateTime;
 
                             // Only the first document yields a single state, dated at
-                            // RecipientDateTime and placed at the recipient city.
-                            DateTime date = DateTimeOffset.Parse(package.data[0].RecipientDateTime, new CultureInfo("uk")).DateTime;
+                            // RecipientDateTime and placed at the recipient city. While that date is
+                            // empty, the state keeps the date it had with the same status, or is
+                            // dated now.
+                            DateTime date = !String.IsNullOrEmpty(package.data[0].RecipientDateTime) ? DateTimeOffset.Parse(package.data[0].RecipientDateTime, new CultureInfo("uk")).DateTime
+                                : estados.Count > 0 && estados[0].estado == package.data[0].Status ? estados[0].fecha : DateTime.Now;
                             
                             var _estado = package.data[0].Status;
                             var _fecha = date;
