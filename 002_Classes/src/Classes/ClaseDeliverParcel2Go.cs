@@ -39,6 +39,7 @@ namespace Classes
         {
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     error = 0;
@@ -49,6 +50,7 @@ namespace Classes
                     // Held until the dialog is dismissed, so only one web dialog is open at a
                     // time; the release is in the Dismissed handler, not here.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
 
                     FragmentManager fragmentManager = (App.currentActivity as FragmentActivity).SupportFragmentManager;
                     // The page is loaded in a web dialog and its tracking-edge response is handed
@@ -82,9 +84,9 @@ namespace Classes
                                 auxString2 = auxString2.Substring(auxString2.IndexOf("\"") + 1);
                                 auxString2 = auxString2.Substring(0, auxString2.IndexOf("\""));
                                 Regex regexText = new Regex(Regex.Escape(auxString2));
-                                // Replaces only the first occurrence, which is that key; later
-                                // uses of the same number in the body stay as they are.
-                                responseString = regexText.Replace(responseString, "trackingNumber", 1);
+                                // Replaces only the first occurrence after the parcels key, which is
+                                // that key; other uses of the same number in the body stay as they are.
+                                responseString = regexText.Replace(responseString, "trackingNumber", 1, responseString.IndexOf("\"parcels\""));
 
                                 // Deserialize the JSON string into a package object
                                 PackageParcel2Go result = JsonConvert.DeserializeObject<PackageParcel2Go>(responseString);
@@ -135,8 +137,13 @@ namespace Classes
                     };
 
                     dialogPackageWeb.Show(fragmentManager, "package_web");
+                    semaphoreHeld = false;
                 }
                 catch (Exception e) {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release();
+                    }
                     errorString = "ex:" + e.ToString() + Environment.NewLine + errorString;
                     error = -1;
                 }
