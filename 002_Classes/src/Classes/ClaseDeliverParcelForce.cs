@@ -145,10 +145,10 @@ namespace Classes
                                 stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
                                 stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
 
-                                // The date and time cells are parsed with the device culture, so
-                                // the same page can parse differently on phones with other
-                                // locales.
-                                DateTimeOffset dateTimeOffsetAux = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), System.Globalization.CultureInfo.CurrentCulture);
+                                // The date cell is parsed as a UK date; the time cell is parsed
+                                // with the device culture, so it can parse differently on phones
+                                // with other locales.
+                                DateTimeOffset dateTimeOffsetAux = DateTimeOffset.Parse(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim(), new System.Globalization.CultureInfo("en-GB"));
                                 timeAux = dateTimeOffsetAux.DateTime;
                                 stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));
 
@@ -172,7 +172,7 @@ namespace Classes
                                 // When the status cell holds a span, only the text before it is
                                 // kept and a leading paragraph tag removed; otherwise the whole
                                 // cell text.
-                                if(stringConsulta.IndexOf("</td>") < stringConsulta.IndexOf("<span"))
+                                if(stringConsulta.IndexOf("<span") == -1 || stringConsulta.IndexOf("</td>") < stringConsulta.IndexOf("<span"))
                                 {
                                     estadoAux = stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim();
                                 }
