@@ -245,6 +245,8 @@ namespace Classes
                         // between the form start and the first script. __EVENTVALIDATION and
                         // __VIEWSTATEGENERATOR come from the inputs after that script, up to the
                         // next one.
+                        try
+                        {
                         string firstPartResponse = firstResponse.Substring(firstResponse.IndexOf("aspnetForm"));
 
                         int auxFirstSearch = firstPartResponse.IndexOf("<script");
@@ -317,8 +319,15 @@ namespace Classes
                         // A reply that still has a captcha marker means the answer was rejected.
                         // The loop then runs again with a new image.
                         captchaCompleted = !responseString.Contains(mathCaptchaStringToSearch) && !responseString.Contains(usualCaptchaStringToSearch);
-
-                        DialogCaptchaSemaphore.Release();
+                        }
+                        catch (Exception ex)
+                        {
+                            errorString = "ex: " + ex.ToString() + Environment.NewLine + errorString;
+                        }
+                        finally
+                        {
+                            DialogCaptchaSemaphore.Release();
+                        }
                     };
                     dialogo.Show(fragmentManager, "package_captcha");
                     await DialogCaptchaSemaphore.WaitAsync();
