@@ -49,6 +49,7 @@ namespace Classes
             ChangeDataURL();
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     isUpdating = true;
@@ -59,8 +60,9 @@ namespace Classes
                     ChangeDataURL();
 
                     // Only one web dialog can be open at a time. The semaphore is released in
-                    // Dismissed, so if Show fails, the semaphore stays held.
+                    // Dismissed, or in the catch below if the dialog was never shown.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     // The barcode is put on the clipboard so the user can paste it into the page.
                     await Clipboard.SetTextAsync(numSeguimiento);
                     FragmentManager manager = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
@@ -139,9 +141,14 @@ namespace Classes
                     };
 
                     dialogPackagesWeb.Show(manager, "DialogPackagesWeb");
+                    semaphoreHeld = false;
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release();
+                    }
                     errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                     error = -1;
                 }
