@@ -58,14 +58,14 @@ namespace Classes
 
                     ChangeDataURL();
 
-                    var handler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip };
+                    var handler = new HttpClientHandler { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate };
 
                     HttpClient client = new HttpClient(handler)
                     {
                         DefaultRequestHeaders =
                     {
             { "Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8" },
-            { "Accept-Encoding", "gzip, deflate, br" },
+            { "Accept-Encoding", "gzip, deflate" },
             { "User-Agent", App.agent },
             { "Host", "www.dpd-business.at" },
             { "Referer", "http://primetime.co.at/" },
@@ -114,9 +114,9 @@ namespace Classes
 
               if (!string.IsNullOrEmpty(observacion))
               {
-                // The date is parsed with English culture even though the page is requested in
+                // The date is parsed with German culture because the page is requested in
                 // German.
-                date = DateTimeOffset.Parse(observacion, new CultureInfo("en")).DateTime;
+                date = DateTimeOffset.Parse(observacion, new CultureInfo("de")).DateTime;
               }
 
               stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td") + 1);
