@@ -94,9 +94,9 @@ namespace Classes
                         scriptSessionId = scriptSessionId.Substring(scriptSessionId.IndexOf("=") + 1);
                         scriptSessionId = scriptSessionId.Substring(0, scriptSessionId.IndexOf(";")).Replace("\"", "").Trim();
 
-                        // The DWR call body has no line breaks between fields; the tracking number
+                        // The DWR call body puts each field on its own line; the tracking number
                         // is sent inside a URL-encoded JSON object.
-                        StringContent content = new StringContent("callCount=1page=/RedLink/jsp/jsp_esp/listadoExpedicionesB.jsphttpSessionId=scriptSessionId=" + scriptSessionId + "c0-scriptName=dwrServicec0-methodName=recuperarTrazaExpedicionc0-id=0c0-e1=string:%7B%22numExpedicion%22%20%3A%20%22" + numSeguimiento + "%22%7Dc0-param0=Object_Object:{objBuffer:reference:c0-e1}batchId=0", Encoding.UTF8, "text/plain");
+                        StringContent content = new StringContent("callCount=1\npage=/RedLink/jsp/jsp_esp/listadoExpedicionesB.jsp\nhttpSessionId=\nscriptSessionId=" + scriptSessionId + "\nc0-scriptName=dwrService\nc0-methodName=recuperarTrazaExpedicion\nc0-id=0\nc0-e1=string:%7B%22numExpedicion%22%20%3A%20%22" + numSeguimiento + "%22%7D\nc0-param0=Object_Object:{objBuffer:reference:c0-e1}\nbatchId=0\n", Encoding.UTF8, "text/plain");
                         // This call's reply is ignored; the call only registers the lookup for the
                         // list request that follows.
                         await client.PostAsync("http://redlink.redur.es/RedLink/dwr/call/plaincall/dwrService.recuperarTrazaExpedicion.dwr", content);
