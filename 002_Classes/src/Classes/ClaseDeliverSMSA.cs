@@ -53,13 +53,13 @@ namespace Classes
 
                     var httpClient = new HttpClient(new HttpClientHandler()
                     {
-                        AutomaticDecompression = System.Net.DecompressionMethods.GZip
+                        AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate
                     })
                     {
                         DefaultRequestHeaders =
                             {
                                 { "Accept",                     "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8" },
-                                { "Accept-Encoding",            "gzip, deflate, br" },
+                                { "Accept-Encoding",            "gzip, deflate" },
                                 { "User-Agent",                 Packages_Tracker.App.agent },
                                 { "Host",                       "www.smsaexpress.com" },
                                 { "Referer",                    "http://www.smsaexpress.com/trackingnumber.html" },
