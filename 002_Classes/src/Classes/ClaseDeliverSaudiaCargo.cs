@@ -49,6 +49,7 @@ namespace Classes
         {
             if(NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     this.error = 0;
@@ -61,6 +62,7 @@ namespace Classes
                     // Dismissed handler, so a dialog that is never dismissed keeps every later
                     // caller waiting here.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     // The tracking number goes on the clipboard so the user can paste it into the
                     // carrier's page inside the dialog.
                     await Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(numSeguimiento);
@@ -68,8 +70,8 @@ namespace Classes
                     DialogPackagesWeb dialog = new DialogPackagesWeb(nombre, nombreProvFix, numSeguimiento, urlToNavigate, "https://saudiacargo.com/apis/api/eservices/track-shipment");
                     
                     // This handler runs after Update has already returned, so exceptions thrown
-                    // here never reach the catch below and error, isUpdating and CheckEstados are
-                    // not set by this method for that path.
+                    // here never reach the catch below; they are caught inside the handler, and
+                    // isUpdating and CheckEstados are not set by this method for that path.
                     dialog.Dismissed += async delegate (object? sender, DialogPackagesWebEventArgs args)
                     {
                         // Released before the result check so a cancelled dialog still frees the
@@ -80,6 +82,8 @@ namespace Classes
                             return;
                         }
 
+                        try
+                        {
                         responseString = dialog.stringResponse;
                         responseString = DecodeFromUnicode(responseString);
 
@@ -134,13 +138,24 @@ namespace Classes
                         }
 
                         CheckEstados(_estados, manualUpdate);
+                        }
+                        catch (Exception ex)
+                        {
+                            this.errorString = "ex: " + ex + Environment.NewLine + this.errorString;
+                            this.error = -1;
+                        }
 
                         return;
                     };
                     dialog.Show(supportFragmentManager, "DialogPackagesWeb");
+                    semaphoreHeld = false;
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release(false);
+                    }
                     this.errorString = "ex: " + ex + Environment.NewLine + this.errorString;
                     this.error = -1;
                 }
