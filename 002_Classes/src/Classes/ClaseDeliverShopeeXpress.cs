@@ -64,6 +64,7 @@ namespace Classes
                 this.isUpdating = false;
                 return;
             }
+            bool semaphoreHeld = false;
             try
             {
                 this.error = 0;
@@ -77,6 +78,7 @@ namespace Classes
                 // The semaphore is taken here and only released in Dismissed, so one web dialog is
                 // open at a time and a second Update waits until the first dialog closes.
                 await (App.DialogPackageWebSemaphore.WaitAsync());
+                semaphoreHeld = true;
                 // The tracking number goes on the clipboard so it can be pasted into the page
                 // shown in the dialog.
                 await Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(this.numSeguimiento);
@@ -147,9 +149,12 @@ namespace Classes
                     }
                 };
                 dialogPackagesWeb.Show(fragmentManager, "package_web");
+                semaphoreHeld = false;
             }
             catch (System.Exception e)
             {
+                if (semaphoreHeld)
+                    App.DialogPackageWebSemaphore.Release(false);
                 this.errorString = "ex:" + e.ToString() + Environment.NewLine + this.errorString;
                 this.error = -1;
             }
