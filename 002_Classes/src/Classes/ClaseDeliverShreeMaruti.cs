@@ -145,7 +145,7 @@ namespace Classes
                             // When the next date header sits within 15 characters of the next row,
                             // that row is the header itself, so the group ends and the outer loop
                             // resumes from it.
-                            if (posInit - nextPosition < 15)
+                            if (posInit != -1 && posInit - nextPosition < 15)
                                 nextPosition = -1;
                             else
                             {
