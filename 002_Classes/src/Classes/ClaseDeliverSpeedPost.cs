@@ -79,6 +79,7 @@ namespace Classes
 
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     isUpdating = true;
@@ -94,6 +95,7 @@ namespace Classes
                     // in Dismissed on every result, so a dialog that is never dismissed would
                     // block later ones.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     // The tracking number is copied to the clipboard so the user can paste it into
                     // the carrier's form.
                     await Microsoft.Maui.ApplicationModel.DataTransfer.Clipboard.SetTextAsync(numSeguimiento);
@@ -177,9 +179,14 @@ namespace Classes
                         }
                     };
                     dialog.Show(fm, "package_web");
+                    semaphoreHeld = false;
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release();
+                    }
                     errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                     error = -1;
                 }
