@@ -71,13 +71,13 @@ namespace Classes
 
                     HttpClientHandler httpHandler = new HttpClientHandler()
                     {
-                        AutomaticDecompression = System.Net.DecompressionMethods.GZip
+                        AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate
                     };
 
                     HttpClient clientHTTP = new HttpClient(httpHandler);
 
                     clientHTTP.DefaultRequestHeaders.Add("Accept", "application/json, text/plain, */*");
-                    clientHTTP.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    clientHTTP.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     clientHTTP.DefaultRequestHeaders.Add("Accept-Language", "en-US");
 
                     clientHTTP.DefaultRequestHeaders.Add("User-Agent", App.agent);
