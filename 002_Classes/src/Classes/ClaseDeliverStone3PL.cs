@@ -134,9 +134,8 @@ namespace Classes
                             int indexAux = stringConsulta.IndexOf("<p");
 
                             // The status comes from whichever of the next h3 or p appears first.
-                            // If no h3 is left, IndexOf gives -1, which is less than indexAux, so
-                            // the h3 branch runs and throws.
-                            if (stringConsulta.IndexOf("<h3") < indexAux)
+                            // If no h3 is left, the p branch is taken.
+                            if (stringConsulta.IndexOf("<h3") != -1 && stringConsulta.IndexOf("<h3") < indexAux)
                             {
                                 stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<h3") + 1);
                                 stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
