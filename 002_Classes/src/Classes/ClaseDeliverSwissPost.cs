@@ -262,7 +262,7 @@ namespace Classes
         }
         /// <summary>
         /// Maps an event code to its text. A code found anywhere in the JSON is read as a top-level
-        /// key, which gives null when it only appears nested. Otherwise it tries the wildcard key
+        /// key, which gives the raw code when it only appears nested. Otherwise it tries the wildcard key
         /// under "shipment-text--". Example: "A.B.C.D" gives "A.*.*.D.*". A code without a dot
         /// throws.
         /// </summary>
@@ -272,7 +272,7 @@ namespace Classes
 
             if (messagesJSON.Contains(status))
             {
-                return (string)Newtonsoft.Json.Linq.JObject.Parse(messagesJSON)[status];
+                return (string)Newtonsoft.Json.Linq.JObject.Parse(messagesJSON)[status] ?? status;
             }
             else
             {
