@@ -65,7 +65,7 @@ namespace Classes
 					ChangeDataURL();
 
 					HttpClientHandler handler = new HttpClientHandler();
-					handler.AutomaticDecompression = DecompressionMethods.GZip;
+					handler.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate | DecompressionMethods.Brotli;
 
 					HttpClient httpClient = new HttpClient(handler);
 					httpClient.DefaultRequestHeaders.Add("Accept", "application/json, text/javascript, */*; q=0.01");
