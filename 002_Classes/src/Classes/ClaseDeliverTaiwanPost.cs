@@ -96,14 +96,25 @@ namespace Classes
                         // released in Dismissed, so a dialog that is never dismissed blocks every
                         // later captcha.
                         await App.DialogPackageWebSemaphore.WaitAsync();
-                        FragmentManager fragManager = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
+                        FragmentManager fragManager;
+                        try
+                        {
+                            fragManager = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
+                        }
+                        catch
+                        {
+                            App.DialogPackageWebSemaphore.Release();
+                            throw;
+                        }
                         DialogCaptcha dialog = new DialogCaptcha(imagePath, textBoxCaptcha);
                         // The query runs in the dismiss handler, after Update has already returned
-                        // and set isUpdating to false. An exception here is outside the try and is
-                        // not caught by it.
+                        // and set isUpdating to false. An exception here is outside the try above,
+                        // so the handler catches it itself.
                         dialog.Dismissed += new DialogCaptcha.DialogCaptchaEventHandler(async (sender, args) =>
                         {
                             App.DialogPackageWebSemaphore.Release();
+                            try
+                            {
                             if (args != null)
                             {
                                 // Cancelling or leaving the text empty sends no query, and the
@@ -135,12 +146,13 @@ namespace Classes
                                                     // Separators are inserted from the right so the
                                                     // earlier positions stay valid. A value like
                                                     // "12Mar2024153000" would become "12 Mar 2024
-                                                    // 15:3000"; the part after the last space is the
+                                                    // 15:30:00"; the part after the last space is the
                                                     // time and the rest is the date.
+                                                    dateConver = dateConver.Insert(13, ":");
                                                     dateConver = dateConver.Insert(11, ":");
                                                     dateConver = dateConver.Insert(9, " ");
                                                     dateConver = dateConver.Insert(5, " ");
-                                                    dateConver = dateConver.Insert(3, " ");
+                                                    dateConver = dateConver.Insert(2, " ");
                                                     string hour = dateConver.Substring(dateConver.LastIndexOf(" ") + 1);
                                                     dateConver = dateConver.Substring(0, dateConver.LastIndexOf(" "));
                                                     DateTimeOffset resultado1 = DateTimeOffset.Parse(dateConver, new CultureInfo("en"));
@@ -171,6 +183,12 @@ namespace Classes
                                         CheckEstados(_estados, manualUpdate);
                                     }
                                 }
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
+                                error = -1;
                             }
                         });
                         dialog.Show(fragManager, "package_captcha");
