@@ -58,12 +58,12 @@ namespace Classes
                     ChangeDataURL();
 
                     HttpClientHandler httpClientHandler = new HttpClientHandler();
-                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip;
+                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                     var client = new HttpClient(httpClientHandler)
                     {
                         DefaultRequestHeaders = {
                         { "Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/avif,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9" },
-                        { "Accept-Encoding", "gzip, deflate, br" },
+                        { "Accept-Encoding", "gzip, deflate" },
                         { "User-Agent", App.agent },
                         {"Host", "www.turkishcargo.com.tr"},
                         { "Connection", "Keep-Alive" },
@@ -95,6 +95,8 @@ namespace Classes
                         // Scanning starts at the first row end, which skips the header row; a page
                         // with no rows exits the loop at once.
                         int start = stringConsulta.IndexOf("</tr");
+                        if (start != -1 && (stringConsulta.IndexOf("<tr", start) == -1 || stringConsulta.IndexOf("</table", start) < stringConsulta.IndexOf("<tr", start)))
+                            start = -1;
                         while (start != -1)
                         {
                             stringConsulta = stringConsulta.Substring(start);
