@@ -17,10 +17,13 @@ namespace Packages_Tracker.Tests
 
             await TestDevice.OnUi(async () =>
             {
+                // With no screen to show the dialog on, the update fails and leaves the dialog free for the next one.
+                App.currentActivity = null;
+                await parser.Update(true);
                 App.currentActivity = Device.Launch(typeof(FragmentActivity));
                 await parser.Update(true);
                 return Device.OpenDialog;
-            });
+            }).WaitAsync(TimeSpan.FromSeconds(30));
 
             Assert.True(await TestDevice.WaitFor(() => parser.estados.Count > 0));
             ClaseEstado state = Assert.Single(parser.estados);

@@ -60,6 +60,7 @@ namespace Classes
         {
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     error = 0;
@@ -70,10 +71,11 @@ namespace Classes
 
                     ChangeDataURL();
 
-                    // Only one web dialog at a time. The semaphore is released only in the
-                    // Dismissed handler, so a dialog that is never dismissed keeps every later web
-                    // update waiting.
+                    // Only one web dialog at a time. Once the dialog is shown, the semaphore is
+                    // released only in the Dismissed handler, so a dialog that is never dismissed
+                    // keeps every later web update waiting.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
 
                     // The number is copied to the clipboard so the user can paste it into the web
                     // page if needed.
@@ -185,10 +187,15 @@ namespace Classes
                         }
                     };
                     dialog.Show(fragmentManager, "DialogPackagesWeb");
+                    semaphoreHeld = false;
 
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release();
+                    }
                     errorString = "ex:" + ex + Environment.NewLine + errorString;
                     error = -1;
                 }
