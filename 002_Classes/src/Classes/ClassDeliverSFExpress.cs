@@ -49,6 +49,7 @@ namespace Classes
         {   
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     this.error = 0;
@@ -61,6 +62,7 @@ namespace Classes
                     // Dismissed, so a dialog that is never dismissed keeps every later web update
                     // waiting.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     FragmentManager fm = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
                     // The last argument is the API URL whose response the dialog captures while it
                     // shows the tracking page.
@@ -127,9 +129,14 @@ namespace Classes
                         }
                     };
                     dialog.Show(fm, "package_web");
+                    semaphoreHeld = false;
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release(false);
+                    }
                     this.errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                     this.error = -1;
                 }
