@@ -49,6 +49,7 @@ namespace Classes
         {   
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     this.error = 0;
@@ -60,6 +61,7 @@ namespace Classes
                     // Shares the same semaphore as the domestic SF Express adapter, so the two
                     // never open dialogs at the same time.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     FragmentManager fm = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
                     DialogPackagesWeb dialog = new DialogPackagesWeb(this.nombre, this.nombreProvFix, this.urlToNavigate, "https://www.sf-international.com/sf-service-owf-web/service/bills/" + this.numSeguimiento);
                     dialog.Dismissed += delegate (object sender, DialogPackagesWebEventArgs args)
@@ -123,9 +125,14 @@ namespace Classes
                         }
                     };
                     dialog.Show(fm, "package_web");
+                    semaphoreHeld = false;
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release(false);
+                    }
                     this.errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                     this.error = -1;
                 }
