@@ -63,14 +63,14 @@ namespace Classes
 
                     var handler = new HttpClientHandler
                     {
-                        AutomaticDecompression = DecompressionMethods.GZip
+                        AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate
                     };
                     var client = new HttpClient(handler)
                     {
                         DefaultRequestHeaders =
                         {
                             { "Accept", "*/*" },
-                            { "Accept-Encoding", "gzip, deflate, br" },
+                            { "Accept-Encoding", "gzip, deflate" },
                             { "User-Agent", App.agent },
                             { "Host", "api.sendx.gr" },
                             { "Connection", "Keep-Alive" },
