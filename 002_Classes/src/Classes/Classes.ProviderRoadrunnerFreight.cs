@@ -106,14 +106,14 @@ namespace Classes
                             stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf(">") + 1);
                             fullFecha = stringConsulta.Substring(0, stringConsulta.IndexOf("</span>")).Trim();
                             // Date and status share one span; the text up to AM or PM is the date
-                            // and the rest is the status. PM is checked second, so it wins if both
-                            // appear.
+                            // and the rest is the status. PM wins only when it comes before AM or
+                            // AM is absent.
                             if(fullFecha.Contains("AM"))
                             {
                                 fecha = fullFecha.Substring(0, fullFecha.IndexOf("AM")+2).Trim();
                                 Info = fullFecha.Substring(fullFecha.IndexOf("AM")+2).Trim();
                             }
-                            if (fullFecha.Contains("PM"))
+                            if (fullFecha.Contains("PM") && (!fullFecha.Contains("AM") || fullFecha.IndexOf("PM") < fullFecha.IndexOf("AM")))
                             {
                                 fecha = fullFecha.Substring(0, fullFecha.IndexOf("PM") + 2).Trim();
                                 Info = fullFecha.Substring(fullFecha.IndexOf("PM") + 2).Trim();
