@@ -113,6 +113,8 @@ namespace Classes
                         newCaptcha.Dismissed += async delegate (object sender, DialogCaptchaEventArgs args)
                         {
                             App.DialogPackageWebSemaphore.Release(false);
+                            try
+                            {
 
                             // A cancelled dialog or an empty entry leaves the states unchanged.
                             if (args != null)
@@ -197,6 +199,12 @@ namespace Classes
                                         }
                                     }
                                 }
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
+                                error = -1;
                             }
                         };
 
