@@ -138,11 +138,11 @@ namespace Classes
                         }
 
                         string myContentCurrentString;
-                        // Without "history-data", IndexOf returns -1 and +1 gives 0, so scanning
-                        // starts at the top of the page. The +1 skips the first character so the
+                        // Without "history-data", IndexOf returns -1 and +1 gives 0, and index below
+                        // is -1, so the loop is skipped. The +1 skips the first character so the
                         // marker is not matched again at offset 0.
                         myContentCurrentString = myContentString.Substring(myContentString.IndexOf("history-data") + 1);
-                        int index = 0;
+                        int index = myContentString.IndexOf("history-data") != -1 ? 0 : -1;
 
                         // Each pass reads two "history-data" spans, the description and then the
                         // date. A missing marker inside the loop throws and is reported as error
@@ -250,10 +250,10 @@ namespace Classes
                     ChangeDataURL();
 
                     HttpClientHandler httpClientHandler = new();
-                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip;
+                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                     HttpClient client = new(httpClientHandler);
-                    // br is advertised, but the handler only decompresses GZip.
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    // Only the encodings the handler decompresses are advertised.
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Host", "wowship.wowexpress.in");
                     client.DefaultRequestHeaders.Add("Origin", "https://www.wowexpress.in");
@@ -429,10 +429,10 @@ namespace Classes
 
                     string currentCulture = App.currentCulture.Replace("-", "_");
                     HttpClientHandler httpClientHandler = new();
-                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip;
+                    httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                     HttpClient client = new(httpClientHandler);
                     client.DefaultRequestHeaders.Add("Accept", "application/json, text/plain, */*");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Referer", "https://xdelogistics.com/");
                     client.DefaultRequestHeaders.Add("Sec-Fetch-Dest", "empty");
