@@ -53,6 +53,9 @@ namespace Packages_Tracker
                 dialogAddPackage.Show(fragmentManager, "add_packages");
             };
 
+            if (pkHolder.boundAddProviderHandler != null)
+                pkHolder.mAddProviderView.Click -= pkHolder.boundAddProviderHandler;
+            pkHolder.boundAddProviderHandler = btnAddProviderHandler;
             pkHolder.mAddProviderView.Click += btnAddProviderHandler;
 
             pkHolder.deliver = mListDelivers[position].deliver;
@@ -75,6 +78,9 @@ namespace Packages_Tracker
                 RemoveItem(pkHolder.AbsoluteAdapterPosition);
             };
 
+            if (pkHolder.boundDeleteHandler != null)
+                pkHolder.mBtnDelete.Click -= pkHolder.boundDeleteHandler;
+            pkHolder.boundDeleteHandler = btnDeleteHandler;
             pkHolder.mBtnDelete.Click += btnDeleteHandler;
 
             deliverChangedHandler = (object o, EventArgs e) =>
@@ -96,6 +102,9 @@ namespace Packages_Tracker
                 NotifyItemChanged(pos);
             };
 
+            if (pkHolder.boundDeliverChangedHandler != null)
+                pkHolder.DeliverChanged -= pkHolder.boundDeliverChangedHandler;
+            pkHolder.boundDeliverChangedHandler = deliverChangedHandler;
             pkHolder.DeliverChanged += deliverChangedHandler;
         }
 
@@ -172,6 +181,10 @@ namespace Packages_Tracker
         public ImageButton mBtnDelete { get; set; }
 
         public event EventHandler DeliverChanged;
+
+        public EventHandler boundAddProviderHandler;
+        public EventHandler boundDeleteHandler;
+        public EventHandler boundDeliverChangedHandler;
 
         /// <summary>
         /// Replaces the carrier and fires DeliverChanged, which the adapter uses to save and redraw
