@@ -57,15 +57,17 @@ namespace Packages_Tracker.Classes
 
         /// <summary>
         /// The stored timestamp is parsed lazily on first read, not in the constructor. If the
-        /// setting is empty, as after Logout or RemoveAllTokenFromVault, ParseExact throws at that
-        /// first read. LoginAsync catches this and returns false.
+        /// setting is empty, as after RemoveAllTokenFromVault or the settings page's sign-out, or
+        /// cannot be parsed, the first read gives MinValue, so LoginAsync goes on to the token
+        /// requests.
         /// </summary>
         private Lazy<DateTimeOffset> tokenLastAccess = new Lazy<DateTimeOffset>(() =>
         {
             // The format must match the one written by the TokenLastAccess setter exactly. Minutes
             // are the finest unit, so seconds are lost when the value is reloaded. The stored
             // value is treated as UTC.
-            return DateTimeOffset.ParseExact(App.settings.gdriveTokenLastAccess, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);
+            DateTimeOffset parsed;
+            return DateTimeOffset.TryParseExact(App.settings.gdriveTokenLastAccess, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out parsed) ? parsed : DateTimeOffset.MinValue;
         });
 
         /// <summary>
@@ -118,7 +120,7 @@ namespace Packages_Tracker.Classes
         /// </summary>
         private DateTimeOffset TokenLastAccess
         {
-            // Reading this forces the lazy parse of the stored setting, so it can throw if the
+            // Reading this forces the lazy parse of the stored setting, which gives MinValue if the
             // setting is empty or malformed.
             get { return tokenLastAccess.Value; }
             set
@@ -200,10 +202,12 @@ namespace Packages_Tracker.Classes
             if (pendingResult.IsDone)
             {
                 GoogleSignInResult result = (GoogleSignInResult)pendingResult.Get();
-                // If sign-in failed, SignInAccount may be null and this line throws. The caller
-                // cannot catch it, because the method is async void.
-                AuthCode = result.SignInAccount.ServerAuthCode;
-                await LoginAsync();
+                // If sign-in failed, SignInAccount may be null and the token exchange is skipped.
+                if (result?.SignInAccount != null)
+                {
+                    AuthCode = result.SignInAccount.ServerAuthCode;
+                    await LoginAsync();
+                }
             }
             else
             {
@@ -389,21 +393,26 @@ namespace Packages_Tracker.Classes
         }
 
         /// <summary>
-        /// Returns the response body whatever the HTTP status, so an error JSON comes back as if it
-        /// were data. Returns null only when there is no network.
+        /// Returns the response body on a success status, and an empty string on an error status.
+        /// Returns null only when there is no network.
         /// </summary>
         private async Task<string> GetRequest(string url)
         {
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
-                var content = (await new HttpClient()
+                var response = await new HttpClient()
                 {
                     DefaultRequestHeaders =
                     {
                         { "Authorization", "Bearer " + accessToken },
                         { "Accept", "application/json" }
                     }
-                }.GetAsync(url)).Content;
+                }.GetAsync(url);
+                if (!response.IsSuccessStatusCode)
+                {
+                    return string.Empty;
+                }
+                var content = response.Content;
 
                 string data = null;
                 using (var stream = await content.ReadAsStreamAsync())
@@ -491,6 +500,10 @@ namespace Packages_Tracker.Classes
                 }
 
                 var response = await client.PutAsync(url, httpContent);
+                if (!response.IsSuccessStatusCode)
+                {
+                    return null;
+                }
                 var content = response.Content;
 
                 string text = null;
@@ -562,9 +575,9 @@ namespace Packages_Tracker.Classes
         }
 
         /// <summary>
-        /// To replace a file it deletes any existing file with the same name and then creates a new
-        /// one. So the file id changes on every upload, and the file is missing for a short time in
-        /// between. It returns true even when the upload session or the PUT did not happen.
+        /// To replace a file it creates a new one and then deletes any existing file with the same
+        /// name. So the file id changes on every upload. It returns false when the upload session or
+        /// the PUT did not succeed, and the existing file is then kept.
         /// </summary>
         private async Task<bool> UploadFileGD(string name, string data)
         {
@@ -573,22 +586,27 @@ namespace Packages_Tracker.Classes
                 var gdriveFiles = await GetAllFilesGD();
                 string id = GetIDFileGD(gdriveFiles, name);
 
+                // First step of the resumable upload: send the metadata and receive the session
+                // URL from Location.
+                string response = await PostRequest("https://www.googleapis.com/upload/drive/v3/files?uploadType=resumable", "{\"name\":\"" + name + "\", \"parents\":[\"appDataFolder\"]}", "application/json", true);
+
+                string uploaded = null;
+                if (!string.IsNullOrEmpty(response))
+                {
+                    // Second step: PUT the content to the session URL.
+                    uploaded = await PutRequest(response, data, "plain/text");
+                }
+                App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "UploadFileGD Response GD: " + response, true, true);
+
+                if (uploaded == null)
+                {
+                    return false;
+                }
 
                 if (!string.IsNullOrEmpty(id))
                 {
                     await DeleteFileGD(id);
                 }
-
-                // First step of the resumable upload: send the metadata and receive the session
-                // URL from Location.
-                string response = await PostRequest("https://www.googleapis.com/upload/drive/v3/files?uploadType=resumable", "{\"name\":\"" + name + "\", \"parents\":[\"appDataFolder\"]}", "application/json", true);
-
-                if (!string.IsNullOrEmpty(response))
-                {
-                    // Second step: PUT the content to the session URL.
-                    await PutRequest(response, data, "plain/text");
-                }
-                App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "UploadFileGD Response GD: " + response, true, true);
 
                 return true;
             }
@@ -702,12 +720,11 @@ namespace Packages_Tracker.Classes
 
                         if (!string.IsNullOrEmpty(dataFile))
                         {
-                            // The result of UploadFileGD is not checked, so this returns true even
-                            // if the upload step failed.
-                            await UploadFileGD((path + fileName), dataFile);
+                            // The result of UploadFileGD is returned to the caller.
+                            bool uploaded = await UploadFileGD((path + fileName), dataFile);
                             App.AddToLog(App.errorSB.Sync, App.errorType.INFO, ("UploadFile04 GD: " + path + fileName), true, true);
                             App.AddToLog(App.errorSB.Backup, App.errorType.INFO, ("UploadFile04 GD: " + path + fileName), true, true);
-                            return true;
+                            return uploaded;
                         }
                         return false;
                     }
