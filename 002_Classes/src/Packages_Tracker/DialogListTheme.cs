@@ -41,6 +41,10 @@ namespace Packages_Tracker
         ConstraintLayout mLayThemeDark;
         ConstraintLayout mLayThemeBlack;
 
+        public DialogListTheme()
+        {
+        }
+
         /// <summary>
         /// App settings form: starts from the stored theme and the follow-system flag.
         /// </summary>
@@ -76,8 +80,25 @@ namespace Packages_Tracker
             fromWidgetConf = true;
         }
 
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutInt("theme", theme);
+            outState.PutBoolean("themeFromSystem", themeFromSystem);
+            outState.PutBoolean("fromWidgetConf", fromWidgetConf);
+        }
+
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
+            if (savedInstanceState != null)
+            {
+                theme = savedInstanceState.GetInt("theme", theme);
+                themeFromSystem = savedInstanceState.GetBoolean("themeFromSystem", themeFromSystem);
+                fromWidgetConf = savedInstanceState.GetBoolean("fromWidgetConf", fromWidgetConf);
+                mSettingsActivity = Activity as SettingsActivity;
+                mWidgetListConfigActivity = Activity as WidgetListConfigActivity;
+                mWidgetPackageConfigActivity = Activity as WidgetPackageConfigActivity;
+            }
             View view = Activity.LayoutInflater.Inflate(Resource.Layout.dialog_theme, null);
             mRadThemeSystem = view.FindViewById<RadioButton>(Resource.Id.radThemeSys);
             mRadThemeLight = view.FindViewById<RadioButton>(Resource.Id.radThemeLight);
