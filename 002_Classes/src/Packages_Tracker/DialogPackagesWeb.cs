@@ -32,12 +32,20 @@ namespace Packages_Tracker
         public event DialogPackagesWebEventHandler Dismissed;
 
         /// <summary>
-        /// Without lookup data the fragment starts as Cancel and dismisses itself at once.
+        /// Without lookup data the fragment starts as Cancel and dismisses itself once created.
         /// </summary>
         public DialogPackagesWeb()
         {
             Result = DialogPackagesWebResult.Cancel;
-            this.Dismiss();
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (urlToStartNavigate == null)
+            {
+                this.Dismiss();
+            }
         }
 
         /// <summary>
