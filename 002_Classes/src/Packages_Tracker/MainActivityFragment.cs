@@ -171,10 +171,9 @@ namespace Packages_Tracker
                 }
                 else
                 {
-                    // This uses App.idIntent, not the shortcut value. An empty idIntent makes
-                    // GetItem's result, and so filterCourier, depend on that lookup.
+                    // Any other shortcut value is the id of the package whose detail is opened.
                     Intent detailPackageIntent = new Intent(mainActivity, typeof(PackageDetailActivity));
-                    App.deliver = App.deliverCollection.GetItem(App.idIntent);
+                    App.deliver = App.deliverCollection.GetItem(App.shortcutIntent);
                     App.deliver.filterCourier = -1;
                     StartActivityForResult(detailPackageIntent, 0);
                 }
@@ -438,6 +437,8 @@ namespace Packages_Tracker
                                 catch (Exception ex)
                                 {
                                     App.AddToLog(App.errorSB.Sync, App.errorType.INFO, $"(Error Sync02) - {ex}", true, true);
+                                    App.isSyncing = false;
+                                    return;
                                 }
                                 // Either provider's sync file is enough. An empty string from both
                                 // means nothing exists remotely yet, and the else branch seeds
@@ -670,6 +671,8 @@ namespace Packages_Tracker
                                 catch (Exception ex)
                                 {
                                     App.AddToLog(App.errorSB.Sync, App.errorType.ERROR, $"(Error Sync11) - {ex}", true, true);
+                                    App.isSyncing = false;
+                                    return;
                                 }
                                 try
                                 {
