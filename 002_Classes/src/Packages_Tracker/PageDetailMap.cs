@@ -145,10 +145,12 @@ namespace Packages_Tracker
             BitmapDescriptor redMarker = GetMarkerIconFromDrawable(Activity.GetDrawable(Resource.Drawable.ic_map_point_red));
 
 
-            // InvokeColor expects a color value, but an attribute ID is passed, so the line color
-            // is that ID's numeric value read as ARGB.
+            // InvokeColor expects a color value, so the theme attribute is resolved to its color
+            // first.
+            TypedValue polylineColor = new TypedValue();
+            Activity.Theme.ResolveAttribute(Resource.Attribute.polyline_map, polylineColor, true);
             PolylineOptions polyLineOptions = new PolylineOptions()
-                .InvokeColor(Resource.Attribute.polyline_map);
+                .InvokeColor(polylineColor.Data);
 
             CameraUpdate cameraUpdate = null;
 
