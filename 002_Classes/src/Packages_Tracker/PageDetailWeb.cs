@@ -57,8 +57,9 @@ namespace Packages_Tracker
         public PageDetailWeb(PackageDetailActivity activity)
         {
             parentActivity = activity;
-            // This constructor reads deliver from the activity and leaves the deliver field unset,
-            // while LoadURL and SetFilters read that field.
+            // This constructor takes deliver from the activity, since LoadURL and SetFilters read
+            // that field.
+            deliver = parentActivity.deliver;
             mustShow = ((parentActivity.deliver.DeliverTracker.Count == 1) || (parentActivity.deliver.filterCourier != -1));
             defaultConstructor = false;
         }
@@ -86,7 +87,7 @@ namespace Packages_Tracker
 
                 View v = inflater.Inflate(Resource.Layout.fragment_detail_web, container, false);
 
-                mWebViewLayout = v.FindViewById<LinearLayout>(Resource.Id.webViewLayout);
+                mWebViewLayout = ((!isCreated) || mustShow ? v : mView).FindViewById<LinearLayout>(Resource.Id.webViewLayout);
                 // The layout is hidden exactly when the page is going to load, so webViewLayout is
                 // not the WebView itself.
                 if (mustShow)
