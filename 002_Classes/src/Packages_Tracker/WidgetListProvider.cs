@@ -573,18 +573,15 @@ namespace Packages_Tracker
                     {
                         RemoteViews remoteView = UpdateWidgetListView(context, appWidgetIds[i]);
                         appWidgetManager.UpdateAppWidget(appWidgetIds[i], remoteView);
-                        // The ComponentName is the service class, not this provider, so the ids
-                        // returned are the ones bound to that component.
-                        ComponentName cn = new ComponentName(context, Java.Lang.Class.FromType(typeof(WidgetListService)));
-                        appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetManager.GetAppWidgetIds(cn), Resource.Id.widget_list_transparent_list);
+                        // Only this widget's list is told to reload its data.
+                        appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetIds[i], Resource.Id.widget_list_transparent_list);
                     }
                 }
                 else
                 {
                     RemoteViews remoteView = UpdateWidgetListView(context, appWidgetId);
                     appWidgetManager.UpdateAppWidget(appWidgetId, remoteView);
-                    ComponentName cn = new ComponentName(context, Java.Lang.Class.FromType(typeof(WidgetListService)));
-                    appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetManager.GetAppWidgetIds(cn), Resource.Id.widget_list_transparent_list);
+                    appWidgetManager.NotifyAppWidgetViewDataChanged(appWidgetId, Resource.Id.widget_list_transparent_list);
 
                 }
             }
@@ -602,6 +599,15 @@ namespace Packages_Tracker
             else
             {
                 Android.Util.Log.Debug("com.telrirex.Packages_Tracker.WIDGET", "Timer is null");
+            }
+
+            AlarmManager am = (AlarmManager)context.GetSystemService(Context.AlarmService);
+            Intent alarmIntent = new Intent(context, typeof(WidgetAlarmReceiver));
+            alarmIntent.SetAction("com.telrirex.Packages_Tracker.WIDGET_WAKEUP");
+            PendingIntent alarmPendingIntent = PendingIntent.GetBroadcast(context, 0, alarmIntent, PendingIntentFlags.NoCreate | PendingIntentFlags.Immutable);
+            if (alarmPendingIntent != null)
+            {
+                am.Cancel(alarmPendingIntent);
             }
 
             base.OnDisabled(context);
