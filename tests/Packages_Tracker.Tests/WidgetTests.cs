@@ -51,6 +51,8 @@ namespace Packages_Tracker.Tests
 
             await TestDevice.Type("refresh main_list_swipe");
             Assert.True(await TestDevice.WaitFor(() => ClaseDB.GetAllDelivers().Any(d => d.estadoActual == "Entregado")));
+            // A removed widget whose id starts with this one's still has its settings stored first.
+            App.settings.widgetPackageProvider = "ID=" + id + "2,THEME=0,PACKID=gone,LSLASTUPD=0;" + App.settings.widgetPackageProvider;
             await TestDevice.OnUi(() => { WidgetPackageProvider.UpdateAppWidget(Android.App.Application.Context); return Task.FromResult(0); });
 
             Assert.Contains("textViewPackageState: Entregado", Widget(await TestDevice.Screen(), id));

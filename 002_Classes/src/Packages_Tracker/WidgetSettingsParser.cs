@@ -36,11 +36,10 @@ namespace Packages_Tracker
             string totalSettings = App.settings.widgetListProvider;
             string localSettingSearch = "ID=" + id.ToString();
 
-            // Plain substring search: "ID=1" also matches inside "ID=12", so ids that share a
-            // prefix can hit the wrong record.
-            if (totalSettings.Contains(localSettingSearch))
+            // The search matches only at the start of a record, with the id followed by ','.
+            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
             {
-                string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                 // Keeps the trailing ';' so the Replace swaps out the whole old record.
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
@@ -58,11 +57,11 @@ namespace Packages_Tracker
             string localSettingSearch = "ID=" + id.ToString();
             
 
-            if (totalSettings.Contains(localSettingSearch))
+            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
             {
                 WidgetSettingsListProvider wSettings = new WidgetSettingsListProvider();
 
-                string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                 // The ';' is swapped for ',' so that the last field ends in ',' like all the
                 // others, as GetDataFromSetting requires.
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";")) + ",";
@@ -111,10 +110,10 @@ namespace Packages_Tracker
                 string localSettingSearch = "ID=" + ids[i].ToString();
             
 
-                if (totalSettings.Contains(localSettingSearch))
+                if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
                 {
 
-                    string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                    string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                     totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                     newSettings += totalSettingCorrected;
@@ -135,10 +134,10 @@ namespace Packages_Tracker
             string totalSettings = App.settings.widgetPackageProvider;
             string localSettingSearch = "ID=" + id.ToString();
 
-            // Same prefix matching and replace rules as the list provider's records.
-            if (totalSettings.Contains(localSettingSearch))
+            // Same matching and replace rules as the list provider's records.
+            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
             {
-                string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                 App.settings.widgetPackageProvider = App.settings.widgetPackageProvider.Replace(totalSettingCorrected, localSetting);
@@ -154,11 +153,11 @@ namespace Packages_Tracker
             string totalSettings = App.settings.widgetPackageProvider;
             string localSettingSearch = "ID=" + id.ToString();
 
-            if (totalSettings.Contains(localSettingSearch))
+            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
             {
                 WidgetSettingsPackageProvider wSettings = new WidgetSettingsPackageProvider();
 
-                string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";")) + ",";
 
                 int theme;
@@ -211,10 +210,10 @@ namespace Packages_Tracker
                 string localSettingSearch = "ID=" + ids[i].ToString();
 
 
-                if (totalSettings.Contains(localSettingSearch))
+                if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
                 {
 
-                    string totalSettingCorrected = totalSettings.Substring(totalSettings.IndexOf(localSettingSearch));
+                    string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
                     totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                     newSettings += totalSettingCorrected;
@@ -227,6 +226,14 @@ namespace Packages_Tracker
             App.settings.widgetPackageProvider = newSettings;
         }
 
+
+        private static int FindRecordIndex(string totalSettings, string localSettingSearch)
+        {
+            if (totalSettings.StartsWith(localSettingSearch + ",", StringComparison.Ordinal))
+                return 0;
+            int index = totalSettings.IndexOf(";" + localSettingSearch + ",", StringComparison.Ordinal);
+            return index < 0 ? -1 : index + 1;
+        }
 
         /// <summary>
         /// Returns the text between the label's '=' and the next ','; the setting must end in ','.
