@@ -67,7 +67,7 @@ namespace Classes
                 var client = new HttpClient(httpClienthandler);
                 // Browser-style navigation headers for the first results page.
                 client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/avif,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.7");
-                client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                 client.DefaultRequestHeaders.Add("User-Agent", App.agent);
 
                 client.DefaultRequestHeaders.Add("Sec-Fetch-Dest", "document");

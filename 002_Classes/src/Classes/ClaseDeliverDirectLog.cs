@@ -66,7 +66,7 @@ namespace Classes
                     // The browser-like headers make the request look like it comes from the
                     // carrier's public tracking page.
                     client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Referer", "https://www.americanasentrega.com.br/");
                     client.DefaultRequestHeaders.Add("Origin", "https://www.americanasentrega.com.br");

@@ -59,7 +59,7 @@ namespace Classes
                     httpClient.DefaultRequestHeaders.Add("Accept", "*/*");
                     // Host is forced to the plugins host because the tracking feed lives there,
                     // while Referer and Origin name the public tracking page.
-                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     httpClient.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     httpClient.DefaultRequestHeaders.Add("Host", "plugins.eshipper.com");
                     httpClient.DefaultRequestHeaders.Add("Connection", "Keep-Alive");

@@ -67,7 +67,7 @@ namespace Classes
               },
               {
                 "Accept-Encoding",
-                "gzip, deflate, br"
+                "gzip"
 							},
 							{
 								"User-Agent",

@@ -53,7 +53,7 @@ namespace Classes
                     HttpClientHandler hc = new HttpClientHandler() { AutomaticDecompression = DecompressionMethods.GZip };
                     HttpClient client = new HttpClient(hc);
                     client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Host", "www.skycargo.com");
                     client.DefaultRequestHeaders.Add("Connection", "Keep-Alive");
@@ -729,7 +729,7 @@ namespace Classes
                         DefaultRequestHeaders =
                     {
                         { "Accept", "application/json" },
-                        { "Accept-Encoding", "gzip, deflate, br" },
+                        { "Accept-Encoding", "gzip" },
                         { "User-Agent", App.agent },
                         { "Host", "294yl0uj6j.execute-api.ap-southeast-1.amazonaws.com" },
                         { "Referer", "https://track.entrego.org/" },

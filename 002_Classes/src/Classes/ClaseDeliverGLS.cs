@@ -210,7 +210,7 @@ namespace Classes
             urlToNavigate = "https://gls-group.eu/EU/en/parcel-tracking?match=" + numSeguimiento;
 
             client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-            client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+            client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
             client.DefaultRequestHeaders.Add("User-Agent", App.agent);
 
             // First request to get characteristics

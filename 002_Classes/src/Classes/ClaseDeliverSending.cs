@@ -55,7 +55,7 @@ namespace Classes
                     httpClientHandler.AutomaticDecompression = DecompressionMethods.GZip;
                     HttpClient client = new HttpClient(httpClientHandler);
 					client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.9");
-					client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+					client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
 					client.DefaultRequestHeaders.Add("Accept-Language", "es-ES,es;q=0.9,en-GB;q=0.8,en;q=0.7");
 					client.DefaultRequestHeaders.Add("User-Agent", App.agent);
 					client.DefaultRequestHeaders.Add("Referer", "https://www.sending.es/localiza-tu-envio/");

@@ -72,7 +72,7 @@ namespace Classes
                     HttpClient client = new HttpClient(handler);
                     handler.CookieContainer = cookieContainer;
                     client.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8");
-                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate");
+                    client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     client.DefaultRequestHeaders.Add("Host", "www.speedex.gr");
                     client.DefaultRequestHeaders.Add("Connection", "Keep-Alive");

@@ -71,7 +71,7 @@ namespace Classes
                 HttpClient httpClient = new(handler);
 
                 httpClient.DefaultRequestHeaders.Add("Accept", "text/html,application/xhtml+xml,application/xml;q=0.9,image/avif,image/webp,image/apng,*/*;q=0.8,application/signed-exchange;v=b3;q=0.7");
-                httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                 httpClient.DefaultRequestHeaders.Add("User-Agent", App.agent);
                 httpClient.DefaultRequestHeaders.Add("Referer", "https://teamglobalexp.com/");
                 // These header names are sent exactly as written.

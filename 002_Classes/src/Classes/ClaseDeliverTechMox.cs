@@ -61,7 +61,7 @@ namespace Classes
                     });
 
                     httpClient.DefaultRequestHeaders.Add("Accept", "*/*");
-                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    httpClient.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     httpClient.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     // The Host header names the API host the request is posted to, not the
                     // tracking page host.

@@ -515,7 +515,7 @@ namespace Classes
                     };
                     HttpClient _client = new HttpClient(handler);
                     _client.DefaultRequestHeaders.Add("Accept", "application/json, text/plain, */*");
-                    _client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip, deflate, br");
+                    _client.DefaultRequestHeaders.Add("Accept-Encoding", "gzip");
                     _client.DefaultRequestHeaders.Add("User-Agent", App.agent);
                     _client.DefaultRequestHeaders.Add("Referer", "https://www.tracker.example/");
                     _client.DefaultRequestHeaders.Add("Origin", "https://www.tracker.example");
