@@ -50,6 +50,7 @@ namespace Classes
                 return;
             }
 
+            bool semaphoreHeld = false;
             try
             {
                 error = 0;
@@ -62,6 +63,7 @@ namespace Classes
                 // Only one web dialog may be open at a time; the permit is released when the
                 // dialog is dismissed, not when this method returns.
                 await App.DialogPackageWebSemaphore.WaitAsync();
+                semaphoreHeld = true;
                 var manager = ((AndroidX.Fragment.App.FragmentActivity)App.currentActivity).SupportFragmentManager;
 
                 Packages_Tracker.DialogPackagesWeb dialog = new Packages_Tracker.DialogPackagesWeb(nombre, nombreProvFix, urlToNavigate,
@@ -142,9 +144,14 @@ namespace Classes
 
                 // Show returns at once; the parsing happens later in the Dismissed handler.
                 dialog.Show(manager, "DialogPackagesWeb");
+                semaphoreHeld = false;
             }
             catch (Exception ex)
             {
+                if (semaphoreHeld)
+                {
+                    App.DialogPackageWebSemaphore.Release(false);
+                }
                 errorString = "ex: " + ex.ToString() + Environment.NewLine + errorString;
                 error = -1;
             }

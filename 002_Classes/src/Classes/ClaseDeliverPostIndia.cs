@@ -85,6 +85,7 @@ namespace Classes
                 isUpdating = false;
                 return;
             }
+            bool semaphoreHeld = false;
             try
             {
                 error = 0;
@@ -223,6 +224,7 @@ namespace Classes
                     // The Dismissed handler releases it before anything else, so an exception in
                     // the POST cannot keep it held.
                     await App.DialogPackageWebSemaphore.WaitAsync();
+                    semaphoreHeld = true;
                     FragmentManager fragmentManager = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
                     DialogCaptcha dialogo = new DialogCaptcha(imagePath, textBoxCaptcha);
                     dialogo.Dismissed += async (sender, args) =>
@@ -330,6 +332,7 @@ namespace Classes
                         }
                     };
                     dialogo.Show(fragmentManager, "package_captcha");
+                    semaphoreHeld = false;
                     await DialogCaptchaSemaphore.WaitAsync();
                 }
 
@@ -457,6 +460,10 @@ namespace Classes
             }
             catch (Exception ex)
             {
+                if (semaphoreHeld)
+                {
+                    App.DialogPackageWebSemaphore.Release();
+                }
                 errorString = "ex: " + ex.ToString() + Environment.NewLine + errorString;
                 error = -1;
             }

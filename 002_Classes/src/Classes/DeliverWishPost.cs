@@ -66,6 +66,7 @@ namespace Classes
         {
             if (NetworkStatusMonitor.GetIsNetworkAvailable())
             {
+                bool semaphoreHeld = false;
                 try
                 {
                     error = 0;
@@ -107,6 +108,7 @@ namespace Classes
                         // Only one captcha dialog is open at a time. The semaphore is released in
                         // Dismissed, whatever the result.
                         await App.DialogPackageWebSemaphore.WaitAsync();
+                        semaphoreHeld = true;
 
                         var fm = ((FragmentActivity)App.currentActivity).SupportFragmentManager;
                         var newCaptcha = new DialogCaptcha(imagePath, textBoxCaptcha);
@@ -209,10 +211,15 @@ namespace Classes
                         };
 
                         newCaptcha.Show(fm, "package_captcha");
+                        semaphoreHeld = false;
                     }
                 }
                 catch (Exception ex)
                 {
+                    if (semaphoreHeld)
+                    {
+                        App.DialogPackageWebSemaphore.Release(false);
+                    }
                     errorString = "ex:" + ex.ToString() + Environment.NewLine + errorString;
                     error = -1;
                 }
