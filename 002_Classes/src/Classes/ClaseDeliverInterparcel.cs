@@ -97,7 +97,7 @@ namespace Classes
                             // suffix before it is parsed. For example, a cell whose text after the
                             // first three characters is "4th June 2023" is parsed as "4 June
                             // 2023".
-                            var date = stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim().Substring(3).Replace("st", "").Replace("nd", "").Replace("rd", "").Replace("th", "");
+                            var date = System.Text.RegularExpressions.Regex.Replace(stringConsulta.Substring(0, stringConsulta.IndexOf("</td>")).Trim().Substring(3), @"(\d)(st|nd|rd|th)", "$1");
                             DateTimeOffset dt = DateTimeOffset.Parse(date, new CultureInfo("en"));
                             fecha = dt.DateTime;
                             stringConsulta = stringConsulta.Substring(stringConsulta.IndexOf("<td"));

@@ -111,10 +111,9 @@ namespace Classes
 
                                auxString = auxString.Substring(0, auxString.IndexOf("</div>")).Trim();
                                // Drops the first word, then strips the ordinal suffixes so the
-                               // text parses, e.g. "Friday 21st March" becomes "21 March". Any
-                               // word that ends in "st ", "nd ", "rd " or "th " loses those
-                               // letters too.
-                               auxString = auxString.Substring(auxString.IndexOf(" ") + 1).Replace("st ", " ").Replace("nd ", " ").Replace("rd ", " ").Replace("th ", " ");
+                               // text parses, e.g. "Friday 21st March" becomes "21 March". Only
+                               // suffixes that follow a digit are removed, so "August" stays whole.
+                               auxString = System.Text.RegularExpressions.Regex.Replace(auxString.Substring(auxString.IndexOf(" ") + 1), @"(\d)(st|nd|rd|th) ", "$1 ");
 
                                var dateOfferSet = DateTimeOffset.Parse(auxString, new CultureInfo("en"));
 
