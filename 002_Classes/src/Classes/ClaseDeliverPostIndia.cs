@@ -414,7 +414,7 @@ namespace Classes
                 else if (responseString.Contains("TrckMailArticleEvnt"))
                 {
                     // Domestic items: the string is cut at "</table>" first, so the row search
-                    // cannot run past this table. Dates here use the device's current culture.
+                    // cannot run past this table. Dates here are parsed with French culture too.
                     string stringQuery = responseString.Substring(responseString.IndexOf("TrckMailArticleEvnt"));
 
                     stringQuery = stringQuery.Substring(0, stringQuery.IndexOf("</table>"));
@@ -430,12 +430,12 @@ namespace Classes
 
                         stringQuery = stringQuery.Substring(stringQuery.IndexOf("<td"));
                         stringQuery = stringQuery.Substring(stringQuery.IndexOf(">") + 1);
-                        DateTimeOffset dateAux = DateTimeOffset.Parse(stringQuery.Substring(0, stringQuery.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture);
+                        DateTimeOffset dateAux = DateTimeOffset.Parse(stringQuery.Substring(0, stringQuery.IndexOf("</td>")).Trim(), new CultureInfo("fr"));
                         date = dateAux.DateTime;
 
                         stringQuery = stringQuery.Substring(stringQuery.IndexOf("<td"));
                         stringQuery = stringQuery.Substring(stringQuery.IndexOf(">") + 1);
-                        DateTimeOffset timeAux = DateTimeOffset.Parse(stringQuery.Substring(0, stringQuery.IndexOf("</td>")).Trim(), CultureInfo.CurrentCulture);
+                        DateTimeOffset timeAux = DateTimeOffset.Parse(stringQuery.Substring(0, stringQuery.IndexOf("</td>")).Trim(), new CultureInfo("fr"));
                         TimeSpan time = new TimeSpan(timeAux.Hour, timeAux.Hour == 0 && timeAux.Minute == 0 ? 1 : timeAux.Minute, timeAux.Second);
                         date = date.Date + time;
 
