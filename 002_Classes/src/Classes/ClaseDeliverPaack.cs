@@ -109,10 +109,9 @@ namespace Classes
                     if (!string.IsNullOrEmpty(estado.label))
                     {
                         var fecha = DateTimeOffset.Parse(estado.timestamp, new CultureInfo("es"));
-                        // This assumes location is present on every labelled event; a null
-                        // location throws and fails the whole update.
-                        string lugar = this.AddNewStringToLocation(string.Empty, estado.location.city);
-                        lugar = this.AddNewStringToLocation(lugar, estado.location.country);
+                        // An event without a location is stored with an empty place.
+                        string lugar = this.AddNewStringToLocation(string.Empty, estado.location?.city);
+                        lugar = this.AddNewStringToLocation(lugar, estado.location?.country);
                         // Labels are translated before they are stored, which is why IsEntregado
                         // also matches the Spanish and French words.
                         string nombreEstado = TranslateEstado(estado.label, currentCulture);

@@ -194,7 +194,7 @@ namespace Classes
                                     {
                                         // The city alone is used when no country is given, e.g.
                                         // "Milano, IT" or "Milano".
-                                        string lugar = tntEvent.location.city + (!string.IsNullOrEmpty(tntEvent.location.country) ? ", " + tntEvent.location.country : "");
+                                        string lugar = tntEvent.location?.city + (!string.IsNullOrEmpty(tntEvent.location?.country) ? ", " + tntEvent.location.country : "");
                                         DateTime date = DateTimeOffset.Parse(tntEvent.date, new CultureInfo(currentCulture.Replace("_", "-"))).DateTime;
 
                                         ClaseEstado e = new ClaseEstado(tntEvent.statusDescription, date, await GetCoordinatesFromLugar(date, lugar));

@@ -135,9 +135,9 @@ namespace Classes
                                     fecha = DateTimeOffset.Parse(evento.eventTime, new CultureInfo("en")).DateTime;
                                     String descripcion = evento.eventDescription;
 
-                                    // Location is looked up as "name, country code". A null
-                                    // location throws and aborts the whole update.
-                                    ClaseEstado estado = new ClaseEstado(descripcion, fecha, await GetCoordinatesFromLugar(fecha, evento.location.name + ", " + evento.location.countryCode));
+                                    // Location is looked up as "name, country code"; an event
+                                    // without a location is looked up with an empty place.
+                                    ClaseEstado estado = new ClaseEstado(descripcion, fecha, await GetCoordinatesFromLugar(fecha, evento.location != null ? evento.location.name + ", " + evento.location.countryCode : ""));
                                     estado.AddCaracteristics(nombreProv, pathImage, providerColorBackground, providerColorForeground, numSeguimiento);
                                     _estados.Add(estado);
                                 }
