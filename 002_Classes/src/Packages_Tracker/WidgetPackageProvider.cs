@@ -221,6 +221,15 @@ namespace Packages_Tracker
                 Log.Debug("com.telrirex.Packages_Tracker.WIDGET", "Timer is null");
             }
 
+            AlarmManager alarm = (AlarmManager)context.GetSystemService(Context.AlarmService);
+            Intent intentWakeUp = new Intent(context, typeof(WidgetPackageAlarmReceiver));
+            intentWakeUp.SetAction("com.telrirex.Packages_Tracker.WIDGET_WAKEUP");
+            PendingIntent pendingWakeUp = PendingIntent.GetBroadcast(context, 0, intentWakeUp, PendingIntentFlags.NoCreate | PendingIntentFlags.Immutable);
+            if (pendingWakeUp != null)
+            {
+                alarm.Cancel(pendingWakeUp);
+            }
+
             base.OnDisabled(context);
         }
 
