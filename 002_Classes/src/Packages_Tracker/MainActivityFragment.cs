@@ -655,18 +655,14 @@ namespace Packages_Tracker
                                 // when one exists and downloads everything from the provider that
                                 // holds the newer file. Otherwise it starts a new state and
                                 // uploads it.
-                                string osyncGDrive = string.Empty;
                                 string osyncOneDrive = string.Empty;
+                                string osyncGDrive = string.Empty;
                                 try
                                 {
-                                    // The variable names are swapped here. osyncGDrive holds the
-                                    // OneDrive download and osyncOneDrive holds the GDrive
-                                    // download, and the log text and provider choice below follow
-                                    // that swap.
-                                    osyncGDrive = await Task.Run(async () => await ClaseBackupSync.DownloadFile(SyncProvider.OneDrive, "sync", "sync"));
-                                    osyncOneDrive = await Task.Run(async () => await ClaseBackupSync.DownloadFile(SyncProvider.GDrive, "sync", "sync"));
-                                    App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "Sync11 (OneDrive): " + (string.IsNullOrEmpty(osyncGDrive) ? "null" : osyncGDrive), true, true);
-                                    App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "Sync11 (GDrive): " + (string.IsNullOrEmpty(osyncOneDrive) ? "null" : osyncOneDrive), true, true);
+                                    osyncOneDrive = await Task.Run(async () => await ClaseBackupSync.DownloadFile(SyncProvider.OneDrive, "sync", "sync"));
+                                    osyncGDrive = await Task.Run(async () => await ClaseBackupSync.DownloadFile(SyncProvider.GDrive, "sync", "sync"));
+                                    App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "Sync11 (OneDrive): " + (string.IsNullOrEmpty(osyncOneDrive) ? "null" : osyncOneDrive), true, true);
+                                    App.AddToLog(App.errorSB.Sync, App.errorType.INFO, "Sync11 (GDrive): " + (string.IsNullOrEmpty(osyncGDrive) ? "null" : osyncGDrive), true, true);
                                 }
                                 catch (Exception ex)
                                 {
@@ -690,7 +686,7 @@ namespace Packages_Tracker
                                 }
 
                                 SyncProvider syncProvider;
-                                if (!string.IsNullOrEmpty(osyncGDrive) || !string.IsNullOrEmpty(osyncOneDrive))
+                                if (!string.IsNullOrEmpty(osyncOneDrive) || !string.IsNullOrEmpty(osyncGDrive))
                                 {
                                     App.syncState.ID = App.GetId();
 
@@ -698,13 +694,13 @@ namespace Packages_Tracker
                                     ClaseSync serverSync2 = null;
                                     try
                                     {
-                                        serverSync = IO.LoadFromData(osyncGDrive, typeof(ClaseSync)) as ClaseSync;
+                                        serverSync = IO.LoadFromData(osyncOneDrive, typeof(ClaseSync)) as ClaseSync;
                                         if (serverSync != null)
                                             App.AddToLog(App.errorSB.Sync, App.errorType.INFO, $"Sync13 - Server OneDrive: {serverSync}", true, true);
                                         else
                                             App.AddToLog(App.errorSB.Sync, App.errorType.INFO, $"Sync03 - Server OneDrive NULL", true, true);
 
-                                        serverSync2 = IO.LoadFromData(osyncOneDrive, typeof(ClaseSync)) as ClaseSync;
+                                        serverSync2 = IO.LoadFromData(osyncGDrive, typeof(ClaseSync)) as ClaseSync;
                                         if (serverSync2 != null)
                                             App.AddToLog(App.errorSB.Sync, App.errorType.INFO, $"Sync13 - Server GDrive: {serverSync2}", true, true);
                                         else
