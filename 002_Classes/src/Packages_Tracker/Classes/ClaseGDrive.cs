@@ -66,8 +66,7 @@ namespace Packages_Tracker.Classes
             // The format must match the one written by the TokenLastAccess setter exactly. Minutes
             // are the finest unit, so seconds are lost when the value is reloaded. The stored
             // value is treated as UTC.
-            DateTimeOffset parsed;
-            return DateTimeOffset.TryParseExact(App.settings.gdriveTokenLastAccess, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out parsed) ? parsed : DateTimeOffset.MinValue;
+            return DateTimeOffset.TryParseExact(App.settings.gdriveTokenLastAccess, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out DateTimeOffset parsed) ? parsed : DateTimeOffset.MinValue;
         });
 
         /// <summary>
