@@ -123,7 +123,7 @@ namespace Packages_Tracker
             mAddFab.Click += (o, e) =>
             {
                 var addPackageIntent = new Intent(mainActivity, typeof(AddPackageActivity));
-                StartActivityForResult(addPackageIntent, 1);
+                StartActivityForResult(addPackageIntent, MainActivity.REQUEST_ADD);
                 return;
             };
             mRecyclerView.AddOnScrollListener(new MainListScrollListener(mAddFab));
@@ -140,7 +140,7 @@ namespace Packages_Tracker
                 Intent detailPackageIntent = new Intent(mainActivity, typeof(PackageDetailActivity));
                 App.deliver = App.deliverCollection.GetItem(App.idIntent);
                 App.deliver.filterCourier = -1;
-                StartActivityForResult(detailPackageIntent, 0);
+                StartActivityForResult(detailPackageIntent, MainActivity.REQUEST_DETAIL);
             }
             else
             {
@@ -149,7 +149,7 @@ namespace Packages_Tracker
                     Intent detailPackageIntent = new Intent(mainActivity, typeof(PackageDetailActivity));
                     App.deliver = App.deliverCollection.GetItem(App.widgetIDIntent);
                     App.deliver.filterCourier = -1;
-                    StartActivityForResult(detailPackageIntent, 0);
+                    StartActivityForResult(detailPackageIntent, MainActivity.REQUEST_DETAIL);
                 }
             }
 
@@ -161,7 +161,7 @@ namespace Packages_Tracker
                 else if (App.shortcutIntent == "add_new")
                 {
                     var addPackageIntent = new Intent(mainActivity, typeof(AddPackageActivity));
-                    StartActivityForResult(addPackageIntent, 1);
+                    StartActivityForResult(addPackageIntent, MainActivity.REQUEST_ADD);
                 }
                 else if (App.shortcutIntent == "store")
                 {
@@ -175,7 +175,7 @@ namespace Packages_Tracker
                     Intent detailPackageIntent = new Intent(mainActivity, typeof(PackageDetailActivity));
                     App.deliver = App.deliverCollection.GetItem(App.shortcutIntent);
                     App.deliver.filterCourier = -1;
-                    StartActivityForResult(detailPackageIntent, 0);
+                    StartActivityForResult(detailPackageIntent, MainActivity.REQUEST_DETAIL);
                 }
             }
             else if (App.deliver != null)
@@ -185,7 +185,7 @@ namespace Packages_Tracker
                     Intent detailPackageIntent = new Intent(mainActivity, typeof(PackageDetailActivity));
                     App.deliver.filterCourier = -1;
                     App.fromTablet = false;
-                    StartActivityForResult(detailPackageIntent, 0);
+                    StartActivityForResult(detailPackageIntent, MainActivity.REQUEST_DETAIL);
                 }
                 else if (App.IsTablet(Context, null))
                 {
