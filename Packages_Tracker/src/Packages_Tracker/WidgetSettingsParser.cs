@@ -37,9 +37,10 @@ namespace Packages_Tracker
             string localSettingSearch = "ID=" + id.ToString();
 
             // The search matches only at the start of a record, with the id followed by ','.
-            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+            int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+            if (recordIndex >= 0)
             {
-                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(recordIndex);
                 // Keeps the trailing ';' so the Replace swaps out the whole old record.
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
@@ -57,11 +58,12 @@ namespace Packages_Tracker
             string localSettingSearch = "ID=" + id.ToString();
             
 
-            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+            int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+            if (recordIndex >= 0)
             {
                 WidgetSettingsListProvider wSettings = new WidgetSettingsListProvider();
 
-                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(recordIndex);
                 // The ';' is swapped for ',' so that the last field ends in ',' like all the
                 // others, as GetDataFromSetting requires.
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";")) + ",";
@@ -110,10 +112,11 @@ namespace Packages_Tracker
                 string localSettingSearch = "ID=" + ids[i].ToString();
             
 
-                if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+                int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+                if (recordIndex >= 0)
                 {
 
-                    string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                    string totalSettingCorrected = totalSettings.Substring(recordIndex);
                     totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                     newSettings += totalSettingCorrected;
@@ -135,9 +138,10 @@ namespace Packages_Tracker
             string localSettingSearch = "ID=" + id.ToString();
 
             // Same matching and replace rules as the list provider's records.
-            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+            int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+            if (recordIndex >= 0)
             {
-                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(recordIndex);
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                 App.settings.widgetPackageProvider = App.settings.widgetPackageProvider.Replace(totalSettingCorrected, localSetting);
@@ -153,11 +157,12 @@ namespace Packages_Tracker
             string totalSettings = App.settings.widgetPackageProvider;
             string localSettingSearch = "ID=" + id.ToString();
 
-            if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+            int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+            if (recordIndex >= 0)
             {
                 WidgetSettingsPackageProvider wSettings = new WidgetSettingsPackageProvider();
 
-                string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                string totalSettingCorrected = totalSettings.Substring(recordIndex);
                 totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";")) + ",";
 
                 int theme;
@@ -210,10 +215,11 @@ namespace Packages_Tracker
                 string localSettingSearch = "ID=" + ids[i].ToString();
 
 
-                if (FindRecordIndex(totalSettings, localSettingSearch) >= 0)
+                int recordIndex = FindRecordIndex(totalSettings, localSettingSearch);
+                if (recordIndex >= 0)
                 {
 
-                    string totalSettingCorrected = totalSettings.Substring(FindRecordIndex(totalSettings, localSettingSearch));
+                    string totalSettingCorrected = totalSettings.Substring(recordIndex);
                     totalSettingCorrected = totalSettingCorrected.Substring(0, totalSettingCorrected.IndexOf(";") + 1);
 
                     newSettings += totalSettingCorrected;
