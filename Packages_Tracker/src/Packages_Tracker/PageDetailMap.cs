@@ -147,10 +147,8 @@ namespace Packages_Tracker
 
             // InvokeColor expects a color value, so the theme attribute is resolved to its color
             // first.
-            TypedValue polylineColor = new TypedValue();
-            Activity.Theme.ResolveAttribute(Resource.Attribute.polyline_map, polylineColor, true);
             PolylineOptions polyLineOptions = new PolylineOptions()
-                .InvokeColor(polylineColor.Data);
+                .InvokeColor(AndroidX.Core.Content.ContextCompat.GetColor(Activity, ThemeHandler.GetAttribColorResource(Activity, Resource.Attribute.polyline_map)));
 
             CameraUpdate cameraUpdate = null;
 
