@@ -47,6 +47,20 @@ namespace Packages_Tracker.Tests
         }
 
         [Fact]
+        public async Task Detail_CourierFilter_ShowsItsEmptyText_AndTheWebTabLoadsItsPage()
+        {
+            var asigna = new ClaseDeliverAsigna("Regalo", "55555555555");
+            asigna.estados.Add(new ClaseEstado("Entregado", new DateTime(2024, 3, 4, 14, 0, 0), "Madrid", 40.4, -3.7));
+            await OpenAlone(new ClaseDeliverTracker("Regalo", new List<ClaseDeliverParser> { asigna, new ClaseDeliverCorreosES("Regalo", "RR555555555ES") }));
+
+            string correos = await TestDevice.Type("menu item_detail_filter", "item rvDetailFilters 2", "button positive");
+            Assert.Contains("[txtBaseSwipeLisNoData] TextView \"No tracking information yet\"", correos);
+
+            await TestDevice.Type("menu item_detail_filter", "item rvDetailFilters 1", "button positive");
+            Assert.Contains("[webView1] WebView http://apps.asigna.es:8082/tracking/components/consulta.php?expedicion=55555555555", await TestDevice.Type("menu item_web"));
+        }
+
+        [Fact]
         public async Task Detail_OfAPackageWithNoStates_ShowsTheEmptyView()
         {
             string screen = await OpenAlone(new ClaseDeliverTracker("Empty", new List<ClaseDeliverParser> { new ClaseDeliverAsigna("Empty", "AS2") }));

@@ -194,6 +194,8 @@ namespace Packages_Tracker
             // Reapplies the current estadosByDate, so filters must already be reflected in deliver
             // before this is called.
             mAdapter.UpdateList(deliver.estadosByDate);
+            mRecyclerView.Visibility = mAdapter.ItemCount == 0 ? ViewStates.Gone : ViewStates.Visible;
+            mTxtEmpty.Visibility = mAdapter.ItemCount == 0 ? ViewStates.Visible : ViewStates.Gone;
         }
     }
 

@@ -84,6 +84,7 @@ namespace Packages_Tracker
             
             if (!defaultConstructor)
             {
+                mustShow = ((deliver.DeliverTracker.Count == 1) || (deliver.filterCourier != -1));
 
                 View v = inflater.Inflate(Resource.Layout.fragment_detail_web, container, false);
 
