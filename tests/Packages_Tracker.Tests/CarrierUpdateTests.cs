@@ -29,6 +29,20 @@ namespace Packages_Tracker.Tests
         }
 
         [Fact]
+        public async Task Update_OfAJsonService_AsksForThePackagesOwnNumber()
+        {
+            var heads = new List<string>();
+            TestDevice.ServeAsProxy("{\"d\":{\"Data\":[{\"LongDate\":\"March 4, 2024 2:00 PM\",\"Notes\":\"Delivered\",\"City\":\"Dallas\",\"State\":\"TX\"}]}}", heads);
+            var parser = new ClaseDeliverEcho("Desk", "A123456789012345");
+
+            await parser.Update(true);
+
+            Assert.Equal(0, parser.error);
+            Assert.EndsWith("{\"loadGuid\":\"A123456789012345\"}", Assert.Single(heads));
+            Assert.Equal("Delivered", Assert.Single(parser.estados).estado);
+        }
+
+        [Fact]
         public async Task Update_WithNoNetwork_SetsErrorMinus2AndKeepsTheStates()
         {
             var parser = new ClaseDeliverAsigna("Book", "AS123");

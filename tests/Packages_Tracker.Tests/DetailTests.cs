@@ -47,6 +47,33 @@ namespace Packages_Tracker.Tests
         }
 
         [Fact]
+        public async Task Detail_RowsBoundAgainAsTheListScrolls_TapTheirOwnState()
+        {
+            var parser = new ClaseDeliverAsigna("Shoes", "AS3");
+            parser.estados.Add(new ClaseEstado("Entregado", new DateTime(2024, 3, 5, 14, 0, 0)));
+            parser.estados.Add(new ClaseEstado("En reparto", new DateTime(2024, 3, 4, 9, 0, 0), "Sevilla", 37.4, -6));
+            parser.estados.Add(new ClaseEstado("Admitido", new DateTime(2024, 3, 3, 10, 0, 0), "Madrid", 40.4, -3.7));
+            await OpenAlone(new ClaseDeliverTracker("Shoes", new List<ClaseDeliverParser> { parser }));
+
+            // A scrolling list binds a row again (the second date), or hands a row on to another
+            // date (the third date's row takes the first date, whose state has no place).
+            async Task<string> BindAndTap(int row, int position)
+            {
+                await TestDevice.OnUi(() =>
+                {
+                    var list = Android.StandIn.Device.CurrentActivity.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.mRecyclerView);
+                    var holder = (ListStateView)list.Holders[row];
+                    list.GetAdapter().OnBindViewHolder(holder, position);
+                    holder.mLstEstados.TapItem(0);
+                    return Task.FromResult(0);
+                });
+                return await TestDevice.Screen();
+            }
+            Assert.Contains("camera (37.4, -6)", await BindAndTap(1, 1));
+            Assert.Contains("camera (37.4, -6)", await BindAndTap(2, 0));
+        }
+
+        [Fact]
         public async Task Detail_CourierFilter_ShowsItsEmptyText_AndTheWebTabLoadsItsPage()
         {
             var asigna = new ClaseDeliverAsigna("Regalo", "55555555555");

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Packages_Tracker.Tests
 {
@@ -124,7 +125,7 @@ namespace Packages_Tracker.Tests
 
         /// <summary>
         /// Serves body to every request through the proxy, http and https (CONNECT) alike, as a
-        /// carrier's or shop's server would; returns the requested URLs (heads, when given, gets each request's head).
+        /// carrier's or shop's server would; returns the requested URLs (heads, when given, gets each request's head and body).
         /// </summary>
         public static List<string> ServeAsProxy(string body, List<string> heads = null)
         {
@@ -153,6 +154,10 @@ namespace Packages_Tracker.Tests
                                 head = await ReadHead(stream);
                                 url = "https://" + host + head.Split(' ')[1];
                             }
+                            var length = Regex.Match(head, "Content-Length: *(\\d+)", RegexOptions.IgnoreCase);
+                            byte[] sent = new byte[length.Success ? int.Parse(length.Groups[1].Value) : 0];
+                            await stream.ReadExactlyAsync(sent);
+                            head += Encoding.UTF8.GetString(sent);
                             lock (requested) { requested.Add(url); heads?.Add(head); }
                             byte[] content = Encoding.UTF8.GetBytes(body);
                             await stream.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n"));

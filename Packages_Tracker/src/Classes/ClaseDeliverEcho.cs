@@ -78,9 +78,8 @@ namespace Classes
                     client.DefaultRequestHeaders.Add("Referer", "http://www.echo.com/ShipmentTracking/EchoShipmentTrack.aspx?ref=" + numSeguimiento);
                     client.DefaultRequestHeaders.Add("Origin", "http://www.echo.com");
 
-                    // The request body carries a fixed loadGuid and does not use numSeguimiento.
-                    // The tracking number reaches the service only through the Referer header.
-                    StringContent content = new StringContent("{\"loadGuid\":\"76f6d902-94fe-422b-b4eb-513662fecc3c\"}", Encoding.UTF8, "application/json");
+                    // The request body asks the service for this package's tracking number.
+                    StringContent content = new StringContent("{\"loadGuid\":\"" + numSeguimiento + "\"}", Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await client.PostAsync("http://www.echo.com/ShipmentTracking/Services/TrackShipment.asmx/GetDetails", content);
                     var result = response.Content;
 

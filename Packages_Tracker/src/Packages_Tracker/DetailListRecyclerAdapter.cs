@@ -55,28 +55,31 @@ namespace Packages_Tracker
         {
             var stateHolder = holder as ListStateView;
             EstadosCategory estadoCategoria = mListEstados[position];
-            // A bind of the first group starts the offsets again, so a rebound list keeps them.
-            if (position == 0) mActualEstadosCount = 0;
+            // The group's offset is the number of events in the groups before it, in whatever order
+            // the rows are bound.
+            mActualEstadosCount = mListEstados.Take(position).Sum(c => c.Items.Count);
             // Subscribed again on every bind, so a recycled row runs the handler once for each
             // bind.
             stateHolder.mListStateView.Click += MListStateView_Click;
             stateHolder.mTxtFecha.Text = estadoCategoria.Key;
             stateHolder.mLstEstados.SetLayoutManager(new LinearLayoutManager(stateHolder.mLstEstados.Context));
             stateHolder.mLstEstados.NestedScrollingEnabled = false;
+            // A recycled row drops the listener of its last bind, so a tap uses only this group's offset.
+            stateHolder.mLstEstados.RemoveOnItemTouchListener(stateHolder.mItemTouchListener);
             if (mPDActivity != null)
             {
                 // Only one activity field is set, depending on the constructor used, so the branch
                 // picks the one that is set.
-                stateHolder.mLstEstados.AddOnItemTouchListener(new DetailListItemClickListener(mContext,
+                stateHolder.mLstEstados.AddOnItemTouchListener(stateHolder.mItemTouchListener = new DetailListItemClickListener(mContext,
                 mRecyclerView, new DetailListOnItemClickListener(mPDActivity, mActualEstadosCount)));
             }
             else
             {
-                stateHolder.mLstEstados.AddOnItemTouchListener(new DetailListItemClickListener(mContext,
+                stateHolder.mLstEstados.AddOnItemTouchListener(stateHolder.mItemTouchListener = new DetailListItemClickListener(mContext,
                 mRecyclerView, new DetailListOnItemClickListener(mMainActivity, mActualEstadosCount)));
             }
 
-            // mActualEstadosCount is the number of events in the groups bound before this one, so
+            // mActualEstadosCount is the number of events in the groups before this one, so
             // the nested adapter and the click listener get the group's offset in the flat event
             // list. With groups of 3 and 2 events, the second group starts at 3.
             mAdapter = new DetailListStateRecyclerAdapter
@@ -135,6 +138,7 @@ namespace Packages_Tracker
         public Android.Views.View mListStateView { get; set; }
         public TextView mTxtFecha { get; set; }
         public RecyclerView mLstEstados { get; set; }
+        public RecyclerView.IOnItemTouchListener mItemTouchListener { get; set; }
 
         public ListStateView(Android.Views.View view) : base(view)
         {
