@@ -85,7 +85,6 @@ namespace Packages_Tracker
             mAdapter = new DetailListStateRecyclerAdapter
             (estadoCategoria.Items, stateHolder.mLstEstados, stateHolder.mLstEstados.Context, mActualEstadosCount);
             stateHolder.mLstEstados.SetAdapter(mAdapter);
-            mActualEstadosCount += estadoCategoria.Items.Count;
         }
 
         private void MListStateView_Click(object? sender, EventArgs e)
